@@ -15,6 +15,17 @@ namespace TaltaDex
 
         protected AttendanceDeviceListener adl;
 
+        protected AttendanceDeviceInterface()
+        {
+        }
+
+        /// <summary>
+        /// Used by BioStarDB, which finds its devices by name.
+        /// </summary>
+        protected AttendanceDeviceInterface(string name, bool forceSearch4Devices = false, bool disconnectDevice = false)
+        {
+        }
+
         public abstract ArrayList readLog(int numLog, DateTime? from = null, DateTime? to = null);
         public abstract bool connect(string IP, int port, bool throwExceptionOnFailure = false, bool addListeners = false);
         public abstract void disconnect();

@@ -664,7 +664,7 @@ namespace TaltaDex
 				rk.SetValue("EOSDeviceIP", "", RegistryValueKind.String);
 				rk.SetValue("EOSDevicePort", DEVICE_DEFAULT_PORT_ELMOSANAT, RegistryValueKind.DWord);
 				rk.SetValue("VDeviceIP", "", RegistryValueKind.String);
-				rk.SetValue("VDevicePort", HamkelasiServer.getListeningPortNumber(), RegistryValueKind.DWord);
+				rk.SetValue("VDevicePort", MelviviaServer.getListeningPortNumber(), RegistryValueKind.DWord);
 
 				rk.SetValue("lastSendInfoDatetime", "0000/00/00 00:00:00", RegistryValueKind.String);
 				rk.SetValue("lastSyncInfoDatetime", "0000/00/00 00:00:00", RegistryValueKind.String);

@@ -6,11 +6,8 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using SuperSocket.SocketBase;
-using SuperWebSocket;
 using System.Management;
 using Newtonsoft.Json;
-using Commander;
 using System.Collections;
 
 namespace TaltaDex

@@ -56,7 +56,7 @@ namespace TaltaDex
                     MessageBox.Show("دست کم یک گزینه را جهت ورود اطلاعات انتخاب کنید", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                int eduYear = int.Parse(((ComboboxItem)this.eduYear.SelectedItem).Value.ToString()),
+                int eduYearId = int.Parse(((ComboboxItem)this.eduYear.SelectedItem).Value.ToString()),
                     eduLevel = -1, eduType = -1;
                 Dictionary<string, object>[] students = importStudentsInfo.Checked ? DanaInterface.loadStudents(DanaSystemIP.Text, DanaSchoolCode.Text, false) : null;
                 Dictionary<string, object>[] teachers = importTeachersInfo.Checked ? DanaInterface.loadTeachers(DanaSystemIP.Text, DanaSchoolCode.Text, false) : null;
@@ -66,7 +66,7 @@ namespace TaltaDex
                     MessageBox.Show("هیچ اطلاعاتی با توجه به گزینه های انتخابی یافت نشد", "اطلاعات یافت نشد", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                DanaInterface.submitDanaInfo(this.lp, password.Text, eduYear, students, teachers, courses);
+                DanaInterface.submitDanaInfo(this.lp, password.Text, eduYearId, students, teachers, courses);
                 MessageBox.Show("اطلاعات با موفقیت واکشی و به سرور ارسال و ثبت شد", "", MessageBoxButtons.OK);
             }
             catch (System.Exception ex)

@@ -683,9 +683,9 @@ namespace TaltaDex
                 int numDevices = int.Parse(Reg.GetValue("numDevices").ToString());
                 for (int i = 0; i < numDevices; i++)
                 {
-                    // Device value names are unsuffixed for index 0 and suffixed after that. For
-                    // example, numDevices 3 reads deviceType, deviceType1 and deviceType2.
-                    object _deviceType = Reg.GetValue("deviceType" + (i > 0 ? i + "" : ""));
+                    // Device value names are unsuffixed for index 0 and suffixed with i + 1 after
+                    // that. For example, numDevices 3 reads deviceType, deviceType2 and deviceType3.
+                    object _deviceType = Reg.GetValue("deviceType" + (i > 0 ? (i + 1) + "" : ""));
                     if (_deviceType != null && _deviceType.ToString().Equals("Virtual"))
                         return lp;
                 }

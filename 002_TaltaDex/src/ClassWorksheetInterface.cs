@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Win32;
+
+namespace TaltaDex
+{
+    public class ClassWorksheetInterface : ServiceInterface
+    {
+        public static void initialize(LauncherProfile lp = null)
+        {
+            throw new NotImplementedException("issue 6");
+        }
+
+        public static void stopSendInfoTimeThread(LauncherProfile lp, int timeout)
+        {
+            throw new NotImplementedException("issue 6");
+        }
+
+        public static void stopSendFirstClassInfoTimeThread(LauncherProfile lp)
+        {
+            throw new NotImplementedException("issue 6");
+        }
+
+        public static void sendTodayInfoToServer(LauncherProfile lp, bool showUI)
+        {
+            throw new NotImplementedException("issue 6");
+        }
+
+        public static void sendInfoToServer(LauncherProfile lp, bool showUI)
+        {
+            throw new NotImplementedException("issue 6");
+        }
+
+        public static void sendCustomInfoToServer(LauncherProfile lp, bool showUI)
+        {
+            throw new NotImplementedException("issue 6");
+        }
+
+        public static void sendFirstClassInfoToServer(LauncherProfile lp, bool showUI)
+        {
+            throw new NotImplementedException("issue 6");
+        }
+    }
+}
