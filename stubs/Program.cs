@@ -10,6 +10,8 @@ namespace Stubs
         {
             switch (args.Length > 0 ? args[0] : "")
             {
+                case "site":
+                    return Site.Run(args);
                 default:
                     Console.Error.WriteLine("usage: Stubs.exe <stand-in> [args]");
                     return 2;

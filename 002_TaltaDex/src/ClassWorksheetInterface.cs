@@ -6,9 +6,11 @@ namespace TaltaDex
 {
     public class ClassWorksheetInterface : ServiceInterface
     {
+        private static bool isInitialized = false;
+
         public static void initialize(LauncherProfile lp = null)
         {
-            throw new NotImplementedException("issue 6");
+            initializeProfiles("HSMS", lp, ref isInitialized, p => { });
         }
 
         public static void stopSendInfoTimeThread(LauncherProfile lp, int timeout)

@@ -1,61 +1,205 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Data.SQLite;
+using System.IO;
+using System.Windows.Forms;
+using MySql.Data.MySqlClient;
 
 namespace TaltaDex
 {
+    /// <summary>
+    /// The local database: one per profile, on the DBMS that app.ini's [DBSettings] names
+    /// (mysql, the default: database &lt;database&gt;_&lt;profile id&gt;; sqlite: one file per profile).
+    /// initialize applies schema.sql, found beside the exe.
+    /// </summary>
     public class DBInterface
     {
         public static string dbms;
+        private static IniParser settings;
 
+        private static string exeDir()
+        {
+            return Path.GetDirectoryName(Application.ExecutablePath);
+        }
+
+        private static string getSetting(string key, string defaultValue)
+        {
+            if (settings == null)
+                settings = new IniParser(exeDir() + "\\app.ini");
+            return settings.GetSetting("DBSettings", key) ?? defaultValue;
+        }
+
+        private static string getDatabaseName(LauncherProfile lp)
+        {
+            return getSetting("database", "taltadex") + "_" + lp.id;
+        }
+
+        private static string getMySqlConnectionString(string database)
+        {
+            return string.Format("server={0};port={1};uid={2};pwd={3};{4}charset=utf8;SslMode=None",
+                getSetting("host", "127.0.0.1"), getSetting("port", "3306"), getSetting("username", "root"), getSetting("password", ""),
+                database == null ? "" : "database=" + database + ";");
+        }
+
+        /// <summary>
+        /// Creates the profile's database (each profile's when lp is null) and its tables.
+        /// </summary>
         public static void initialize(LauncherProfile lp = null)
         {
-            throw new NotImplementedException("issue 3");
-        }
-
-        public static int replaceTableContents(LauncherProfile lp, string table, string cols, string valuesSql, bool deleteOld)
-        {
-            throw new NotImplementedException("issue 3");
-        }
-
-        public static int replaceTableContents(LauncherProfile lp, string table, string cols, Dictionary<string, object>[] rows, bool deleteOld = false, bool ignoreErrors = false)
-        {
-            throw new NotImplementedException("issue 3");
-        }
-
-        public static Dictionary<string, object>[] selectTableContents(LauncherProfile lp, string table, string cols)
-        {
-            throw new NotImplementedException("issue 3");
+            dbms = getSetting("dbms", "mysql").ToLower();
+            if (lp == null)
+            {
+                foreach (LauncherProfile p in Launcher.getProfiles())
+                    initialize(p);
+                return;
+            }
+            if (dbms == "mysql")
+                using (MySqlConnection con = new MySqlConnection(getMySqlConnectionString(null)))
+                {
+                    con.Open();
+                    execute("CREATE DATABASE IF NOT EXISTS `" + getDatabaseName(lp) + "` CHARACTER SET utf8", con);
+                }
+            using (DbConnection con = getDbConnection(lp))
+                foreach (string statement in File.ReadAllText(exeDir() + "\\schema.sql").Split(';'))
+                    if (statement.Trim().Length > 0)
+                        execute(statement, con);
         }
 
         public static DbConnection getDbConnection(LauncherProfile lp)
         {
-            throw new NotImplementedException("issue 3");
+            if (dbms == null)
+                dbms = getSetting("dbms", "mysql").ToLower();
+            DbConnection con;
+            if (dbms == "mysql")
+                con = new MySqlConnection(getMySqlConnectionString(getDatabaseName(lp)));
+            else
+                con = new SQLiteConnection("Data Source=" + Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), getDatabaseName(lp) + ".sqlite"));
+            con.Open();
+            return con;
         }
 
-        public static void begin(DbConnection conn)
+        public static DbCommand getDbCommand(string sql, DbConnection con)
         {
-            throw new NotImplementedException("issue 3");
+            DbCommand cmd = con.CreateCommand();
+            cmd.CommandText = sql;
+            return cmd;
         }
 
-        public static void commit(DbConnection conn)
+        private static int execute(string sql, DbConnection con)
         {
-            throw new NotImplementedException("issue 3");
+            using (DbCommand cmd = getDbCommand(sql, con))
+                return cmd.ExecuteNonQuery();
         }
 
-        public static void rollback(DbConnection conn)
+        /// <summary>
+        /// Runs a statement whose failure does not matter (such as PURGE BINARY LOGS, which a
+        /// server without binary logs refuses); returns -1 when it fails.
+        /// </summary>
+        public static int execNonQuery(string sql, DbConnection con)
         {
-            throw new NotImplementedException("issue 3");
+            try
+            {
+                return execute(sql, con);
+            }
+            catch
+            {
+                return -1;
+            }
         }
 
-        public static int execNonQuery(string sql, DbConnection conn)
+        public static void begin(DbConnection con)
         {
-            throw new NotImplementedException("issue 3");
+            execute(dbms == "mysql" ? "START TRANSACTION" : "BEGIN", con);
         }
 
-        public static DbCommand getDbCommand(string sql, DbConnection conn)
+        public static void commit(DbConnection con)
         {
-            throw new NotImplementedException("issue 3");
+            execute("COMMIT", con);
+        }
+
+        public static void rollback(DbConnection con)
+        {
+            if (con != null)
+                execNonQuery("ROLLBACK", con);
+        }
+
+        /// <summary>
+        /// REPLACE INTO table (cols) VALUES valuesSql, after emptying the table when deleteOld.
+        /// </summary>
+        /// <returns>the number of rows written</returns>
+        public static int replaceTableContents(LauncherProfile lp, string table, string cols, string valuesSql, bool deleteOld)
+        {
+            using (DbConnection con = getDbConnection(lp))
+            {
+                if (deleteOld)
+                    execute("DELETE FROM `" + table + "`", con);
+                return execute("REPLACE INTO `" + table + "` (" + cols + ") VALUES " + valuesSql, con);
+            }
+        }
+
+        /// <summary>
+        /// Writes each row's values of the named columns (REPLACE INTO, as parameters), after
+        /// emptying the table when deleteOld. With ignoreErrors a row that fails is skipped.
+        /// </summary>
+        /// <returns>the number of rows written</returns>
+        public static int replaceTableContents(LauncherProfile lp, string table, string cols, Dictionary<string, object>[] rows, bool deleteOld = false, bool ignoreErrors = false)
+        {
+            string[] columns = cols.Split(',');
+            string names = "";
+            for (int i = 0; i < columns.Length; i++)
+            {
+                columns[i] = columns[i].Trim();
+                names += (i == 0 ? "" : ",") + "@p" + i;
+            }
+            int count = 0;
+            using (DbConnection con = getDbConnection(lp))
+            {
+                if (deleteOld)
+                    execute("DELETE FROM `" + table + "`", con);
+                if (rows == null)
+                    return 0;
+                foreach (Dictionary<string, object> row in rows)
+                {
+                    using (DbCommand cmd = getDbCommand("REPLACE INTO `" + table + "` (" + cols + ") VALUES (" + names + ")", con))
+                    {
+                        for (int i = 0; i < columns.Length; i++)
+                        {
+                            DbParameter p = cmd.CreateParameter();
+                            p.ParameterName = "@p" + i;
+                            object value;
+                            p.Value = row.TryGetValue(columns[i], out value) && value != null ? value : DBNull.Value;
+                            cmd.Parameters.Add(p);
+                        }
+                        try
+                        {
+                            count += cmd.ExecuteNonQuery() > 0 ? 1 : 0;
+                        }
+                        catch
+                        {
+                            if (!ignoreErrors)
+                                throw;
+                        }
+                    }
+                }
+            }
+            return count;
+        }
+
+        public static Dictionary<string, object>[] selectTableContents(LauncherProfile lp, string table, string cols)
+        {
+            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
+            using (DbConnection con = getDbConnection(lp))
+            using (DbCommand cmd = getDbCommand("SELECT " + cols + " FROM `" + table + "`", con))
+            using (DbDataReader reader = cmd.ExecuteReader())
+                while (reader.Read())
+                {
+                    Dictionary<string, object> row = new Dictionary<string, object>();
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        row[reader.GetName(i)] = reader.IsDBNull(i) ? null : reader.GetValue(i);
+                    rows.Add(row);
+                }
+            return rows.ToArray();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace TaltaDex
     {
         public static RegistryKey getRegistryKey(LauncherProfile lp, bool writable)
         {
-            throw new NotImplementedException("issue 9");
+            return openRegistryKey("HSMS", lp, writable);
         }
 
         public static Dictionary<string, object>[] loadStudents(string ip, string schoolCode, bool isHS2)

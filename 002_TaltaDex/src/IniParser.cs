@@ -1,18 +1,37 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace TaltaDex
 {
+    /// <summary>
+    /// Reads an ini file: [section] lines, key=value lines, and ';' or '#' comments. Sections and
+    /// keys are matched case-insensitively.
+    /// </summary>
     public class IniParser
     {
+        private Dictionary<string, string> settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
         public IniParser(string path)
         {
-            throw new NotImplementedException("issue 3");
+            string section = "";
+            foreach (string rawLine in File.ReadAllLines(path))
+            {
+                string line = rawLine.Trim();
+                if (line.Length == 0 || line.StartsWith(";") || line.StartsWith("#"))
+                    continue;
+                if (line.StartsWith("[") && line.EndsWith("]"))
+                    section = line.Substring(1, line.Length - 2).Trim();
+                else if (line.Contains("="))
+                    settings[section + "\n" + line.Substring(0, line.IndexOf('=')).Trim()] = line.Substring(line.IndexOf('=') + 1).Trim();
+            }
         }
 
+        /// <returns>the value, or null when the key is absent</returns>
         public string GetSetting(string section, string key)
         {
-            throw new NotImplementedException("issue 3");
+            string value;
+            return settings.TryGetValue(section + "\n" + key, out value) ? value : null;
         }
     }
 }

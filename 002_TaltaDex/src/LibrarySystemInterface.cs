@@ -6,9 +6,11 @@ namespace TaltaDex
 {
     public class LibrarySystemInterface : ServiceInterface
     {
+        private static bool isInitialized = false;
+
         public static void initialize(LauncherProfile lp = null)
         {
-            throw new NotImplementedException("issue 7");
+            initializeProfiles("HLIBS", lp, ref isInitialized, p => { });
         }
 
         public static void stopSyncInfoTimeThread(LauncherProfile lp, int timeout)
@@ -18,7 +20,7 @@ namespace TaltaDex
 
         public static RegistryKey getRegistryKey(LauncherProfile lp, bool writable)
         {
-            throw new NotImplementedException("issue 7");
+            return openRegistryKey("HLIBS", lp, writable);
         }
 
         public static int getSelectedPoolId(LauncherProfile lp)

@@ -6,9 +6,11 @@ namespace TaltaDex
 {
     public class OMRSystemInterface : ServiceInterface
     {
+        private static bool isInitialized = false;
+
         public static void initialize(LauncherProfile lp = null)
         {
-            throw new NotImplementedException("issue 8");
+            initializeProfiles("HOMRS", lp, ref isInitialized, p => { });
         }
 
         public static void stopSendInfoTimeThread(LauncherProfile lp, int timeout)
@@ -23,7 +25,7 @@ namespace TaltaDex
 
         public static RegistryKey getRegistryKey(LauncherProfile lp, bool writable)
         {
-            throw new NotImplementedException("issue 8");
+            return openRegistryKey("HOMRS", lp, writable);
         }
 
         public static void testSettings(LauncherProfile lp, object settings)

@@ -7,7 +7,7 @@ namespace TaltaDex
     {
         public static void initialize(LauncherProfile lp = null)
         {
-            throw new NotImplementedException("issue 10");
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(getRegistryKeyPath("POS", null)).Close();
         }
     }
 }

@@ -1,23 +1,104 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using Microsoft.Win32;
+using Newtonsoft.Json;
 
 namespace TaltaDex
 {
+    /// <summary>
+    /// Base of every subsystem interface: the talk with the school site, the table codec that
+    /// carries a table inside one reply value, and the per-profile registry subkey.
+    /// </summary>
     public class ServiceInterface
     {
+        /// <summary>
+        /// Posts vars to url (a full address on the profile's site) and returns the parsed reply;
+        /// throws with the site's error text unless the reply has result=OK.
+        /// </summary>
         public static Dictionary<string, string> sendInfo2Server(LauncherProfile lp, string url, Dictionary<string, string> vars)
         {
-            throw new NotImplementedException("issue 4");
+            Dictionary<string, string> ret;
+            try
+            {
+                if (!vars.ContainsKey("clientVersion"))
+                    vars.Add("clientVersion", Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                if ((ret = HTTPHandler.doPost(lp, url, vars)) == null)
+                    throw new Exception();
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("خطا در برقراری ارتباط با سرور\nلطفا اتصال اینترنت خود را بررسی نموده و مجددا تلاش کنید\n" + ex.Message);
+            }
+            string result;
+            if (!ret.TryGetValue("result", out result))
+                throw new Exception("فرمت پاسخ بازگشتی از سرور نامعتبر است: " + AttendanceSystemInterface.dic2Str(ret));
+            if (!"OK".Equals(result))
+            {
+                ret.TryGetValue("error", out result);
+                throw new Exception(result);
+            }
+            return ret;
         }
 
+        /// <summary>
+        /// The named columns of each row as a JSON array of objects, URL-escaped.
+        /// </summary>
         public static string serializeTableContents(Dictionary<string, object>[] rows, string[] cols)
         {
-            throw new NotImplementedException("issue 4");
+            List<Dictionary<string, object>> table = new List<Dictionary<string, object>>();
+            if (rows != null)
+                foreach (Dictionary<string, object> row in rows)
+                {
+                    Dictionary<string, object> r = new Dictionary<string, object>();
+                    foreach (string col in cols)
+                        r[col] = row.ContainsKey(col) ? row[col] : null;
+                    table.Add(r);
+                }
+            return Uri.EscapeDataString(JsonConvert.SerializeObject(table));
         }
 
+        /// <summary>
+        /// Reverses serializeTableContents; null or "" gives no rows.
+        /// </summary>
         public static Dictionary<string, object>[] deserializeTableContents(string str)
         {
-            throw new NotImplementedException("issue 4");
+            if (string.IsNullOrEmpty(str))
+                return new Dictionary<string, object>[0];
+            return JsonConvert.DeserializeObject<Dictionary<string, object>[]>(Uri.UnescapeDataString(str));
+        }
+
+        /// <summary>
+        /// The subsystem's subkey path: its code plus the profile index, as
+        /// AttendanceSystemInterface.getRegistryKeyPath.
+        /// </summary>
+        protected static string getRegistryKeyPath(string code, LauncherProfile lp)
+        {
+            return "Software\\Selvotor\\Hamkelasi\\" + code + (lp == null ? "" : lp.index);
+        }
+
+        protected static RegistryKey openRegistryKey(string code, LauncherProfile lp, bool writable)
+        {
+            return Registry.CurrentUser.OpenSubKey(getRegistryKeyPath(code, lp), writable);
+        }
+
+        /// <summary>
+        /// Runs init for lp, or, when lp is null, once for every profile. The subsystem's subkey
+        /// is created before init runs.
+        /// </summary>
+        protected static void initializeProfiles(string code, LauncherProfile lp, ref bool isInitialized, Action<LauncherProfile> init)
+        {
+            if (lp == null)
+            {
+                if (isInitialized)
+                    return;
+                foreach (LauncherProfile p in Launcher.getProfiles())
+                    initializeProfiles(code, p, ref isInitialized, init);
+                isInitialized = true;
+                return;
+            }
+            Registry.CurrentUser.CreateSubKey(getRegistryKeyPath(code, lp)).Close();
+            init(lp);
         }
     }
 }
