@@ -20,7 +20,7 @@ namespace TaltaDex
 
         private static string exeDir()
         {
-            return Path.GetDirectoryName(Application.ExecutablePath);
+            return Path.GetDirectoryName(typeof(DBInterface).Assembly.Location);
         }
 
         private static string getSetting(string key, string defaultValue)
