@@ -25,6 +25,7 @@ namespace Stubs
         static Site()
         {
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
+            endpoints["buffet.bsi"] = endpoints["food.fsi"] = endpoints["library.lsi"] = Services;
         }
 
         public static int Run(string[] args)

@@ -8,14 +8,19 @@ namespace TaltaDex
     {
         private static bool isInitialized = false;
 
+        public static readonly SyncedListService service = new SyncedListService("HBFTS", "بوفه", "کیوسک", "buffet.bsi", "kiosks", "hbfts_kiosk", "selectedKioskId");
+
         public static void initialize(LauncherProfile lp = null)
         {
-            initializeProfiles("HBFTS", lp, ref isInitialized, p => { });
+            initializeProfiles("HBFTS", lp, ref isInitialized, service.startSyncInfoTimeThread);
         }
 
+        /// <summary>
+        /// A profile has one sync timer, so any timer index (callers pass -1: all) stops it.
+        /// </summary>
         public static void stopSyncInfoTimeThread(LauncherProfile lp, int timeout)
         {
-            throw new NotImplementedException("issue 7");
+            service.stopSyncInfoTimeThread(lp);
         }
 
         public static RegistryKey getRegistryKey(LauncherProfile lp, bool writable)
@@ -25,7 +30,7 @@ namespace TaltaDex
 
         public static int getSelectedKioskId(LauncherProfile lp)
         {
-            throw new NotImplementedException("issue 7");
+            return service.getSelectedId(lp);
         }
     }
 }

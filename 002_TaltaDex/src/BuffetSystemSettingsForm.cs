@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
 namespace TaltaDex
 {
-    public class BuffetSystemSettingsForm : Form
+    public class BuffetSystemSettingsForm : SyncedListSettingsForm
     {
-        private LauncherProfile lp;
-
-        public BuffetSystemSettingsForm(LauncherProfile lp)
+        public BuffetSystemSettingsForm(LauncherProfile lp) : base(lp, BuffetSystemInterface.service)
         {
-            this.lp = lp;
-            Text = lp.name;
-            throw new NotImplementedException("issue 7");
         }
     }
 }

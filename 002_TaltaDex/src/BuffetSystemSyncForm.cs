@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
 namespace TaltaDex
 {
-    public class BuffetSystemSyncForm : Form
+    public class BuffetSystemSyncForm : SyncedListSyncForm
     {
-        private LauncherProfile lp;
-
-        public BuffetSystemSyncForm(LauncherProfile lp)
+        public BuffetSystemSyncForm(LauncherProfile lp) : base(lp, BuffetSystemInterface.service)
         {
-            this.lp = lp;
-            Text = lp.name;
-            throw new NotImplementedException("issue 7");
         }
     }
 }

@@ -8,14 +8,16 @@ namespace TaltaDex
     {
         private static bool isInitialized = false;
 
+        public static readonly SyncedListService service = new SyncedListService("HFPS", "اتوماسیون تغذیه", "سازمان", "food.fsi", "organizations", "hfps_organization", "selectedOrganizationId");
+
         public static void initialize(LauncherProfile lp = null)
         {
-            initializeProfiles("HFPS", lp, ref isInitialized, p => { });
+            initializeProfiles("HFPS", lp, ref isInitialized, service.startSyncInfoTimeThread);
         }
 
         public static void stopSyncInfoTimeThread(LauncherProfile lp, int timeout)
         {
-            throw new NotImplementedException("issue 7");
+            service.stopSyncInfoTimeThread(lp);
         }
 
         public static RegistryKey getRegistryKey(LauncherProfile lp, bool writable)

@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
 namespace TaltaDex
 {
-    public class FoodAutomationSystemSettingsForm : Form
+    public class FoodAutomationSystemSettingsForm : SyncedListSettingsForm
     {
-        private LauncherProfile lp;
-
-        public FoodAutomationSystemSettingsForm(LauncherProfile lp)
+        public FoodAutomationSystemSettingsForm(LauncherProfile lp) : base(lp, FoodAutomationSystemInterface.service)
         {
-            this.lp = lp;
-            Text = lp.name;
-            throw new NotImplementedException("issue 7");
         }
     }
 }

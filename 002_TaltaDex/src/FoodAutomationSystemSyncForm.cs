@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
 namespace TaltaDex
 {
-    public class FoodAutomationSystemSyncForm : Form
+    public class FoodAutomationSystemSyncForm : SyncedListSyncForm
     {
-        private LauncherProfile lp;
-
-        public FoodAutomationSystemSyncForm(LauncherProfile lp)
+        public FoodAutomationSystemSyncForm(LauncherProfile lp) : base(lp, FoodAutomationSystemInterface.service)
         {
-            this.lp = lp;
-            Text = lp.name;
-            throw new NotImplementedException("issue 7");
         }
     }
 }

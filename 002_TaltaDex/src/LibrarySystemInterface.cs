@@ -8,14 +8,16 @@ namespace TaltaDex
     {
         private static bool isInitialized = false;
 
+        public static readonly SyncedListService service = new SyncedListService("HLIBS", "کتابخانه", "مخزن", "library.lsi", "pools", "hlibs_pool", "selectedPoolId");
+
         public static void initialize(LauncherProfile lp = null)
         {
-            initializeProfiles("HLIBS", lp, ref isInitialized, p => { });
+            initializeProfiles("HLIBS", lp, ref isInitialized, service.startSyncInfoTimeThread);
         }
 
         public static void stopSyncInfoTimeThread(LauncherProfile lp, int timeout)
         {
-            throw new NotImplementedException("issue 7");
+            service.stopSyncInfoTimeThread(lp);
         }
 
         public static RegistryKey getRegistryKey(LauncherProfile lp, bool writable)
@@ -25,7 +27,7 @@ namespace TaltaDex
 
         public static int getSelectedPoolId(LauncherProfile lp)
         {
-            throw new NotImplementedException("issue 7");
+            return service.getSelectedId(lp);
         }
     }
 }

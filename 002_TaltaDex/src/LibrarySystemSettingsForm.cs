@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
 namespace TaltaDex
 {
-    public class LibrarySystemSettingsForm : Form
+    public class LibrarySystemSettingsForm : SyncedListSettingsForm
     {
-        private LauncherProfile lp;
-
-        public LibrarySystemSettingsForm(LauncherProfile lp)
+        public LibrarySystemSettingsForm(LauncherProfile lp) : base(lp, LibrarySystemInterface.service)
         {
-            this.lp = lp;
-            Text = lp.name;
-            throw new NotImplementedException("issue 7");
         }
     }
 }

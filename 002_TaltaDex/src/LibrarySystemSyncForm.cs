@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
-
 namespace TaltaDex
 {
-    public class LibrarySystemSyncForm : Form
+    public class LibrarySystemSyncForm : SyncedListSyncForm
     {
-        private LauncherProfile lp;
-
-        public LibrarySystemSyncForm(LauncherProfile lp)
+        public LibrarySystemSyncForm(LauncherProfile lp) : base(lp, LibrarySystemInterface.service)
         {
-            this.lp = lp;
-            Text = lp.name;
-            throw new NotImplementedException("issue 7");
         }
     }
 }

@@ -1,0 +1,111 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using Microsoft.Win32;
+using TaltaDex;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The site stand-in on 127.0.0.1:9710 with buffet, food and library data, and a profile pointing at it.</summary>
+    public class ServicesSite : IDisposable
+    {
+        public readonly LauncherProfile lp = new LauncherProfile(9700, "97", "services-test", "http://127.0.0.1:9710");
+        public readonly string dataDir = Path.Combine(Path.GetTempPath(), "services-site-" + Guid.NewGuid().ToString("N"));
+        private readonly Process site;
+
+        public ServicesSite()
+        {
+            Directory.CreateDirectory(dataDir);
+            File.WriteAllText(Path.Combine(dataDir, "buffet.json"), @"{""password"": ""1234"", ""kiosks"": [{""id"": 1, ""name"": ""K1""}, {""id"": 2, ""name"": ""K2""}]}");
+            File.WriteAllText(Path.Combine(dataDir, "food.json"), @"{""password"": ""1234"", ""organizations"": [{""id"": 5, ""name"": ""O5""}]}");
+            File.WriteAllText(Path.Combine(dataDir, "library.json"), @"{""password"": ""1234"", ""pools"": [{""id"": 3, ""name"": ""P3""}, {""id"": 4, ""name"": ""P4""}]}");
+            DBInterface.initialize(lp);
+            foreach (string code in new[] { "HBFTS", "HFPS", "HLIBS" })
+                Registry.CurrentUser.DeleteSubKeyTree("Software\\Selvotor\\Hamkelasi\\" + code + lp.index, false);
+            BuffetSystemInterface.initialize(lp);
+            FoodAutomationSystemInterface.initialize(lp);
+            LibrarySystemInterface.initialize(lp);
+            string bin = Path.GetDirectoryName(typeof(ServicesSite).Assembly.Location);
+            site = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "Stubs.exe") + "\" site 9710 \"" + dataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            site.OutputDataReceived += (s, e) => { };
+            site.BeginOutputReadLine();
+            for (int i = 0; i < 100; i++)
+                try { using (new TcpClient("127.0.0.1", 9710)) break; }
+                catch { Thread.Sleep(100); }
+        }
+
+        public void Dispose()
+        {
+            BuffetSystemInterface.stopSyncInfoTimeThread(lp, -1);
+            FoodAutomationSystemInterface.stopSyncInfoTimeThread(lp, -1);
+            LibrarySystemInterface.stopSyncInfoTimeThread(lp, -1);
+            site.Kill();
+            site.WaitForExit();
+            Directory.Delete(dataDir, true);
+        }
+    }
+
+    public class ServicesTests : IClassFixture<ServicesSite>
+    {
+        private readonly LauncherProfile lp;
+
+        public ServicesTests(ServicesSite site)
+        {
+            lp = site.lp;
+        }
+
+        [Fact]
+        public void SyncReplacesEachLocalList()
+        {
+            var expected = new[] {
+                Tuple.Create(BuffetSystemInterface.service, new[] { 1, 2 }),
+                Tuple.Create(FoodAutomationSystemInterface.service, new[] { 5 }),
+                Tuple.Create(LibrarySystemInterface.service, new[] { 3, 4 }) };
+            foreach (var e in expected)
+            {
+                e.Item1.saveSettings(lp, "1234", 0, false, 0, 0);
+                Assert.True(e.Item1.beginSyncInfoWithServer(lp, null, false));
+                Assert.Equal(e.Item2, e.Item1.getList(lp).Select(r => Convert.ToInt32(r["id"])).OrderBy(i => i));
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordGivesTheSiteError()
+        {
+            LibrarySystemInterface.service.saveSettings(lp, "wrong", 0, false, 0, 0);
+            Exception ex = Assert.Throws<Exception>(() => LibrarySystemInterface.service.syncInfoWithServer(lp));
+            Assert.Equal("رمز عبور ارتباط با سرور نادرست است", ex.Message);
+        }
+
+        [Fact]
+        public void SettingsKeepSelectionAndEncryptedPassword()
+        {
+            using (RegistryKey rk = BuffetSystemInterface.getRegistryKey(lp, true))
+                rk.DeleteValue("selectedKioskId", false);
+            Assert.Equal(0, BuffetSystemInterface.getSelectedKioskId(lp));
+
+            BuffetSystemInterface.service.saveSettings(lp, "1234", 2, false, 0, 0);
+            Assert.Equal(2, BuffetSystemInterface.getSelectedKioskId(lp));
+            using (RegistryKey rk = BuffetSystemInterface.getRegistryKey(lp, false))
+                Assert.Equal("1234", SymmetricEncryption.decrypt(rk.GetValue("interfacePassword").ToString()));
+        }
+
+        [Fact]
+        public void AutoSyncTimerFollowsSettings()
+        {
+            SyncedListService food = FoodAutomationSystemInterface.service;
+            food.saveSettings(lp, "1234", 5, true, 3, 30);
+            Assert.True(food.isSyncInfoTimeThreadRunning(lp));
+            FoodAutomationSystemInterface.stopSyncInfoTimeThread(lp, -1);
+            Assert.False(food.isSyncInfoTimeThreadRunning(lp));
+            FoodAutomationSystemInterface.initialize(lp);
+            Assert.True(food.isSyncInfoTimeThreadRunning(lp));
+            food.saveSettings(lp, "1234", 5, false, 3, 30);
+            Assert.False(food.isSyncInfoTimeThreadRunning(lp));
+        }
+    }
+}
