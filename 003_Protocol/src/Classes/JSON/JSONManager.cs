@@ -252,10 +252,10 @@ namespace Protocol.Classes.JSON
 
         bool IsValidSTX()
         {
-            // Needs a non-empty STX value; an empty one throws on the index instead of returning
-            // false.
+            // Frames carry the STX value as the text STX_DefaultValue ("02"), as Serialize writes
+            // it.
             return this.Data.ContainsKey(JSONUtility.STX) &&
-                    (char)Data[JSONUtility.STX].Value[0] == JSONUtility.STX_DefaultValue_Byte;
+                    Data[JSONUtility.STX].Value == JSONUtility.STX_DefaultValue;
         }
 
         bool IsValidLen(string msg)

@@ -165,10 +165,10 @@ namespace Protocol.Classes.SimpleTLV
             }
 
             int index = 2;//نادیده گرفتن طول داده دریافت شده
-            // The declared length counts from after the two-byte prefix, yet the loop stops when
-            // index reaches len itself. The offsets below are checked only against RawData.Length.
+            // The declared length counts from after the two-byte prefix, so the entries end at
+            // len + 2. The offsets below are checked only against RawData.Length.
             int len = ((int)RawData[0]) * 256 + (int)RawData[1];
-            while (index < len)
+            while (index < len + 2)
             {
                 // Needs the tag and length bytes, then the full value, inside the buffer.
                 if (index + 2 > RawData.Length || index + 2 + RawData[index + 1] > RawData.Length)

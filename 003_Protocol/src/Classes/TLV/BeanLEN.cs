@@ -71,9 +71,9 @@ namespace Protocol.Classes.TLV
             int Result = 0;
             for (int i = 0; i < DataLen; i++)
             {
-                // Reads the bytes big-endian, the opposite of the short constructor. { 0x2C, 0x01
-                // } reads back as 11265, not 300. A single byte reads the same either way.
-                Result = Result * 256 + Data[i];
+                // Reads the bytes low byte first, as the short constructor writes them: { 0x2C,
+                // 0x01 } reads back as 300. A single byte reads the same either way.
+                Result = Result * 256 + Data[DataLen - 1 - i];
             }
             return Result;
         }
