@@ -40,7 +40,7 @@ namespace TaltaDex
             List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
             try
             {
-                using (MySqlConnection con = new MySqlConnection(string.Format("server={0};port={1};uid={2};pwd={3};database={4};charset=utf8;SslMode=None",
+                using (MySqlConnection con = new MySqlConnection(string.Format("server={0};port={1};uid={2};pwd={3};database={4};charset=utf8;SslMode=None" + MariaDBCollations.MySqlConnectionString,
                     ip.Trim(), getSetting("port", "3306"), getSetting("username", "root"), getSetting("password", ""), getSetting("database", "dana"))))
                 using (MySqlCommand cmd = new MySqlCommand(sql, con))
                 {
