@@ -3,26 +3,33 @@ using System.Collections.Generic;
 
 namespace TaltaDex
 {
+    /// <summary>
+    /// BioStar time clock, reached through the shared line protocol of DeviceConnection; when it can't
+    /// connect, readLog returns null.
+    /// </summary>
     internal class BioStar : AttendanceDeviceInterface
     {
+        private readonly DeviceConnection dc;
+
         public BioStar(string ip, int port, bool connect)
         {
-            throw new NotImplementedException("issue 5");
+            dc = new DeviceConnection(this);
+            if (connect) this.connect(ip, port);
         }
 
         public override System.Collections.ArrayList readLog(int numLog, DateTime? from = null, DateTime? to = null)
         {
-            throw new NotImplementedException("issue 5");
+            return dc.readLog(from, to);
         }
 
         public override bool connect(string IP, int port, bool throwExceptionOnFailure = false, bool addListeners = false)
         {
-            throw new NotImplementedException("issue 5");
+            return dc.connect(IP, port, throwExceptionOnFailure, addListeners);
         }
 
         public override void disconnect()
         {
-            throw new NotImplementedException("issue 5");
+            dc.disconnect();
         }
     }
 }
