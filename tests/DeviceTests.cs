@@ -63,6 +63,7 @@ namespace Tests
             device.Stop();
             site.Close();
             File.Delete(file);
+            Registry.CurrentUser.DeleteSubKeyTree(AttendanceSystemInterface.getRegistryKeyPath(lp), false);
         }
 
         static string Punch(DateTime t, string rest)
