@@ -14,6 +14,8 @@ namespace Stubs
                     return Site.Run(args);
                 case "pos":
                     return Pos.Run(args);
+                case "device":
+                    return Device.Run(args);
                 default:
                     Console.Error.WriteLine("usage: Stubs.exe <stand-in> [args]");
                     return 2;
