@@ -25,6 +25,7 @@ namespace Stubs
         static Site()
         {
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
+            endpoints["omr.osi"] = Omr;
         }
 
         public static int Run(string[] args)
