@@ -1,5 +1,5 @@
 -- Answer sheets read by OMR (OMRSystemInterface): id is a hash of the sheet's marks, so the same
--- sheet stored again is found as repeated; isSent is 1 once the school site has them.
+-- sheet stored again is found as repeated, and isSent is 1 once the school site has them.
 CREATE TABLE IF NOT EXISTS `homrs_answerSheet` (
   `id` VARCHAR(40) NOT NULL PRIMARY KEY,
   `fileName` VARCHAR(255),

@@ -39,7 +39,7 @@ namespace TaltaDex
         {
             return string.Format("server={0};port={1};uid={2};pwd={3};{4}charset=utf8;SslMode=None",
                 getSetting("host", "127.0.0.1"), getSetting("port", "3306"), getSetting("username", "root"), getSetting("password", ""),
-                database == null ? "" : "database=" + database + ";");
+                database == null ? "" : "database=" + database + ";") + MariaDBCollations.MySqlConnectionString;
         }
 
         /// <summary>
