@@ -26,6 +26,7 @@ namespace Stubs
         {
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
             endpoints["dana.dsi"] = Dana;
+            endpoints["omr.osi"] = Omr;
         }
 
         public static int Run(string[] args)
