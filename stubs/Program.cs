@@ -12,6 +12,8 @@ namespace Stubs
             {
                 case "site":
                     return Site.Run(args);
+                case "webserver":
+                    return WebServer.Run(args);
                 default:
                     Console.Error.WriteLine("usage: Stubs.exe <stand-in> [args]");
                     return 2;

@@ -10,16 +10,43 @@ namespace TaltaDex
         public string Text;
     }
 
+    /// <summary>
+    /// A small dialog that asks one line of text. Without enableCancel there is no Cancel button,
+    /// but closing the window still declines (ReturnCode Cancel).
+    /// </summary>
     public class InputBox
     {
         public static InputBoxResult Show(string prompt, string title, string defaultText, bool enableCancel)
         {
-            throw new NotImplementedException("issue 3");
+            using (Form form = new Form())
+            {
+                Label label = new Label() { Text = prompt, Left = 10, Top = 10, Width = 360, Height = 36 };
+                TextBox textBox = new TextBox() { Text = defaultText, Left = 10, Top = 50, Width = 360 };
+                Button okButton = new Button() { Text = "تأیید", Left = 214, Top = 80, Width = 75, DialogResult = DialogResult.OK };
+                Button cancelButton = new Button() { Text = "انصراف", Left = 295, Top = 80, Width = 75, DialogResult = DialogResult.Cancel, Visible = enableCancel };
+                form.Text = title;
+                form.RightToLeft = RightToLeft.Yes;
+                form.FormBorderStyle = FormBorderStyle.FixedDialog;
+                form.StartPosition = FormStartPosition.CenterScreen;
+                form.MinimizeBox = false;
+                form.MaximizeBox = false;
+                form.TopMost = true;
+                form.ClientSize = new System.Drawing.Size(380, 115);
+                form.Controls.AddRange(new Control[] { label, textBox, okButton, cancelButton });
+                form.AcceptButton = okButton;
+                if (enableCancel)
+                    form.CancelButton = cancelButton;
+                DialogResult returnCode = form.ShowDialog();
+                return new InputBoxResult() { ReturnCode = returnCode, Text = textBox.Text };
+            }
         }
 
+        /// <summary>
+        /// Asks a Persian (solar hijri) date as text yyyy/MM/dd; the caller parses it.
+        /// </summary>
         public static InputBoxResult ShowGetDate(string prompt, string title, string defaultText, bool enableCancel)
         {
-            throw new NotImplementedException("issue 3");
+            return Show(prompt + " (yyyy/MM/dd)", title, defaultText, enableCancel);
         }
     }
 }

@@ -834,7 +834,7 @@ namespace TaltaDex
             launchLibraryPage(validateLibraryLauncherProfile(getItemProfile(sender)), true);
         }
         
-        private void librarySyncToolStripMenuItem_Click(object sender, EventArgs e)
+        public void librarySyncToolStripMenuItem_Click(object sender, EventArgs e)
         {
             LauncherProfile lp = validateLibraryLauncherProfile(getItemProfile(sender));
             foreach (Form frm in Application.OpenForms)
@@ -1004,7 +1004,9 @@ namespace TaltaDex
         /// </summary>
         private ToolStripMenuItem cloneItem(ToolStripMenuItem item, int profileId)
         {
-            object key = typeof(ToolStripItem).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            // Mono's Windows Forms names the same key ClickEvent.
+            object key = (typeof(ToolStripItem).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic)
+                ?? typeof(ToolStripItem).GetField("ClickEvent", BindingFlags.Static | BindingFlags.NonPublic)).GetValue(null);
             EventHandlerList events = (EventHandlerList)item.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
                     
             // The clone's name is the part before the first underscore plus "_" and the profile
