@@ -159,7 +159,8 @@ namespace TaltaDex
         {
             if (header != null)
             {
-                bWriter.Write(header + EOL);
+                // The header goes as plain bytes: BinaryWriter.Write(string) would put a length before it.
+                bWriter.Write(Encoding.UTF8.GetBytes(header + EOL));
                 if (flush) bWriter.Flush();
             }
         }
