@@ -12,6 +12,8 @@ namespace Stubs
             {
                 case "site":
                     return Site.Run(args);
+                case "webserver":
+                    return WebServer.Run(args);
                 case "pos":
                     return Pos.Run(args);
                 case "device":
