@@ -1,7 +1,7 @@
 // Stand-in for the school site's buffet.bsi, food.fsi and library.lsi endpoints (see Site.cs).
 // Each keeps its data in <dataDir>/<buffet|food|library>.json: {"password": ..., "<list>": [...]}.
 // action=syncInfo with the right password returns the list (kiosks, organizations, pools) as a
-// table; a wrong password gets the site's error.
+// table; a wrong password gets the site's error (with result=ERROR, which ServiceInterface needs).
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Net;
@@ -24,9 +24,9 @@ namespace Stubs
             string[] service = services[ctx.Request.Url.AbsolutePath.Substring(ctx.Request.Url.AbsolutePath.LastIndexOf('/') + 1).ToLower()];
             JObject data = Load(service[0], new JObject());
             if (data["password"] == null || (string)data["password"] != form["password"])
-                return "error=رمز عبور ارتباط با سرور نادرست است";
+                return "result=ERROR&error=رمز عبور ارتباط با سرور نادرست است";
             if (form["action"] != "syncInfo")
-                return "error=unknown action " + form["action"];
+                return "result=ERROR&error=unknown action " + form["action"];
             return Ok(service[1], Table(data[service[1]] ?? new JArray()));
         }
     }
