@@ -25,6 +25,7 @@ namespace Stubs
         static Site()
         {
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
+            endpoints["device.adi"] = Device; endpoints["image.gdnld"] = Image;
         }
 
         public static int Run(string[] args)
@@ -62,7 +63,11 @@ namespace Stubs
             if (form["checkAddress"] == "1")
                 Reply(ctx, 200, "School-Name: " + (string)Load("school", new JObject())["name"]);
             else if (endpoints.ContainsKey(name))
-                Reply(ctx, 200, endpoints[name](ctx, form));
+            {
+                string body = endpoints[name](ctx, form);
+                if (body != null)   // null: the endpoint has written its own reply
+                    Reply(ctx, 200, body);
+            }
             else
                 Reply(ctx, 404, "error=not found");
         }
