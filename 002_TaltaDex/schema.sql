@@ -1,3 +1,12 @@
+-- Answer sheets read by OMR (OMRSystemInterface): id is a hash of the sheet's marks, so the same
+-- sheet stored again is found as repeated, and isSent is 1 once the school site has them.
+CREATE TABLE IF NOT EXISTS `homrs_answerSheet` (
+  `id` VARCHAR(40) NOT NULL PRIMARY KEY,
+  `fileName` VARCHAR(255),
+  `sheetIds` TEXT,
+  `marks` TEXT,
+  `isSent` INT NOT NULL DEFAULT 0
+);
 -- Attendance (AttendanceSystemInterface, VirtualAttendanceDevice)
 CREATE TABLE IF NOT EXISTS `hsas_device` (
   `id` VARCHAR(64) NOT NULL PRIMARY KEY,

@@ -25,7 +25,10 @@ namespace Stubs
         static Site()
         {
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
-            endpoints["device.adi"] = Device; endpoints["image.gdnld"] = Image;
+            endpoints["dana.dsi"] = Dana;
+            endpoints["omr.osi"] = Omr;
+            endpoints["device.adi"] = Device;
+            endpoints["image.gdnld"] = Image;
         }
 
         public static int Run(string[] args)
