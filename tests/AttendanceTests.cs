@@ -23,6 +23,10 @@ namespace Tests
 
         public AttendanceSite()
         {
+            Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi").SetValue("appHomepageURL" + lp.index, lp.url);
+            Registry.CurrentUser.CreateSubKey(AttendanceSystemInterface.getRegistryKeyPath(lp)).SetValue("numDevices", 1, RegistryValueKind.DWord);
+            DBInterface.initialize(lp);
+            AttendanceSystemInterface.initialize(lp);
             string bin = Path.GetDirectoryName(typeof(AttendanceSite).Assembly.Location);
             string sample = Path.Combine(bin, "..", "..", "stubs", "data", "site");
             Directory.CreateDirectory(Path.Combine(dataDir, "images"));
@@ -32,11 +36,6 @@ namespace Tests
             site.BeginOutputReadLine();
             for (int i = 0; i < 100; i++)
                 try { new TcpClient("127.0.0.1", 9401).Close(); break; } catch { Thread.Sleep(100); }
-
-            Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi").SetValue("appHomepageURL" + lp.index, lp.url);
-            Registry.CurrentUser.CreateSubKey(AttendanceSystemInterface.getRegistryKeyPath(lp)).SetValue("numDevices", 1, RegistryValueKind.DWord);
-            DBInterface.initialize(lp);
-            AttendanceSystemInterface.initialize(lp);
         }
 
         public void Dispose()
@@ -168,6 +167,8 @@ namespace Tests
             Assert.Equal(new[] { "11", "12" }, DBInterface.selectTableContents(lp, "hsms_class", "id").Select(r => r["id"].ToString()).OrderBy(x => x));
             Assert.Equal(new[] { "14001", "14002" }, DBInterface.selectTableContents(lp, "hsms_student", "stdno").Select(r => r["stdno"].ToString()).OrderBy(x => x));
             Assert.Equal(2, DBInterface.selectTableContents(lp, "hsas_userMap", "userId").Length);
+            // 14001 has a photo ticket on the site (images/14001.png), 14002 none
+            Assert.Equal(new[] { true, false }, DBInterface.selectTableContents(lp, "hsms_student", "stdno, photo").OrderBy(r => r["stdno"]).Select(r => r["photo"] is byte[]));
         }
     }
 }
