@@ -25,6 +25,7 @@ namespace Stubs
         static Site()
         {
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
+            endpoints["worksheet.cwi"] = Worksheet;
         }
 
         public static int Run(string[] args)
