@@ -1,3 +1,15 @@
+-- Answer sheets read by OMR (OMRSystemInterface): id is a hash of the sheet's marks, so the same
+-- sheet stored again is found as repeated, and isSent is 1 once the school site has them.
+CREATE TABLE IF NOT EXISTS `homrs_answerSheet` (
+  `id` VARCHAR(40) NOT NULL PRIMARY KEY,
+  `fileName` VARCHAR(255),
+  `sheetIds` TEXT,
+  `marks` TEXT,
+  `isSent` INT NOT NULL DEFAULT 0
+);
+-- Class worksheets (ClassWorksheetInterface): the site's classes, students, teachers and courses
+-- brought by the sync, and hsms_worksheet, the records that the local pages keep, one per student
+-- and class hour, sent to the site by recordDatetime.
 CREATE TABLE IF NOT EXISTS hsms_class (id INT PRIMARY KEY, name VARCHAR(100));
 CREATE TABLE IF NOT EXISTS hsms_student (stdno VARCHAR(20) PRIMARY KEY, firstName VARCHAR(100), lastName VARCHAR(100), fatherName VARCHAR(100), nationalCode VARCHAR(20), classId INT, photo MEDIUMBLOB);
 CREATE TABLE IF NOT EXISTS hsms_teacher (id INT PRIMARY KEY, firstName VARCHAR(100), lastName VARCHAR(100), nationalCode VARCHAR(20));

@@ -25,6 +25,8 @@ namespace Stubs
         static Site()
         {
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
+            endpoints["dana.dsi"] = Dana;
+            endpoints["omr.osi"] = Omr;
             endpoints["worksheet.cwi"] = Worksheet;
         }
 
