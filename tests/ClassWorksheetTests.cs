@@ -19,6 +19,8 @@ namespace Tests
 
         public ClassWorksheetSite()
         {
+            DBInterface.initialize(lp);
+            ClassWorksheetInterface.initialize(lp);
             Directory.CreateDirectory(dataDir);
             File.WriteAllText(Path.Combine(dataDir, "worksheet.json"), @"{""interfacePassword"": ""secret"",
                 ""classes"": [{""id"": 101, ""name"": ""A""}, {""id"": 102, ""name"": ""B""}],
@@ -26,15 +28,14 @@ namespace Tests
                 ""teachers"": [{""id"": 1, ""firstName"": ""Maryam"", ""lastName"": ""S"", ""nationalCode"": ""2""}],
                 ""courses"": [{""id"": 11, ""name"": ""Math"", ""classId"": 101, ""teacherId"": 1}]}");
             string bin = Path.GetDirectoryName(typeof(ClassWorksheetSite).Assembly.Location);
-            site = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "Stubs.exe") + "\" site 9610 \"" + dataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            site = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "Stubs.exe") + "\" site 9610 \"" + dataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             site.OutputDataReceived += (s, e) => { };
+            site.ErrorDataReceived += (s, e) => { };
             site.BeginOutputReadLine();
+            site.BeginErrorReadLine();
             for (int i = 0; i < 100; i++)
                 try { using (new TcpClient("127.0.0.1", 9610)) break; }
                 catch { Thread.Sleep(100); }
-
-            DBInterface.initialize(lp);
-            ClassWorksheetInterface.initialize(lp);
         }
 
         public void Dispose()
