@@ -45,6 +45,7 @@ namespace Tests
             site.Kill();
             site.WaitForExit();
             Directory.Delete(dataDir, true);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Selvotor\Hamkelasi\HSMS" + lp.index, false);
         }
     }
 
