@@ -7,7 +7,15 @@ CREATE TABLE IF NOT EXISTS `homrs_answerSheet` (
   `marks` TEXT,
   `isSent` INT NOT NULL DEFAULT 0
 );
--- Attendance (AttendanceSystemInterface, VirtualAttendanceDevice)
+-- Class worksheets (ClassWorksheetInterface): the site's classes, students, teachers and courses
+-- brought by the sync, and hsms_worksheet, the records that the local pages keep, one per student
+-- and class hour, sent to the site by recordDatetime.
+CREATE TABLE IF NOT EXISTS hsms_class (id INT PRIMARY KEY, name VARCHAR(100));
+CREATE TABLE IF NOT EXISTS hsms_student (stdno VARCHAR(20) PRIMARY KEY, firstName VARCHAR(100), lastName VARCHAR(100), fatherName VARCHAR(100), nationalCode VARCHAR(20), classId INT, photo MEDIUMBLOB);
+CREATE TABLE IF NOT EXISTS hsms_teacher (id INT PRIMARY KEY, firstName VARCHAR(100), lastName VARCHAR(100), nationalCode VARCHAR(20));
+CREATE TABLE IF NOT EXISTS hsms_course (id INT PRIMARY KEY, name VARCHAR(100), classId INT, teacherId INT);
+CREATE TABLE IF NOT EXISTS hsms_worksheet (classId INT, courseId INT, teacherId INT, stdno VARCHAR(20), classHour INT, status VARCHAR(20), description VARCHAR(255), recordDatetime DATETIME);
+-- Attendance (AttendanceSystemInterface, VirtualAttendanceDevice); it also uses hsms_class and hsms_student above
 CREATE TABLE IF NOT EXISTS `hsas_device` (
   `id` VARCHAR(64) NOT NULL PRIMARY KEY,
   `username` VARCHAR(64) NOT NULL,
@@ -25,17 +33,4 @@ CREATE TABLE IF NOT EXISTS `hsas_userMap` (
   `userId` VARCHAR(32) NOT NULL PRIMARY KEY,
   `username` VARCHAR(64) NULL,
   `stdno` VARCHAR(32) NULL
-);
-CREATE TABLE IF NOT EXISTS `hsms_class` (
-  `id` INT NOT NULL PRIMARY KEY,
-  `name` VARCHAR(255) NOT NULL
-);
-CREATE TABLE IF NOT EXISTS `hsms_student` (
-  `stdno` VARCHAR(32) NOT NULL PRIMARY KEY,
-  `firstName` VARCHAR(100) NULL,
-  `lastName` VARCHAR(100) NULL,
-  `fatherName` VARCHAR(100) NULL,
-  `nationalCode` VARCHAR(20) NULL,
-  `classId` INT NULL,
-  `photo` MEDIUMBLOB NULL
 );

@@ -27,6 +27,7 @@ namespace Stubs
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
             endpoints["dana.dsi"] = Dana;
             endpoints["omr.osi"] = Omr;
+            endpoints["worksheet.cwi"] = Worksheet;
             endpoints["device.adi"] = Device;
             endpoints["image.gdnld"] = Image;
         }
