@@ -42,6 +42,9 @@ namespace Tests
         {
             site.Kill();
             Directory.Delete(dataDir, true);
+            Registry.CurrentUser.DeleteSubKeyTree(AttendanceSystemInterface.getRegistryKeyPath(lp), false);
+            using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"Software\Selvotor\Hamkelasi", true))
+                rk.DeleteValue("appHomepageURL" + lp.index, false);
         }
     }
 
