@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
 
-// the tests (tests/AttendanceTests.cs) drive the attendance code, which is internal
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
-
 namespace TaltaDex
 {
     /// <summary>
