@@ -27,6 +27,9 @@ namespace Stubs
             // One line per endpoint; each lives in its own file (SiteDevice.cs, ...).
             endpoints["dana.dsi"] = Dana;
             endpoints["omr.osi"] = Omr;
+            endpoints["worksheet.cwi"] = Worksheet;
+            endpoints["device.adi"] = Device;
+            endpoints["image.gdnld"] = Image;
             endpoints["buffet.bsi"] = endpoints["food.fsi"] = endpoints["library.lsi"] = Services;
         }
 
@@ -65,7 +68,11 @@ namespace Stubs
             if (form["checkAddress"] == "1")
                 Reply(ctx, 200, "School-Name: " + (string)Load("school", new JObject())["name"]);
             else if (endpoints.ContainsKey(name))
-                Reply(ctx, 200, endpoints[name](ctx, form));
+            {
+                string body = endpoints[name](ctx, form);
+                if (body != null)   // null: the endpoint has written its own reply
+                    Reply(ctx, 200, body);
+            }
             else
                 Reply(ctx, 404, "error=not found");
         }
