@@ -1,7 +1,7 @@
 // Stand-in for the school web site (LauncherProfile.url) that TaltaDex posts to: a server that
 // can't be had here. `Stubs.exe site <port> <dataDir>` listens on http://127.0.0.1:<port>/ and
 // keeps its tables as JSON files in dataDir (school.json holds {"name": ...}). Each endpoint
-// computes its reply from what it holds and receives: `k=v&k=v` with result=OK or error=<text>.
+// computes its reply from what it holds and receives: `k=v&k=v` with result=OK, or result=ERROR and error=<text>.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -51,7 +51,7 @@ namespace Stubs
                 catch (Exception ex)
                 {
                     Console.Error.WriteLine("site: " + ex);
-                    try { Reply(ctx, 500, "error=" + ex.Message); } catch { }
+                    try { Reply(ctx, 500, "result=ERROR&error=" + ex.Message); } catch { }
                 }
             }
         }
@@ -74,7 +74,7 @@ namespace Stubs
                     Reply(ctx, 200, body);
             }
             else
-                Reply(ctx, 404, "error=not found");
+                Reply(ctx, 404, "result=ERROR&error=not found");
         }
 
         static void Reply(HttpListenerContext ctx, int status, string body)

@@ -17,13 +17,13 @@ namespace Stubs
         {
             JObject dana = Load("dana", new JObject());
             if (form["password"] != (string)dana["password"])
-                return "error=رمز دسترسی به سرور نادرست است";
+                return "result=ERROR&error=رمز دسترسی به سرور نادرست است";
             JArray years = (JArray)dana["eduYears"] ?? new JArray();
             if (form["action"] == "fetchSettings")
                 return Ok("eduYears", Table(years), "wTemplates",
                     Table(new JArray(((JArray)dana["wTemplates"] ?? new JArray()).Where(t => (string)t["period"] == form["period"]))));
             if (!years.Any(y => (string)y["id"] == form["eduYearId"]))
-                return "error=سال تحصیلی نامعتبر است";
+                return "result=ERROR&error=سال تحصیلی نامعتبر است";
             if (form["action"] == "submitInfo")
             {
                 JObject info = Load("danaInfo", new JObject());
@@ -48,7 +48,7 @@ namespace Stubs
                 Save("danaGrades", all);
                 return Ok("grades", grades.Count.ToString());
             }
-            return "error=unknown action";
+            return "result=ERROR&error=unknown action";
         }
 
         /// <summary>Adds rows to stored, each replacing the stored row with the same keys.</summary>

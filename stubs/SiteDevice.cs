@@ -20,7 +20,7 @@ namespace Stubs
             {
                 string err = CheckDevice(form, "");
                 if (err != null)
-                    return "error=" + err;
+                    return "result=ERROR&error=" + err;
                 return form["action"] == "syncInfo" ? SyncInfo(form) : Ok();
             }
 
@@ -35,7 +35,7 @@ namespace Stubs
                     continue;
                 string err = CheckDevice(form, index);
                 if (err != null)
-                    return "error=" + err;
+                    return "result=ERROR&error=" + err;
                 devices++;
                 string deviceId = form["deviceId" + index];
                 if (form["replaceTodayInfo"] == "1" && form["clientDatetime"] != null)
@@ -53,7 +53,7 @@ namespace Stubs
                 }
             }
             if (devices == 0)
-                return "error=اطلاعات ترددی دریافت نشد";
+                return "result=ERROR&error=اطلاعات ترددی دریافت نشد";
             Save("punches", punches);
             return Ok("insertedRows", inserted + "");
         }
@@ -86,7 +86,7 @@ namespace Stubs
         {
             string path = Path.Combine(dataDir, "images", Path.GetFileName(form["ticketId"] ?? ""));
             if (!File.Exists(path))
-                return "error=تصویر یافت نشد";
+                return "result=ERROR&error=تصویر یافت نشد";
             byte[] bytes = File.ReadAllBytes(path);
             ctx.Response.ContentType = "image/" + Path.GetExtension(path).TrimStart('.');
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);

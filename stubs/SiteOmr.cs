@@ -13,9 +13,9 @@ namespace Stubs
         {
             JObject omr = Load("omr", new JObject());
             if (form["password"] != (string)omr["password"])
-                return "error=invalid password";
+                return "result=ERROR&error=invalid password";
             if (form["action"] != "sendInfo")
-                return "error=unknown action";
+                return "result=ERROR&error=unknown action";
             JObject sheets = (JObject)omr["answerSheets"] ?? new JObject();
             int count = 0;
             foreach (JObject sheet in ParseTable(form["answerSheets"]))

@@ -1,7 +1,7 @@
 // Stand-in for the school site's buffet.bsi, food.fsi and library.lsi endpoints (see Site.cs).
 // Each keeps its data in <dataDir>/<buffet|food|library>.json: {"password": ..., "<list>": [...]}.
 // action=syncInfo with the right password returns the list (kiosks, organizations, pools) as a
-// table; a wrong password gets the site's error (with result=ERROR, which ServiceInterface needs).
+// table; a wrong password gets the site's error.
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Net;

@@ -15,7 +15,7 @@ namespace Stubs
         {
             JObject site = Load("worksheet", new JObject());
             if (form["password"] == null || form["password"] != (string)site["interfacePassword"])
-                return "error=رمز عبور ارتباط با سامانه دفاتر کلاسی نادرست است";
+                return "result=ERROR&error=رمز عبور ارتباط با سامانه دفاتر کلاسی نادرست است";
             switch (form["action"])
             {
                 case "syncInfo":
@@ -34,7 +34,7 @@ namespace Stubs
                     Save("worksheetRecords", stored);
                     return Ok("insertedRows", received.Count.ToString());
                 default:
-                    return "error=unknown action";
+                    return "result=ERROR&error=unknown action";
             }
         }
     }
