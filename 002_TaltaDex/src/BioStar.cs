@@ -1,35 +1,12 @@
-using System;
-using System.Collections.Generic;
-
 namespace TaltaDex
 {
     /// <summary>
-    /// BioStar time clock, reached through the shared line protocol of DeviceConnection; when it can't
-    /// connect, readLog returns null.
+    /// BioStar time clock, reached through the shared line protocol of DeviceConnection.
     /// </summary>
-    internal class BioStar : AttendanceDeviceInterface
+    internal class BioStar : DeviceConnection
     {
-        private readonly DeviceConnection dc;
-
-        public BioStar(string ip, int port, bool connect)
+        public BioStar(string ip, int port, bool connect) : base(ip, port, connect)
         {
-            dc = new DeviceConnection(this);
-            if (connect) this.connect(ip, port);
-        }
-
-        public override System.Collections.ArrayList readLog(int numLog, DateTime? from = null, DateTime? to = null)
-        {
-            return dc.readLog(from, to);
-        }
-
-        public override bool connect(string IP, int port, bool throwExceptionOnFailure = false, bool addListeners = false)
-        {
-            return dc.connect(IP, port, throwExceptionOnFailure, addListeners);
-        }
-
-        public override void disconnect()
-        {
-            dc.disconnect();
         }
     }
 }

@@ -14,25 +14,29 @@ namespace TaltaDex
     /// the device greets with "READY"; "LOG from to" (yyyyMMddHHmmss, "-" for open) is answered with
     /// one record a line, "yyyy-MM-dd HH:mm:ss enrollNo inout verify" ("-" for no verify method),
     /// then "END"; "LISTEN" is answered with "OK" and then each new record as it is punched.
+    /// When a driver can't connect, readLog returns null.
     /// </summary>
-    internal class DeviceConnection
+    internal abstract class DeviceConnection : AttendanceDeviceInterface
     {
         private const string TIME_FORMAT = "yyyyMMddHHmmss";
-        private readonly AttendanceDeviceInterface device;
         private string ip;
         private int port;
         private bool isConnected, isListening, isClosing;
         private TcpClient listenClient;
 
-        public DeviceConnection(AttendanceDeviceInterface device)
+        /// <summary>
+        /// A listening driver that can't connect throws: AttendanceDeviceListener retries on that.
+        /// </summary>
+        protected DeviceConnection(string ip, int port, bool connect, bool addListeners = false, AttendanceDeviceListener listener = null)
         {
-            this.device = device;
+            setAttendanceDeviceListener(listener);
+            if (connect) this.connect(ip, port, addListeners, addListeners);
         }
 
         /// <summary>
         /// Listeners once added stay on the driver, so a later connect (a reconnect) listens again.
         /// </summary>
-        public bool connect(string IP, int port, bool throwExceptionOnFailure, bool addListeners)
+        public override bool connect(string IP, int port, bool throwExceptionOnFailure = false, bool addListeners = false)
         {
             ip = IP;
             this.port = port;
@@ -65,11 +69,11 @@ namespace TaltaDex
                 return false;
             }
             if (isListening)
-                device.onDeviceConnected();
+                onDeviceConnected();
             return true;
         }
 
-        public void disconnect()
+        public override void disconnect()
         {
             isClosing = true;
             isConnected = false;
@@ -82,7 +86,7 @@ namespace TaltaDex
         /// Rows of { epochSeconds, enrollNo, inout, verifyOrNull } punched between from and to; the
         /// device's clock time is counted as seconds since 1970. Null when the device is not connected.
         /// </summary>
-        public ArrayList readLog(DateTime? from, DateTime? to)
+        public override ArrayList readLog(int numLog, DateTime? from = null, DateTime? to = null)
         {
             if (!isConnected)
                 return null;
@@ -138,14 +142,14 @@ namespace TaltaDex
                 while ((line = reader.ReadLine()) != null)
                 {
                     object[] rec = parseRecord(line);
-                    device.onNewAttendanceRecord(rec[1].ToString(), (long)rec[0], rec[2].ToString(), (string)rec[3]);
+                    onNewAttendanceRecord(rec[1].ToString(), (long)rec[0], rec[2].ToString(), (string)rec[3]);
                 }
             }
             catch { }
             if (!isClosing && listenClient == client)
             {
                 isConnected = false;
-                device.onDeviceDisconnected();
+                onDeviceDisconnected();
             }
         }
 

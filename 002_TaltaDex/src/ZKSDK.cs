@@ -1,37 +1,12 @@
-using System;
-using System.Collections.Generic;
-
 namespace TaltaDex
 {
     /// <summary>
-    /// ZKSDK time clock, reached through the shared line protocol of DeviceConnection; when it can't
-    /// connect, readLog returns null.
+    /// ZKEM (ZK SDK) time clock, reached through the shared line protocol of DeviceConnection.
     /// </summary>
-    internal class ZKSDK : AttendanceDeviceInterface
+    internal class ZKSDK : DeviceConnection
     {
-        private readonly DeviceConnection dc;
-
-        public ZKSDK(string ip, int port, bool connect, bool addListeners, Newtonsoft.Json.Linq.JObject config, AttendanceDeviceListener listener)
+        public ZKSDK(string ip, int port, bool connect, bool addListeners, Newtonsoft.Json.Linq.JObject config, AttendanceDeviceListener listener) : base(ip, port, connect, addListeners, listener)
         {
-            dc = new DeviceConnection(this);
-            setAttendanceDeviceListener(listener);
-            // A listening driver that can't connect throws: AttendanceDeviceListener retries on that.
-            if (connect) this.connect(ip, port, addListeners, addListeners);
-        }
-
-        public override System.Collections.ArrayList readLog(int numLog, DateTime? from = null, DateTime? to = null)
-        {
-            return dc.readLog(from, to);
-        }
-
-        public override bool connect(string IP, int port, bool throwExceptionOnFailure = false, bool addListeners = false)
-        {
-            return dc.connect(IP, port, throwExceptionOnFailure, addListeners);
-        }
-
-        public override void disconnect()
-        {
-            dc.disconnect();
         }
     }
 }
