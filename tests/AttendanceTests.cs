@@ -15,33 +15,21 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The site stand-in (`Stubs.exe site`) on 127.0.0.1:9401 with a copy of stubs/data/site.</summary>
-    public class AttendanceSite : IDisposable
+    public class AttendanceSite : SiteStandIn
     {
-        public readonly string dataDir = Path.Combine(Path.GetTempPath(), "taltadex-attendance-site-" + Process.GetCurrentProcess().Id);
         public readonly LauncherProfile lp = new LauncherProfile(940, "940", "attendance-test", "http://127.0.0.1:9401");
-        private readonly Process site;
 
-        public AttendanceSite()
+        public AttendanceSite() : base(9401)
         {
             Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi").SetValue("appHomepageURL" + lp.index, lp.url);
             Registry.CurrentUser.CreateSubKey(AttendanceSystemInterface.getRegistryKeyPath(lp)).SetValue("numDevices", 1, RegistryValueKind.DWord);
             DBInterface.initialize(lp);
             AttendanceSystemInterface.initialize(lp);
-            string bin = Path.GetDirectoryName(typeof(AttendanceSite).Assembly.Location);
-            string sample = Path.Combine(bin, "..", "..", "stubs", "data", "site");
-            Directory.CreateDirectory(Path.Combine(dataDir, "images"));
-            foreach (string f in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
-                File.Copy(f, Path.Combine(dataDir, f.Substring(sample.Length + 1)), true);
-            site = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "Stubs.exe") + "\" site 9401 \"" + dataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            site.BeginOutputReadLine();
-            for (int i = 0; i < 100; i++)
-                try { new TcpClient("127.0.0.1", 9401).Close(); break; } catch { Thread.Sleep(100); }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            site.Kill();
-            Directory.Delete(dataDir, true);
+            base.Dispose();
             Registry.CurrentUser.DeleteSubKeyTree(AttendanceSystemInterface.getRegistryKeyPath(lp), false);
             using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"Software\Selvotor\Hamkelasi", true))
                 rk.DeleteValue("appHomepageURL" + lp.index, false);

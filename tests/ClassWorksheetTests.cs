@@ -11,40 +11,26 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The site stand-in on 127.0.0.1:9610 with its own data folder, and a profile pointing at it.</summary>
-    public class ClassWorksheetSite : IDisposable
+    public class ClassWorksheetSite : SiteStandIn
     {
         public readonly LauncherProfile lp = new LauncherProfile(9600, "96", "cwi-test", "http://127.0.0.1:9610");
-        public readonly string dataDir = Path.Combine(Path.GetTempPath(), "cwi-site-" + Guid.NewGuid().ToString("N"));
-        private readonly Process site;
 
-        public ClassWorksheetSite()
+        public ClassWorksheetSite() : base(9610)
         {
             DBInterface.initialize(lp);
             ClassWorksheetInterface.initialize(lp);
-            Directory.CreateDirectory(dataDir);
             File.WriteAllText(Path.Combine(dataDir, "worksheet.json"), @"{""interfacePassword"": ""secret"",
                 ""classes"": [{""id"": 101, ""name"": ""A""}, {""id"": 102, ""name"": ""B""}],
                 ""students"": [{""stdno"": ""1001"", ""firstName"": ""Ali"", ""lastName"": ""R"", ""fatherName"": ""H"", ""nationalCode"": ""1"", ""classId"": 101}],
                 ""teachers"": [{""id"": 1, ""firstName"": ""Maryam"", ""lastName"": ""S"", ""nationalCode"": ""2""}],
                 ""courses"": [{""id"": 11, ""name"": ""Math"", ""classId"": 101, ""teacherId"": 1}]}");
-            string bin = Path.GetDirectoryName(typeof(ClassWorksheetSite).Assembly.Location);
-            site = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "Stubs.exe") + "\" site 9610 \"" + dataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            site.OutputDataReceived += (s, e) => { };
-            site.ErrorDataReceived += (s, e) => { };
-            site.BeginOutputReadLine();
-            site.BeginErrorReadLine();
-            for (int i = 0; i < 100; i++)
-                try { using (new TcpClient("127.0.0.1", 9610)) break; }
-                catch { Thread.Sleep(100); }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             ClassWorksheetInterface.stopSendInfoTimeThread(lp, -1);
             ClassWorksheetInterface.stopSendFirstClassInfoTimeThread(lp);
-            site.Kill();
-            site.WaitForExit();
-            Directory.Delete(dataDir, true);
+            base.Dispose();
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Selvotor\Hamkelasi\HSMS" + lp.index, false);
         }
     }

@@ -11,31 +11,17 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The site stand-in on 127.0.0.1:9901 with a copy of stubs/data/site/dana.json.</summary>
-    public class DanaSite : IDisposable
+    public class DanaSite : SiteStandIn
     {
-        public readonly string dataDir = Path.Combine(Path.GetTempPath(), "dana-site-" + Guid.NewGuid().ToString("N"));
         public readonly LauncherProfile lp = new LauncherProfile(9, "9", "dana", "http://127.0.0.1:9901/");
-        readonly Process site;
 
-        public DanaSite()
+        public DanaSite() : base(9901)
         {
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            Directory.CreateDirectory(dataDir);
-            File.Copy(Path.Combine(bin, "..", "..", "stubs", "data", "site", "dana.json"), Path.Combine(dataDir, "dana.json"));
-            site = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "Stubs.exe") + "\" site 9901 \"" + dataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            for (int i = 0; i < 100; i++)
-                try { new TcpClient("127.0.0.1", 9901).Close(); break; } catch { Thread.Sleep(100); }
         }
 
         public JObject stored(string table)
         {
             return JObject.Parse(File.ReadAllText(Path.Combine(dataDir, table + ".json")));
-        }
-
-        public void Dispose()
-        {
-            site.Kill();
-            Directory.Delete(dataDir, true);
         }
     }
 

@@ -78,10 +78,8 @@ namespace Tests
         [Fact]
         public void StoredTwiceIsRepetitiveAndSendMarksSent()
         {
-            Process site = Process.Start(new ProcessStartInfo("mono", string.Join(" ", Path.Combine(bin, "Stubs.exe"), "site", "9801", dir)) { UseShellExecute = false });
-            try
+            using (var site = new SiteStandIn(9801))
             {
-                File.WriteAllText(Path.Combine(dir, "omr.json"), "{\"password\": \"omr\"}");
                 LauncherProfile lp = Profile(9801);
                 Assert.NotEqual("omr", OMRSystemInterface.getRegistryKey(lp, false).GetValue("interfacePassword"));
                 MelviviaAnswerSheet sheet = OMRSystemInterface.parseAnswerSheet(Sheet("store", new[] { 9, 9 }), Q60, false);
@@ -90,23 +88,12 @@ namespace Tests
                 Assert.False(repetitive);
                 OMRSystemInterface.storeAnswerSheet(lp, sheet, out repetitive, "b.jpg");
                 Assert.True(repetitive);
-                for (int i = 0; i < 50 && !Listening(9801); i++)
-                    Thread.Sleep(100);
                 OMRSystemInterface.sendInfoToServer(lp);
                 for (int i = 0; i < 100 && Convert.ToInt32(DBInterface.selectTableContents(lp, "homrs_answerSheet", "isSent")[0]["isSent"]) == 0; i++)
                     Thread.Sleep(100);
                 Assert.Equal(1, Convert.ToInt32(DBInterface.selectTableContents(lp, "homrs_answerSheet", "isSent")[0]["isSent"]));
-                Assert.Single(((JObject)JObject.Parse(File.ReadAllText(Path.Combine(dir, "omr.json")))["answerSheets"]).Properties());
+                Assert.Single(((JObject)JObject.Parse(File.ReadAllText(Path.Combine(site.dataDir, "omr.json")))["answerSheets"]).Properties());
             }
-            finally
-            {
-                site.Kill();
-            }
-        }
-
-        static bool Listening(int port)
-        {
-            try { using (new TcpClient("127.0.0.1", port)) return true; } catch { return false; }
         }
 
         [Fact]

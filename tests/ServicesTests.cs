@@ -11,15 +11,12 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The site stand-in on 127.0.0.1:9710 with buffet, food and library data, and a profile pointing at it.</summary>
-    public class ServicesSite : IDisposable
+    public class ServicesSite : SiteStandIn
     {
         public readonly LauncherProfile lp = new LauncherProfile(9700, "97", "services-test", "http://127.0.0.1:9710");
-        public readonly string dataDir = Path.Combine(Path.GetTempPath(), "services-site-" + Guid.NewGuid().ToString("N"));
-        private readonly Process site;
 
-        public ServicesSite()
+        public ServicesSite() : base(9710)
         {
-            Directory.CreateDirectory(dataDir);
             File.WriteAllText(Path.Combine(dataDir, "buffet.json"), @"{""password"": ""1234"", ""kiosks"": [{""id"": 1, ""name"": ""K1""}, {""id"": 2, ""name"": ""K2""}]}");
             File.WriteAllText(Path.Combine(dataDir, "food.json"), @"{""password"": ""1234"", ""organizations"": [{""id"": 5, ""name"": ""O5""}]}");
             File.WriteAllText(Path.Combine(dataDir, "library.json"), @"{""password"": ""1234"", ""pools"": [{""id"": 3, ""name"": ""P3""}, {""id"": 4, ""name"": ""P4""}]}");
@@ -29,23 +26,14 @@ namespace Tests
             BuffetSystemInterface.initialize(lp);
             FoodAutomationSystemInterface.initialize(lp);
             LibrarySystemInterface.initialize(lp);
-            string bin = Path.GetDirectoryName(typeof(ServicesSite).Assembly.Location);
-            site = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "Stubs.exe") + "\" site 9710 \"" + dataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            site.OutputDataReceived += (s, e) => { };
-            site.BeginOutputReadLine();
-            for (int i = 0; i < 100; i++)
-                try { using (new TcpClient("127.0.0.1", 9710)) break; }
-                catch { Thread.Sleep(100); }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             BuffetSystemInterface.stopSyncInfoTimeThread(lp, -1);
             FoodAutomationSystemInterface.stopSyncInfoTimeThread(lp, -1);
             LibrarySystemInterface.stopSyncInfoTimeThread(lp, -1);
-            site.Kill();
-            site.WaitForExit();
-            Directory.Delete(dataDir, true);
+            base.Dispose();
         }
     }
 
