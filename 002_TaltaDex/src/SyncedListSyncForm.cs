@@ -1,35 +1,14 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace TaltaDex
 {
     /// <summary>
-    /// Progress of a SyncedListService sync, run by a BackgroundWorker as soon as the window
-    /// shows; the window closes when the sync ends.
+    /// Runs a SyncedListService sync and shows its progress.
     /// </summary>
-    public class SyncedListSyncForm : Form
+    public class SyncedListSyncForm : SyncProgressForm
     {
-        private ProgressBar progressBar = new ProgressBar { Location = new Point(12, 40), Size = new Size(360, 23) };
-        private BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
-
         public SyncedListSyncForm(LauncherProfile lp, SyncedListService service)
+            : base("همگام سازی " + service.title + " - " + lp.name, "در حال دریافت فهرست " + service.itemTitle + " ها از سرور، لطفا صبر کنید...",
+                worker => service.beginSyncInfoWithServer(lp, worker, true))
         {
-            Text = "همگام سازی " + service.title + " - " + lp.name;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(384, 80);
-            Controls.Add(new Label { Text = "در حال دریافت فهرست " + service.itemTitle + " ها از سرور، لطفا صبر کنید...", Location = new Point(12, 12), Size = new Size(360, 20) });
-            Controls.Add(progressBar);
-
-            worker.DoWork += (s, e) => service.beginSyncInfoWithServer(lp, worker, true);
-            worker.ProgressChanged += (s, e) => progressBar.Value = e.ProgressPercentage;
-            worker.RunWorkerCompleted += (s, e) => Close();
-            Shown += (s, e) => worker.RunWorkerAsync();
         }
     }
 }
