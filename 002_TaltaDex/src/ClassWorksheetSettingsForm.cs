@@ -10,7 +10,7 @@ namespace TaltaDex
     /// The class-worksheet settings of a profile (registry subkey HSMS): the site's interface
     /// password, the daily automatic send and the time of the daily first-class send.
     /// </summary>
-    public class ClassWorksheetSettingsForm : Form
+    public class ClassWorksheetSettingsForm : DialogForm
     {
         private LauncherProfile lp;
         private TextBox interfacePassword = new TextBox { UseSystemPasswordChar = true };
@@ -19,14 +19,9 @@ namespace TaltaDex
         private DateTimePicker firstClassSendInfoTime = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "HH:mm", ShowUpDown = true };
 
         public ClassWorksheetSettingsForm(LauncherProfile lp)
+            : base("تنظیمات دفاتر کلاسی - " + lp.name, 420, 170)
         {
             this.lp = lp;
-            Text = "تنظیمات دفاتر کلاسی - " + lp.name;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(420, 170);
 
             Button save = new Button { Text = "ذخیره", Location = new Point(250, 130) };
             Button cancel = new Button { Text = "انصراف", Location = new Point(90, 130), DialogResult = DialogResult.Cancel };

@@ -13,7 +13,7 @@ namespace TaltaDex
     /// the server when asked. Pages are kept in the profile's OMRScans folder; an unreadable one
     /// gets its .error.log there.
     /// </summary>
-    public class OMRSystemScannerForm : Form
+    public class OMRSystemScannerForm : DialogForm
     {
         private static readonly string[] scanTemplates = {
             "Melvivia_AnswerSheet_Q60A4_A5_FA", "Melvivia_AnswerSheet_Q120A4_A4_FA", "Melvivia_AnswerSheet_Q120A5_A4_FA",
@@ -31,14 +31,9 @@ namespace TaltaDex
         public int scannedSheetCount, processedSheetCount, invalidSheetCount, repetitiveSheetCount;
 
         public OMRSystemScannerForm(LauncherProfile lp)
+            : base("اسکن اوراق - " + lp.name, 420, 230)
         {
             this.lp = lp;
-            Text = "اسکن اوراق - " + lp.name;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(420, 230);
             cbSheetSize.Items.AddRange(new object[] { "A4", "A5" });
             cbAnswerSheetType.Items.AddRange(new object[] { "60 سوال 4 گزینه ای", "120 سوال 4 گزینه ای", "120 سوال 5 گزینه ای", "225 سوال 4 گزینه ای", "225 سوال 5 گزینه ای" });
             cbSheetSize.SelectedIndex = cbAnswerSheetType.SelectedIndex = 0;

@@ -10,7 +10,7 @@ namespace TaltaDex
     /// The HOMRS settings: interface password (kept encrypted), the daily automatic send and
     /// its time, and the scanner command.
     /// </summary>
-    public class OMRSystemSettingsForm : Form
+    public class OMRSystemSettingsForm : DialogForm
     {
         private LauncherProfile lp;
         public TextBox tbInterfacePassword = new TextBox { PasswordChar = '*' };
@@ -19,14 +19,9 @@ namespace TaltaDex
         public TextBox tbScanCommand = new TextBox();
 
         public OMRSystemSettingsForm(LauncherProfile lp)
+            : base("تنظیمات سامانه تصحیح اوراق - " + lp.name, 460, 200)
         {
             this.lp = lp;
-            Text = "تنظیمات سامانه تصحیح اوراق - " + lp.name;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(460, 200);
 
             Button btnSave = new Button { Text = "ذخیره", Location = new Point(250, 160), Size = new Size(100, 28) };
             Button btnCancel = new Button { Text = "انصراف", Location = new Point(130, 160), Size = new Size(100, 28) };

@@ -11,7 +11,7 @@ namespace TaltaDex
     /// The card terminal's address and protocol (POS subkey), with a test purchase of an amount
     /// that the user enters.
     /// </summary>
-    public class POSSettingsForm : Form
+    public class POSSettingsForm : DialogForm
     {
         private LauncherProfile lp;
         private TextBox ip = new TextBox();
@@ -22,14 +22,9 @@ namespace TaltaDex
         private Button save = new Button();
 
         public POSSettingsForm(LauncherProfile lp)
+            : base("تنظیمات کارتخوان - " + lp.name, 320, 190)
         {
             this.lp = lp;
-            Text = "تنظیمات کارتخوان - " + lp.name;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(320, 190);
 
             string[] labels = { "آدرس IP کارتخوان", "پورت", "پروتکل", "مبلغ آزمایشی (ریال)" };
             Control[] fields = { ip, port, protocol, amount };

@@ -10,7 +10,7 @@ namespace TaltaDex
     /// Edits the HSAS values of a profile: the number of devices, each device's type, address and
     /// account on the site, and the automatic send times.
     /// </summary>
-    public class SchoolAttendanceSettingsForm : Form
+    public class SchoolAttendanceSettingsForm : DialogForm
     {
         private LauncherProfile lp;
 
@@ -29,13 +29,9 @@ namespace TaltaDex
         internal TextBox[] autoSendTime = new TextBox[3];
 
         public SchoolAttendanceSettingsForm(LauncherProfile lp)
+            : base("تنظیمات سامانه حضور و غیاب " + lp.name, 780, 380)
         {
             this.lp = lp;
-            Text = "تنظیمات سامانه حضور و غیاب " + lp.name;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            ClientSize = new Size(780, 380);
 
             addLabel(this, "تعداد دستگاه ها", 10);
             numDevices.DropDownStyle = ComboBoxStyle.DropDownList;

@@ -9,19 +9,14 @@ namespace TaltaDex
     /// Progress of a sync with the server, run by a BackgroundWorker as soon as the window shows;
     /// the window closes when the sync ends.
     /// </summary>
-    public class SyncProgressForm : Form
+    public class SyncProgressForm : DialogForm
     {
         private ProgressBar progressBar = new ProgressBar { Location = new Point(12, 40), Size = new Size(360, 23) };
         private BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
 
         protected SyncProgressForm(string title, string message, Action<BackgroundWorker> sync)
+            : base(title, 384, 80)
         {
-            Text = title;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(384, 80);
             Controls.Add(new Label { Text = message, Location = new Point(12, 12), Size = new Size(360, 20) });
             Controls.Add(progressBar);
 

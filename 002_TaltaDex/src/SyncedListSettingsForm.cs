@@ -10,7 +10,7 @@ namespace TaltaDex
     /// The settings of a SyncedListService subsystem for a profile: interfacePassword, the item
     /// chosen from the list that the last sync stored locally, and the daily automatic sync.
     /// </summary>
-    public class SyncedListSettingsForm : Form
+    public class SyncedListSettingsForm : DialogForm
     {
         private LauncherProfile lp;
         private SyncedListService service;
@@ -20,15 +20,10 @@ namespace TaltaDex
         private DateTimePicker autoSyncInfoTime = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "HH:mm", ShowUpDown = true, Location = new Point(120, 80), Width = 100 };
 
         public SyncedListSettingsForm(LauncherProfile lp, SyncedListService service)
+            : base("تنظیمات " + service.title + " - " + lp.name, 440, 190)
         {
             this.lp = lp;
             this.service = service;
-            Text = "تنظیمات " + service.title + " - " + lp.name;
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(440, 190);
 
             Button save = new Button { Text = "ذخیره", Location = new Point(250, 150) };
             Button cancel = new Button { Text = "انصراف", Location = new Point(100, 150), DialogResult = DialogResult.Cancel };
