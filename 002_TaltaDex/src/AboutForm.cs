@@ -21,7 +21,7 @@ namespace TaltaDex
             MinimizeBox = false;
             MaximizeBox = false;
             ClientSize = new System.Drawing.Size(300, 110);
-            Controls.Add(new Label() { Text = "همکلاسی - TaltaDex", Left = 10, Top = 15, Width = 280 });
+            Controls.Add(new Label() { Text = "TaltaDex", Left = 10, Top = 15, Width = 280 });
             Controls.Add(new Label() { Text = "نسخه " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version, Left = 10, Top = 40, Width = 280 });
             Button okButton = new Button() { Text = "تأیید", Left = 112, Top = 72, Width = 75, DialogResult = DialogResult.OK };
             Controls.Add(okButton);

@@ -18,13 +18,13 @@ namespace TaltaDex
         public SplashForm(SplashController spc)
         {
             this.spc = spc;
-            Text = "همکلاسی";
+            Text = "TaltaDex";
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.CenterScreen;
             ShowInTaskbar = false;
             TopMost = true;
             ClientSize = new System.Drawing.Size(400, 90);
-            Controls.Add(new Label() { Text = "همکلاسی", Left = 10, Top = 10, Width = 380, Font = new System.Drawing.Font(Font.FontFamily, 14) , Height = 28 });
+            Controls.Add(new Label() { Text = "TaltaDex", Left = 10, Top = 10, Width = 380, Font = new System.Drawing.Font(Font.FontFamily, 14) , Height = 28 });
             Controls.Add(messageLabel = new Label() { Left = 10, Top = 40, Width = 380 });
             Controls.Add(progressBar = new ProgressBar() { Left = 10, Top = 64, Width = 380, Height = 16 });
             timer = new Timer() { Interval = 100 };
