@@ -23,19 +23,14 @@ namespace TaltaDex
         {
             this.lp = lp;
 
-            Button save = new Button { Text = "ذخیره", Location = new Point(250, 130) };
-            Button cancel = new Button { Text = "انصراف", Location = new Point(90, 130), DialogResult = DialogResult.Cancel };
-            save.Click += save_Click;
-            AcceptButton = save;
-            CancelButton = cancel;
+            addSaveCancelButtons(250, 90, 130, save_Click);
             Controls.AddRange(new Control[] {
                 new Label { Text = "رمز عبور ارتباط با سرور:", Location = new Point(200, 15), AutoSize = true },
                 interfacePassword,
                 autoSendInfo2Server,
                 autoSendInfoTime,
                 new Label { Text = "ارسال اطلاعات ساعت اول در ساعت:", Location = new Point(200, 85), AutoSize = true },
-                firstClassSendInfoTime,
-                save, cancel });
+                firstClassSendInfoTime });
             interfacePassword.SetBounds(20, 12, 170, 24);
             autoSendInfo2Server.Location = new Point(200, 50);
             autoSendInfoTime.SetBounds(100, 47, 90, 24);

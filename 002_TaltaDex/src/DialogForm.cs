@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -17,6 +18,21 @@ namespace TaltaDex
             MaximizeBox = MinimizeBox = false;
             StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new Size(width, height);
+        }
+
+        /// <summary>
+        /// The Save and Cancel buttons on the line y; Enter saves, Esc and Cancel close the window.
+        /// </summary>
+        protected void addSaveCancelButtons(int saveX, int cancelX, int y, EventHandler onSave)
+        {
+            Button save = new Button { Text = "ذخیره", Location = new Point(saveX, y) };
+            Button cancel = new Button { Text = "انصراف", Location = new Point(cancelX, y), DialogResult = DialogResult.Cancel };
+            save.Click += onSave;
+            cancel.Click += (s, e) => Close();
+            AcceptButton = save;
+            CancelButton = cancel;
+            Controls.Add(save);
+            Controls.Add(cancel);
         }
     }
 }

@@ -23,23 +23,18 @@ namespace TaltaDex
         {
             this.lp = lp;
 
-            Button btnSave = new Button { Text = "ذخیره", Location = new Point(250, 160), Size = new Size(100, 28) };
-            Button btnCancel = new Button { Text = "انصراف", Location = new Point(130, 160), Size = new Size(100, 28) };
-            btnSave.Click += (s, e) =>
+            addSaveCancelButtons(250, 130, 160, (s, e) =>
             {
                 saveSettings();
                 Close();
-            };
-            btnCancel.Click += (s, e) => Close();
-            AcceptButton = btnSave;
-            CancelButton = btnCancel;
+            });
             Controls.Add(new Label { Text = "رمز ارتباط با سرور :", Location = new Point(300, 20), AutoSize = true });
             tbInterfacePassword.SetBounds(20, 17, 260, 24);
             chbAutoSendInfo2Server.SetBounds(180, 55, 260, 24);
             dtpAutoSendInfoTime.SetBounds(20, 55, 120, 24);
             Controls.Add(new Label { Text = "فرمان اسکنر :", Location = new Point(300, 100), AutoSize = true });
             tbScanCommand.SetBounds(20, 97, 260, 24);
-            Controls.AddRange(new Control[] { tbInterfacePassword, chbAutoSendInfo2Server, dtpAutoSendInfoTime, tbScanCommand, btnSave, btnCancel });
+            Controls.AddRange(new Control[] { tbInterfacePassword, chbAutoSendInfo2Server, dtpAutoSendInfoTime, tbScanCommand });
 
             RegistryKey rk = OMRSystemInterface.getRegistryKey(lp, false);
             tbInterfacePassword.Text = SymmetricEncryption.decrypt(rk.GetValue("interfacePassword", "").ToString());

@@ -65,18 +65,14 @@ namespace TaltaDex
                 Controls.Add(autoSendTime[i]);
             }
 
-            Button save = new Button { Text = "ذخیره", Location = new Point(690, 345) }, cancel = new Button { Text = "انصراف", Location = new Point(600, 345) };
-            save.Click += (s, e) =>
+            addSaveCancelButtons(690, 600, 345, (s, e) =>
             {
                 string error = saveSettings();
                 if (error != null)
                     MessageBox.Show(error, "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 else
                     Close();
-            };
-            cancel.Click += (s, e) => Close();
-            Controls.Add(save);
-            Controls.Add(cancel);
+            });
 
             loadSettings();
         }

@@ -25,16 +25,12 @@ namespace TaltaDex
             this.lp = lp;
             this.service = service;
 
-            Button save = new Button { Text = "ذخیره", Location = new Point(250, 150) };
-            Button cancel = new Button { Text = "انصراف", Location = new Point(100, 150), DialogResult = DialogResult.Cancel };
-            save.Click += save_Click;
-            AcceptButton = save;
-            CancelButton = cancel;
+            addSaveCancelButtons(250, 100, 150, save_Click);
             Controls.AddRange(new Control[] {
                 new Label { Text = "رمز عبور ارتباط با سرور:", Location = new Point(230, 15), AutoSize = true },
                 interfacePassword,
                 new Label { Text = service.itemTitle + ":", Location = new Point(230, 50), AutoSize = true },
-                selection, autoSyncInfo, autoSyncInfoTime, save, cancel });
+                selection, autoSyncInfo, autoSyncInfoTime });
 
             int selectedId = service.getSelectedId(lp);
             Dictionary<string, object>[] list;
