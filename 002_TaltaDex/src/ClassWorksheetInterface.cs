@@ -67,33 +67,13 @@ namespace TaltaDex
             try
             {
                 if (rk.GetValue("autoSendInfo2Server").Equals(1))
-                    pSendInfoTimer[lp.id] = startDailyTimer(rk, "autoSendInfo", () => sendInfoToServer(lp, false));
-                pSendFirstClassInfoTimer[lp.id] = startDailyTimer(rk, "firstClassSendInfo", () => sendFirstClassInfoToServer(lp, false));
+                    startDailyTimer(pSendInfoTimer, lp, rk, "autoSendInfo", () => sendInfoToServer(lp, false));
+                startDailyTimer(pSendFirstClassInfoTimer, lp, rk, "firstClassSendInfo", () => sendFirstClassInfoToServer(lp, false));
             }
             finally
             {
                 rk.Close();
             }
-        }
-
-        private static Timer startDailyTimer(RegistryKey rk, string name, Action send)
-        {
-            int hour = Convert.ToInt32(rk.GetValue(name + "Hour", -1)), minute = Convert.ToInt32(rk.GetValue(name + "Minute", -1));
-            if (hour < 0 || minute < 0)
-                return null;
-            DateTime n = DateTime.Now;
-            DateTime t = DateTime.Today.AddHours(hour).AddMinutes(minute);
-            if (t < n)
-                t = t.AddDays(1);
-            return new Timer(state => send(), null, t - n, TimeSpan.FromDays(1));
-        }
-
-        private static void stopTimer(Dictionary<int, Timer> timers, LauncherProfile lp)
-        {
-            Timer t;
-            if (timers.TryGetValue(lp.id, out t) && t != null)
-                t.Dispose();
-            timers.Remove(lp.id);
         }
 
         public static void stopSendInfoTimeThread(LauncherProfile lp, int timeout)

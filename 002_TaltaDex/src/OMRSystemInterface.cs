@@ -58,16 +58,7 @@ namespace TaltaDex
             {
                 if (rk == null || !"1".Equals(rk.GetValue("autoSendInfo2Server", 0).ToString()))
                     return;
-                DateTime n = DateTime.Now;
-                DateTime t = n.Date.AddHours(int.Parse(rk.GetValue("autoSendInfoHour").ToString())).AddMinutes(int.Parse(rk.GetValue("autoSendInfoMinute").ToString()));
-                if (t < n)
-                    t = t.AddDays(1);
-                lock (pCurrentSendInfoTimer)
-                {
-                    if (!pCurrentSendInfoTimer.ContainsKey(lp.id) || pCurrentSendInfoTimer[lp.id] == null)
-                        pCurrentSendInfoTimer[lp.id] = new Timer(state => { sendInfoToServer(lp); });
-                    pCurrentSendInfoTimer[lp.id].Change(t - n, TimeSpan.FromDays(1));
-                }
+                startDailyTimer(pCurrentSendInfoTimer, lp, rk, "autoSendInfo", () => sendInfoToServer(lp));
             }
             catch { }
             finally
@@ -83,12 +74,7 @@ namespace TaltaDex
         /// </summary>
         public static void stopSendInfoTimeThread(LauncherProfile lp, int timeout)
         {
-            lock (pCurrentSendInfoTimer)
-                if (pCurrentSendInfoTimer.ContainsKey(lp.id) && pCurrentSendInfoTimer[lp.id] != null)
-                {
-                    pCurrentSendInfoTimer[lp.id].Dispose();
-                    pCurrentSendInfoTimer[lp.id] = null;
-                }
+            stopTimer(pCurrentSendInfoTimer, lp);
         }
 
         /// <summary>

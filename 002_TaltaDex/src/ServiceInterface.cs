@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 
@@ -80,6 +81,35 @@ namespace TaltaDex
         protected static RegistryKey openRegistryKey(string code, LauncherProfile lp, bool writable)
         {
             return Registry.CurrentUser.OpenSubKey(getRegistryKeyPath(code, lp), writable);
+        }
+
+        /// <summary>
+        /// (Re)starts lp's timer in timers to run action daily at the time stored as
+        /// &lt;name&gt;Hour and &lt;name&gt;Minute in rk; with no time stored, lp gets no timer.
+        /// </summary>
+        protected static void startDailyTimer(Dictionary<int, Timer> timers, LauncherProfile lp, RegistryKey rk, string name, Action action)
+        {
+            stopTimer(timers, lp);
+            int hour = Convert.ToInt32(rk.GetValue(name + "Hour", -1)), minute = Convert.ToInt32(rk.GetValue(name + "Minute", -1));
+            if (hour < 0 || minute < 0)
+                return;
+            DateTime n = DateTime.Now;
+            DateTime t = DateTime.Today.AddHours(hour).AddMinutes(minute);
+            if (t < n)
+                t = t.AddDays(1);
+            lock (timers)
+                timers[lp.id] = new Timer(state => action(), null, t - n, TimeSpan.FromDays(1));
+        }
+
+        protected static void stopTimer(Dictionary<int, Timer> timers, LauncherProfile lp)
+        {
+            lock (timers)
+            {
+                Timer t;
+                if (timers.TryGetValue(lp.id, out t))
+                    t.Dispose();
+                timers.Remove(lp.id);
+            }
         }
 
         /// <summary>

@@ -152,12 +152,7 @@ namespace TaltaDex
             {
                 if (!1.Equals(rk.GetValue("autoSyncInfo")))
                     return;
-                DateTime n = DateTime.Now;
-                DateTime t = n.Date.AddHours(int.Parse(rk.GetValue("autoSyncInfoHour").ToString())).AddMinutes(int.Parse(rk.GetValue("autoSyncInfoMinute").ToString()));
-                if (t < n)
-                    t = t.AddDays(1);
-                lock (syncInfoTimer)
-                    syncInfoTimer[lp.id] = new Timer(state => beginSyncInfoWithServer(lp, null, false), null, t - n, TimeSpan.FromDays(1));
+                startDailyTimer(syncInfoTimer, lp, rk, "autoSyncInfo", () => beginSyncInfoWithServer(lp, null, false));
             }
             catch
             {
@@ -178,15 +173,7 @@ namespace TaltaDex
 
         public void stopSyncInfoTimeThread(LauncherProfile lp)
         {
-            lock (syncInfoTimer)
-            {
-                Timer t;
-                if (syncInfoTimer.TryGetValue(lp.id, out t))
-                {
-                    t.Dispose();
-                    syncInfoTimer.Remove(lp.id);
-                }
-            }
+            stopTimer(syncInfoTimer, lp);
         }
     }
 }
