@@ -18,15 +18,10 @@ namespace TaltaDex
         public static string dbms;
         private static IniParser settings;
 
-        private static string exeDir()
-        {
-            return Path.GetDirectoryName(typeof(DBInterface).Assembly.Location);
-        }
-
         private static string getSetting(string key, string defaultValue)
         {
             if (settings == null)
-                settings = new IniParser(exeDir() + "\\app.ini");
+                settings = new IniParser(IniParser.appDir() + "\\app.ini");
             return settings.GetSetting("DBSettings", key) ?? defaultValue;
         }
 
@@ -61,7 +56,7 @@ namespace TaltaDex
                     execute("CREATE DATABASE IF NOT EXISTS `" + getDatabaseName(lp) + "` CHARACTER SET utf8", con);
                 }
             using (DbConnection con = getDbConnection(lp))
-                foreach (string statement in File.ReadAllText(exeDir() + "\\schema.sql").Split(';'))
+                foreach (string statement in File.ReadAllText(IniParser.appDir() + "\\schema.sql").Split(';'))
                     if (statement.Trim().Length > 0)
                         execute(statement, con);
         }

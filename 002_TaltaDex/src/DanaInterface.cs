@@ -25,7 +25,7 @@ namespace TaltaDex
         private static string getSetting(string key, string defaultValue)
         {
             if (settings == null)
-                settings = new IniParser(Path.GetDirectoryName(typeof(DanaInterface).Assembly.Location) + "\\app.ini");
+                settings = new IniParser(IniParser.appDir() + "\\app.ini");
             return settings.GetSetting("Dana", key) ?? defaultValue;
         }
 

@@ -27,6 +27,14 @@ namespace TaltaDex
             }
         }
 
+        /// <summary>
+        /// The folder of TaltaDex.exe, where app.ini, schema.sql and AnswerSheetParser.exe lie.
+        /// </summary>
+        public static string appDir()
+        {
+            return Path.GetDirectoryName(typeof(IniParser).Assembly.Location);
+        }
+
         /// <returns>the value, or null when the key is absent</returns>
         public string GetSetting(string section, string key)
         {

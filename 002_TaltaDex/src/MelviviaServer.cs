@@ -47,7 +47,7 @@ namespace TaltaDex
         {
             if (listeningPort > 0)
                 return listeningPort;
-            return int.Parse(new IniParser(Path.GetDirectoryName(typeof(MelviviaServer).Assembly.Location) + "\\app.ini")
+            return int.Parse(new IniParser(IniParser.appDir() + "\\app.ini")
                 .GetSetting("LauncherSettings", "port")) + 1;
         }
 

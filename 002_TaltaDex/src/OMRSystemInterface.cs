@@ -43,11 +43,6 @@ namespace TaltaDex
             });
         }
 
-        private static string exeDir()
-        {
-            return Path.GetDirectoryName(typeof(OMRSystemInterface).Assembly.Location);
-        }
-
         /// <summary>
         /// Starts the daily send at autoSendInfoHour:autoSendInfoMinute when autoSendInfo2Server is 1.
         /// </summary>
@@ -119,7 +114,7 @@ namespace TaltaDex
             if (rk == null || rk.GetValue("interfacePassword") == null)
                 throw new Exception("تنظیمات سامانه تصحیح اوراق ثبت نشده است");
             rk.Close();
-            if (!File.Exists(Path.Combine(exeDir(), "AnswerSheetParser.exe")) || !Directory.Exists(Path.Combine(exeDir(), "OMRTemplates")))
+            if (!File.Exists(Path.Combine(IniParser.appDir(), "AnswerSheetParser.exe")) || !Directory.Exists(Path.Combine(IniParser.appDir(), "OMRTemplates")))
                 throw new Exception("برنامه خواندن پاسخنامه ها یا قالب های آن یافت نشد");
             try
             {
@@ -148,8 +143,8 @@ namespace TaltaDex
         {
             try
             {
-                ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(exeDir(), "AnswerSheetParser.exe"),
-                    string.Format("\"{0}\" \"{1}\" \"{2}\" \"{3}\"", image, Path.Combine(exeDir(), "OMRTemplates", templateName), templateName, "AnswerKey"));
+                ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(IniParser.appDir(), "AnswerSheetParser.exe"),
+                    string.Format("\"{0}\" \"{1}\" \"{2}\" \"{3}\"", image, Path.Combine(IniParser.appDir(), "OMRTemplates", templateName), templateName, "AnswerKey"));
                 psi.UseShellExecute = false;
                 psi.RedirectStandardOutput = true;
                 psi.CreateNoWindow = true;

@@ -23,7 +23,7 @@ namespace TaltaDex
             if (rk != null)
                 rk.Close();
             if (String.IsNullOrWhiteSpace(command))
-                command = new IniParser(Path.Combine(Path.GetDirectoryName(typeof(ScannerInterface).Assembly.Location), "app.ini")).GetSetting("OMRSettings", "scanCommand") ?? "";
+                command = new IniParser(Path.Combine(IniParser.appDir(), "app.ini")).GetSetting("OMRSettings", "scanCommand") ?? "";
             return command.Trim();
         }
 
@@ -39,7 +39,7 @@ namespace TaltaDex
                 command = command.Substring(0, command.IndexOf(' '));
             }
             if (command.StartsWith("\\"))
-                command = Path.GetFullPath((Path.GetDirectoryName(typeof(ScannerInterface).Assembly.Location) + command).Replace('\\', Path.DirectorySeparatorChar));
+                command = Path.GetFullPath((IniParser.appDir() + command).Replace('\\', Path.DirectorySeparatorChar));
             if (File.Exists(outputPath))
                 File.Delete(outputPath);
             ProcessStartInfo psi = new ProcessStartInfo(command, args + size + " \"" + outputPath + "\"");
