@@ -11,4 +11,7 @@ mono stubs/out/Stubs.exe site "${SITE_PORT:-8590}" &
 site=$!
 trap 'kill $site 2>/dev/null || true' EXIT
 cd 002_TaltaDex/bin
-mono TaltaDex.exe "$@"
+# Run by a copy of the Mono runtime named TaltaDex.exe, every copy of the program is listed as
+# TaltaDex, so a second copy finds the first and hands its switches on (Program.Main).
+mkdir -p mono && cp -u "$(readlink -f "$(command -v mono)")" mono/TaltaDex.exe
+mono/TaltaDex.exe TaltaDex.exe "$@"

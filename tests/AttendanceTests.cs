@@ -115,9 +115,10 @@ namespace Tests
         [Fact]
         public void SendTodayInfoStoresMappedPunchesOfTheChosenTime()
         {
-            DateTime today = DateTime.Today;
+            // punches of today that are already past at any hour
+            DateTime today = DateTime.Today, at = today.AddTicks((DateTime.Now - today).Ticks / 2);
             DBInterface.replaceTableContents(lp, "hsas_traffic", "userId, datetime, inOutType, verifyMethod", new[] {
-                punch("501", today.AddHours(7)), punch("502", today.AddHours(7.5)), punch("999", today.AddHours(8)), punch("501", today.AddDays(-1))
+                punch("501", at), punch("502", at), punch("999", at), punch("501", today.AddDays(-1))
             });
 
             AttendanceSystemInterface.beginSendInfoToServer(null, lp, false, today, DateTime.Now, new[] { "502" });

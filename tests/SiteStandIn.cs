@@ -3,6 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
+using Xunit;
+
+// The program's statics, Mono's registry and WinForms are shared by all tests: run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {

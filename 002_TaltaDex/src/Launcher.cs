@@ -368,7 +368,7 @@ namespace TaltaDex
         public static void TerminateProcess(String processName)
         {
             foreach (Process p in Process.GetProcesses())
-                if (p.ProcessName.Equals(processName))
+                if (HasProcessName(p, processName))
                 {
                     try
                     {
@@ -380,12 +380,27 @@ namespace TaltaDex
 
         public static bool IsProcessOpen(String name)
         {
-            return Process.GetProcesses().Any(p => p.ProcessName.Equals(name));
+            return Process.GetProcesses().Any(p => HasProcessName(p, name));
         }
 
         public static int GetProcessCount(String name)
         {
-            return Process.GetProcesses().Count(p => p.ProcessName.Equals(name));
+            return Process.GetProcesses().Count(p => HasProcessName(p, name));
+        }
+
+        /// <summary>
+        /// A process that ends while its name is read has no name to match.
+        /// </summary>
+        private static bool HasProcessName(Process p, String name)
+        {
+            try
+            {
+                return p.ProcessName.Equals(name);
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

@@ -260,6 +260,9 @@ namespace TaltaDex
         /// </summary>
         public void Exit()
         {
+            // Hidden and disposed here, the tray icon is not left to the finalizer at exit.
+            notifyIcon.Visible = false;
+            notifyIcon.Dispose();
             this.Close();
             Application.Exit();
             Environment.Exit(0);
@@ -387,7 +390,11 @@ namespace TaltaDex
         /// </summary>
         public void showBalloonTip(int timeoutSecs, string tipTitle, string tipText, ToolTipIcon tipIcon)
         {
-            notifyIcon.ShowBalloonTip(timeoutSecs * 1000, tipTitle, tipText, tipIcon);
+            // Worker threads hand the balloon to the form's thread, which draws it.
+            if (InvokeRequired)
+                BeginInvoke((Action)(() => showBalloonTip(timeoutSecs, tipTitle, tipText, tipIcon)));
+            else
+                notifyIcon.ShowBalloonTip(timeoutSecs * 1000, tipTitle, tipText, tipIcon);
         }
         
         private void changeSiteAddressToolStripMenuItem_Click(object sender, EventArgs e)
