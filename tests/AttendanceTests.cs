@@ -105,6 +105,10 @@ namespace Tests
             form.deviceId[0].Text = "";
             Assert.Contains("شناسه", form.saveSettings());
             Assert.Contains("نامعتبر", settingsForm("wrong").saveSettings());
+            form = settingsForm("kiosk123");
+            form.deviceType[0].SelectedItem = "ZKEM";
+            form.deviceIP[0].Text = "127.0.0.1";
+            Assert.Contains("برقرار نشد", form.saveSettings());
 
             RegistryKey rk = AttendanceSystemInterface.getRegistryKey(lp, false);
             Assert.Equal(0, rk.GetValue("autoSendInfo2Server"));

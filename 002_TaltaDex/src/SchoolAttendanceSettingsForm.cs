@@ -184,6 +184,13 @@ namespace TaltaDex
             {
                 for (int i = 0; i < n; i++)
                 {
+                    string type = deviceType[i].SelectedItem + "", ip = deviceIP[i].Text.Trim();
+                    port = int.Parse(devicePort[i].Text.Trim());
+                    AttendanceDeviceInterface adi = type == "ZKEM" ? new ZKSDK(ip, port, false, false, null, null) : type == "BioStar" ? new BioStar(ip, port, false)
+                        : type == "BioStar2" ? new BioStar2(ip, port, false) : type == "Elm-o-sanat" ? new EOS(ip, port, false)
+                        : type == "Madakto" ? new Madakto(ip, port, false) : type == "Tiam" ? (AttendanceDeviceInterface)new Tiam(ip, port, i + 1, false, false, null) : null;
+                    if (adi != null)
+                        adi.testConnection(ip, port, deviceId[i].Text.Trim(), deviceUsername[i].Text.Trim(), devicePassword[i].Text, true);
                     AttendanceSystemInterface.testDeviceInfo(lp, deviceId[i].Text.Trim(), deviceUsername[i].Text.Trim(), devicePassword[i].Text);
                     if ("Virtual".Equals(deviceType[i].SelectedItem)
                         && !AttendanceSystemInterface.validateVirtualAttendanceDevice(lp, deviceId[i].Text.Trim(), deviceUsername[i].Text.Trim(), devicePassword[i].Text))
