@@ -515,7 +515,7 @@ namespace TaltaDex
 			}
 			catch (Exception ex)
 			{
-				throw new Exception("خطا در برقراری ارتباط با سرور\nلطفا اتصال اینترنت خود را بررسی نموده و مجددا تلاش کنید\n" + ex.Message);
+				throw new Exception("خطا در برقراری ارتباط با سرور\nلطفا اتصال اینترنت خود را بررسی نموده و مجددا تلاش کنید\n" + ex.Message) { Data = { { "sendFailure", true } } };
 			}
 
 			string result = null;
