@@ -128,7 +128,7 @@ namespace TaltaDex
                 for (byte i = 0; i < 10; i++)
                 {
                     Thread.Sleep(60000);
-                    if (adi.connect(deviceIP, devicePort, false)) break;
+                    if (adi.connect(deviceIP, devicePort, false)) return;
                 }
                 onError($"اتصال با دستگاه {deviceIP} قطع شد", $"خطا ({lp.name})");
             });
