@@ -71,6 +71,8 @@ namespace TaltaDex
             else
                 con = new SQLiteConnection("Data Source=" + Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), getDatabaseName(lp) + ".sqlite"));
             con.Open();
+            (con as SQLiteConnection)?.BindFunction(new SQLiteFunctionAttribute("MD5", 1, FunctionType.Scalar),
+                (SQLiteInvokeDelegate)((name, args) => BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(args[0] + ""))).Replace("-", "").ToLower()), null);
             return con;
         }
 
