@@ -1,6 +1,6 @@
 // Stand-in for the school site's class-worksheet endpoint `worksheet.cwi` (ClassWorksheetInterface).
-// worksheet.json in the data folder holds the interface password and the site's classes, students,
-// teachers and courses; the records that TaltaDex sends are kept in worksheetRecords.json.
+// worksheet.json in the data folder holds the interface password and the site's classes and
+// students; the records that TaltaDex sends are kept in worksheetRecords.json.
 using System;
 using System.Collections.Specialized;
 using System.Linq;
@@ -20,7 +20,6 @@ namespace Stubs
             {
                 case "syncInfo":
                     return Ok("classes", Table(site["classes"] ?? new JArray()), "students", Table(site["students"] ?? new JArray()),
-                        "teachers", Table(site["teachers"] ?? new JArray()), "courses", Table(site["courses"] ?? new JArray()),
                         "datetime", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                 case "sendInfo":
                 case "sendFirstClassInfo":

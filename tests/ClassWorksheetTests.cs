@@ -21,9 +21,7 @@ namespace Tests
             ClassWorksheetInterface.initialize(lp);
             File.WriteAllText(Path.Combine(dataDir, "worksheet.json"), @"{""interfacePassword"": ""secret"",
                 ""classes"": [{""id"": 101, ""name"": ""A""}, {""id"": 102, ""name"": ""B""}],
-                ""students"": [{""stdno"": ""1001"", ""firstName"": ""Ali"", ""lastName"": ""R"", ""fatherName"": ""H"", ""nationalCode"": ""1"", ""classId"": 101}],
-                ""teachers"": [{""id"": 1, ""firstName"": ""Maryam"", ""lastName"": ""S"", ""nationalCode"": ""2""}],
-                ""courses"": [{""id"": 11, ""name"": ""Math"", ""classId"": 101, ""teacherId"": 1}]}");
+                ""students"": [{""stdno"": ""1001"", ""firstName"": ""Ali"", ""lastName"": ""R"", ""fatherName"": ""H"", ""nationalCode"": ""1"", ""classId"": 101}]}");
         }
 
         public override void Dispose()
@@ -68,13 +66,12 @@ namespace Tests
         public void SyncReplacesHsmsTables()
         {
             DBInterface.replaceTableContents(lp, "hsms_class", "id, name", new[] { new Dictionary<string, object> { { "id", 999 }, { "name", "old" } } });
+            DBInterface.replaceTableContents(lp, "hsms_student", "stdno, photo", new[] { new Dictionary<string, object> { { "stdno", "1001" }, { "photo", new byte[] { 7 } } } });
 
             Assert.True(ClassWorksheetInterface.beginSyncInfoWithServer(lp, null, false));
 
             Assert.Equal(new[] { "101", "102" }, DBInterface.selectTableContents(lp, "hsms_class", "id").Select(r => r["id"].ToString()).OrderBy(s => s));
-            Assert.Single(DBInterface.selectTableContents(lp, "hsms_student", "stdno"));
-            Assert.Equal("Maryam", DBInterface.selectTableContents(lp, "hsms_teacher", "firstName").Single()["firstName"]);
-            Assert.Equal("Math", DBInterface.selectTableContents(lp, "hsms_course", "name").Single()["name"]);
+            Assert.Equal(new byte[] { 7 }, DBInterface.selectTableContents(lp, "hsms_student", "photo").Single()["photo"]);
         }
 
         [Fact]

@@ -12,8 +12,8 @@ namespace TaltaDex
 {
     /// <summary>
     /// The class worksheets that the local pages keep in the local table hsms_worksheet, sent to
-    /// the school site's worksheet.cwi, and the site's classes, students, teachers and courses
-    /// brought into the local hsms_ tables. Works like AttendanceSystemInterface.
+    /// the school site's worksheet.cwi, and the site's classes and students brought into the
+    /// local hsms_ tables. Works like AttendanceSystemInterface.
     /// </summary>
     public class ClassWorksheetInterface : ServiceInterface
     {
@@ -251,7 +251,7 @@ namespace TaltaDex
         }
 
         /// <summary>
-        /// Replaces the local classes, students, teachers and courses with those the site holds.
+        /// Replaces the local classes and students with those the site holds.
         /// </summary>
         public static bool beginSyncInfoWithServer(LauncherProfile lp, BackgroundWorker worker = null, bool explicitCall = true)
         {
@@ -278,13 +278,15 @@ namespace TaltaDex
                 if (dic.TryGetValue("classes", out tbl))
                     DBInterface.replaceTableContents(lp, "hsms_class", "id, name", deserializeTableContents(tbl), true);
                 if (dic.TryGetValue("students", out tbl))
-                    DBInterface.replaceTableContents(lp, "hsms_student", "stdno, firstName, lastName, fatherName, nationalCode, classId", deserializeTableContents(tbl), true);
+                {
+                    // the photos that the attendance sync stored stay with the students kept
+                    Dictionary<string, object>[] students = deserializeTableContents(tbl), old = DBInterface.selectTableContents(lp, "hsms_student", "stdno, photo");
+                    foreach (Dictionary<string, object> s in students)
+                        s["photo"] = Array.Find(old, o => o["stdno"] + "" == s["stdno"] + "")?["photo"];
+                    DBInterface.replaceTableContents(lp, "hsms_student", "stdno, firstName, lastName, fatherName, nationalCode, classId, photo", students, true);
+                }
                 if (worker != null)
                     worker.ReportProgress(60);
-                if (dic.TryGetValue("teachers", out tbl))
-                    DBInterface.replaceTableContents(lp, "hsms_teacher", "id, firstName, lastName, nationalCode", deserializeTableContents(tbl), true);
-                if (dic.TryGetValue("courses", out tbl))
-                    DBInterface.replaceTableContents(lp, "hsms_course", "id, name, classId, teacherId", deserializeTableContents(tbl), true);
 
                 if (dic.TryGetValue("datetime", out tbl))
                     rk.SetValue("lastSyncInfoDatetime", tbl);
