@@ -17,7 +17,7 @@ namespace TaltaDex
     /// </summary>
     public class ClassWorksheetInterface : ServiceInterface
     {
-        private const string recordCols = "classId, courseId, teacherId, stdno, classHour, status, description, recordDatetime";
+        private const string RECORD_COLS = "classId, courseId, teacherId, stdno, classHour, status, description, recordDatetime";
 
         private static bool isInitialized = false;
         private static Dictionary<int, bool> isSendingInfo2Server = new Dictionary<int, bool>();
@@ -187,36 +187,25 @@ namespace TaltaDex
                 if (to == null)
                     to = now;
 
-                List<Dictionary<string, object>> records = new List<Dictionary<string, object>>();
+                Dictionary<string, object>[] records;
                 using (DbConnection con = DBInterface.getDbConnection(lp))
-                using (DbCommand cmd = DBInterface.getDbCommand("SELECT " + recordCols + " FROM `hsms_worksheet` WHERE recordDatetime >= @from AND recordDatetime <= @to"
+                using (DbCommand cmd = DBInterface.getDbCommand("SELECT " + RECORD_COLS + " FROM `hsms_worksheet` WHERE recordDatetime >= @from AND recordDatetime <= @to"
                     + (firstClassOnly ? " AND classHour = 1" : ""), con))
                 {
-                    foreach (KeyValuePair<string, DateTime> kv in new Dictionary<string, DateTime> { { "@from", from.Value }, { "@to", to.Value } })
-                    {
-                        DbParameter p = cmd.CreateParameter();
-                        p.ParameterName = kv.Key;
-                        p.Value = kv.Value.ToString("yyyy-MM-dd HH:mm:ss");
-                        cmd.Parameters.Add(p);
-                    }
-                    using (DbDataReader reader = cmd.ExecuteReader())
-                        while (reader.Read())
-                        {
-                            Dictionary<string, object> row = new Dictionary<string, object>();
-                            for (int i = 0; i < reader.FieldCount; i++)
-                                row[reader.GetName(i)] = reader.IsDBNull(i) ? null : reader.GetValue(i);
-                            row["recordDatetime"] = persianDatetime(Convert.ToDateTime(row["recordDatetime"]));
-                            records.Add(row);
-                        }
+                    DBInterface.addParameter(cmd, "@from", from.Value.ToString("yyyy-MM-dd HH:mm:ss"));
+                    DBInterface.addParameter(cmd, "@to", to.Value.ToString("yyyy-MM-dd HH:mm:ss"));
+                    records = DBInterface.readRows(cmd);
                 }
+                foreach (Dictionary<string, object> row in records)
+                    row["recordDatetime"] = persianDatetime(Convert.ToDateTime(row["recordDatetime"]));
 
-                if (records.Count == 0)
+                if (records.Length == 0)
                     throw new Exception("هیچ رکورد جدیدی در دفاتر کلاسی ثبت نشده است\nارسال اطلاعات به سرور انجام نخواهد شد");
 
                 Dictionary<string, string> vars = new Dictionary<string, string>();
                 vars.Add("password", password);
                 vars.Add("action", firstClassOnly ? "sendFirstClassInfo" : "sendInfo");
-                vars.Add("records", serializeTableContents(records.ToArray(), recordCols.Replace(" ", "").Split(',')));
+                vars.Add("records", serializeTableContents(records, RECORD_COLS.Replace(" ", "").Split(',')));
                 vars.Add("isExplicitCall", explicitCall + "");
                 vars.Add("clientDatetime", persianDatetime(now));
 

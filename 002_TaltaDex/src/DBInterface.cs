@@ -18,23 +18,29 @@ namespace TaltaDex
         public static string dbms;
         private static IniParser settings;
 
-        private static string getSetting(string key, string defaultValue)
+        /// <summary>
+        /// A value of app.ini (found beside the exe), read once.
+        /// </summary>
+        internal static string getSetting(string section, string key, string defaultValue)
         {
             if (settings == null)
                 settings = new IniParser(IniParser.appDir() + "\\app.ini");
-            return settings.GetSetting("DBSettings", key) ?? defaultValue;
+            return settings.GetSetting(section, key) ?? defaultValue;
         }
 
         private static string getDatabaseName(LauncherProfile lp)
         {
-            return getSetting("database", "taltadex") + "_" + lp.id;
+            return getSetting("DBSettings", "database", "taltadex") + "_" + lp.id;
         }
 
-        private static string getMySqlConnectionString(string database)
+        /// <summary>
+        /// The MySQL login of the app.ini section at host (null: the section's host).
+        /// </summary>
+        internal static string getMySqlConnectionString(string section, string host, string database)
         {
             return string.Format("server={0};port={1};uid={2};pwd={3};{4}charset=utf8;SslMode=None",
-                getSetting("host", "127.0.0.1"), getSetting("port", "3306"), getSetting("username", "root"), getSetting("password", ""),
-                database == null ? "" : "database=" + database + ";") + MariaDBCollations.MySqlConnectionString;
+                host ?? getSetting(section, "host", "127.0.0.1"), getSetting(section, "port", "3306"), getSetting(section, "username", "root"), getSetting(section, "password", ""),
+                database == null ? "" : "database=" + database + ";") + MariaDBCollations.MYSQL_CONNECTION_STRING;
         }
 
         /// <summary>
@@ -42,7 +48,7 @@ namespace TaltaDex
         /// </summary>
         public static void initialize(LauncherProfile lp = null)
         {
-            dbms = getSetting("dbms", "mysql").ToLower();
+            dbms = getSetting("DBSettings", "dbms", "mysql").ToLower();
             if (lp == null)
             {
                 foreach (LauncherProfile p in Launcher.getProfiles())
@@ -50,7 +56,7 @@ namespace TaltaDex
                 return;
             }
             if (dbms == "mysql")
-                using (MySqlConnection con = new MySqlConnection(getMySqlConnectionString(null)))
+                using (MySqlConnection con = new MySqlConnection(getMySqlConnectionString("DBSettings", null, null)))
                 {
                     con.Open();
                     execute("CREATE DATABASE IF NOT EXISTS `" + getDatabaseName(lp) + "` CHARACTER SET utf8", con);
@@ -64,10 +70,10 @@ namespace TaltaDex
         public static DbConnection getDbConnection(LauncherProfile lp)
         {
             if (dbms == null)
-                dbms = getSetting("dbms", "mysql").ToLower();
+                dbms = getSetting("DBSettings", "dbms", "mysql").ToLower();
             DbConnection con;
             if (dbms == "mysql")
-                con = new MySqlConnection(getMySqlConnectionString(getDatabaseName(lp)));
+                con = new MySqlConnection(getMySqlConnectionString("DBSettings", null, getDatabaseName(lp)));
             else
                 con = new SQLiteConnection("Data Source=" + Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), getDatabaseName(lp) + ".sqlite"));
             con.Open();
@@ -79,6 +85,31 @@ namespace TaltaDex
             DbCommand cmd = con.CreateCommand();
             cmd.CommandText = sql;
             return cmd;
+        }
+
+        public static void addParameter(DbCommand cmd, string name, object value)
+        {
+            DbParameter p = cmd.CreateParameter();
+            p.ParameterName = name;
+            p.Value = value ?? DBNull.Value;
+            cmd.Parameters.Add(p);
+        }
+
+        /// <summary>
+        /// The rows that cmd selects, each column by name (null for NULL).
+        /// </summary>
+        public static Dictionary<string, object>[] readRows(DbCommand cmd)
+        {
+            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
+            using (DbDataReader reader = cmd.ExecuteReader())
+                while (reader.Read())
+                {
+                    Dictionary<string, object> row = new Dictionary<string, object>();
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        row[reader.GetName(i)] = reader.IsDBNull(i) ? null : reader.GetValue(i);
+                    rows.Add(row);
+                }
+            return rows.ToArray();
         }
 
         private static int execute(string sql, DbConnection con)
@@ -158,14 +189,9 @@ namespace TaltaDex
                 {
                     using (DbCommand cmd = getDbCommand("REPLACE INTO `" + table + "` (" + cols + ") VALUES (" + names + ")", con))
                     {
+                        object value;
                         for (int i = 0; i < columns.Length; i++)
-                        {
-                            DbParameter p = cmd.CreateParameter();
-                            p.ParameterName = "@p" + i;
-                            object value;
-                            p.Value = row.TryGetValue(columns[i], out value) && value != null ? value : DBNull.Value;
-                            cmd.Parameters.Add(p);
-                        }
+                            addParameter(cmd, "@p" + i, row.TryGetValue(columns[i], out value) ? value : null);
                         try
                         {
                             count += cmd.ExecuteNonQuery() > 0 ? 1 : 0;
@@ -183,18 +209,9 @@ namespace TaltaDex
 
         public static Dictionary<string, object>[] selectTableContents(LauncherProfile lp, string table, string cols)
         {
-            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
             using (DbConnection con = getDbConnection(lp))
             using (DbCommand cmd = getDbCommand("SELECT " + cols + " FROM `" + table + "`", con))
-            using (DbDataReader reader = cmd.ExecuteReader())
-                while (reader.Read())
-                {
-                    Dictionary<string, object> row = new Dictionary<string, object>();
-                    for (int i = 0; i < reader.FieldCount; i++)
-                        row[reader.GetName(i)] = reader.IsDBNull(i) ? null : reader.GetValue(i);
-                    rows.Add(row);
-                }
-            return rows.ToArray();
+                return readRows(cmd);
         }
     }
 }

@@ -9,24 +9,15 @@ namespace TaltaDex
 {
     /// <summary>
     /// Import from the Dana school system: the load* methods read the school's records from the
-    /// Dana database at the typed IP (kind, login and database from app.ini [Dana]); isHS2 picks
+    /// Dana database at the typed IP (login and database from app.ini [Dana]); isHS2 picks
     /// the second high-school period (period 2) instead of the first. The fetch and submit calls
     /// talk to the site's dana.dsi with the Dana interface password.
     /// </summary>
     public class DanaInterface : ServiceInterface
     {
-        private static IniParser settings;
-
         public static RegistryKey getRegistryKey(LauncherProfile lp, bool writable)
         {
             return openRegistryKey("HSMS", lp, writable);
-        }
-
-        private static string getSetting(string key, string defaultValue)
-        {
-            if (settings == null)
-                settings = new IniParser(IniParser.appDir() + "\\app.ini");
-            return settings.GetSetting("Dana", key) ?? defaultValue;
         }
 
         /// <summary>
@@ -35,13 +26,9 @@ namespace TaltaDex
         /// </summary>
         private static Dictionary<string, object>[] query(string ip, string schoolCode, bool isHS2, string sql, params object[] args)
         {
-            if (getSetting("dbms", "mysql").ToLower() != "mysql")
-                throw new Exception("نوع پایگاه داده دانا پشتیبانی نمی شود: " + getSetting("dbms", ""));
-            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
             try
             {
-                using (MySqlConnection con = new MySqlConnection(string.Format("server={0};port={1};uid={2};pwd={3};database={4};charset=utf8;SslMode=None" + MariaDBCollations.MySqlConnectionString,
-                    ip.Trim(), getSetting("port", "3306"), getSetting("username", "root"), getSetting("password", ""), getSetting("database", "dana"))))
+                using (MySqlConnection con = new MySqlConnection(DBInterface.getMySqlConnectionString("Dana", ip.Trim(), DBInterface.getSetting("Dana", "database", "dana"))))
                 using (MySqlCommand cmd = new MySqlCommand(sql, con))
                 {
                     con.Open();
@@ -49,21 +36,13 @@ namespace TaltaDex
                     cmd.Parameters.AddWithValue("@period", isHS2 ? 2 : 1);
                     for (int i = 0; i < args.Length; i++)
                         cmd.Parameters.AddWithValue("@p" + i, args[i]);
-                    using (MySqlDataReader reader = cmd.ExecuteReader())
-                        while (reader.Read())
-                        {
-                            Dictionary<string, object> row = new Dictionary<string, object>();
-                            for (int i = 0; i < reader.FieldCount; i++)
-                                row[reader.GetName(i)] = reader.IsDBNull(i) ? null : reader.GetValue(i);
-                            rows.Add(row);
-                        }
+                    return DBInterface.readRows(cmd);
                 }
             }
             catch (MySqlException ex)
             {
                 throw new Exception("خطا در ارتباط با پایگاه داده سیستم دانا\n" + ex.Message);
             }
-            return rows.ToArray();
         }
 
         /// <summary>Posts action to the site's dana.dsi with the password and vars.</summary>

@@ -186,28 +186,20 @@ namespace TaltaDex
                 {
                     using (DbCommand cmd = DBInterface.getDbCommand("SELECT COUNT(*) FROM `homrs_answerSheet` WHERE id=@id", con))
                     {
-                        addParameter(cmd, "@id", id);
+                        DBInterface.addParameter(cmd, "@id", id);
                         repetitive = Convert.ToInt32(cmd.ExecuteScalar()) > 0;
                     }
                     if (repetitive)
                         return;
                     using (DbCommand cmd = DBInterface.getDbCommand("INSERT INTO `homrs_answerSheet` (id, fileName, sheetIds, marks, isSent) VALUES (@id, @fileName, @sheetIds, @marks, 0)", con))
                     {
-                        addParameter(cmd, "@id", id);
-                        addParameter(cmd, "@fileName", fileName);
-                        addParameter(cmd, "@sheetIds", sheetIds);
-                        addParameter(cmd, "@marks", marks);
+                        DBInterface.addParameter(cmd, "@id", id);
+                        DBInterface.addParameter(cmd, "@fileName", fileName);
+                        DBInterface.addParameter(cmd, "@sheetIds", sheetIds);
+                        DBInterface.addParameter(cmd, "@marks", marks);
                         cmd.ExecuteNonQuery();
                     }
                 }
-        }
-
-        private static void addParameter(DbCommand cmd, string name, object value)
-        {
-            DbParameter p = cmd.CreateParameter();
-            p.ParameterName = name;
-            p.Value = value ?? DBNull.Value;
-            cmd.Parameters.Add(p);
         }
 
         /// <summary>
@@ -244,7 +236,7 @@ namespace TaltaDex
                     foreach (Dictionary<string, object> row in rows)
                         using (DbCommand cmd = DBInterface.getDbCommand("UPDATE `homrs_answerSheet` SET isSent=1 WHERE id=@id", con))
                         {
-                            addParameter(cmd, "@id", row["id"]);
+                            DBInterface.addParameter(cmd, "@id", row["id"]);
                             cmd.ExecuteNonQuery();
                         }
 

@@ -32,14 +32,8 @@ namespace TaltaDex
             using (DbCommand cmd = DBInterface.getDbCommand("SELECT userId, datetime, inOutType, verifyMethod FROM `hsas_traffic` WHERE 1=1"
                 + (from != null ? " AND datetime >= @from" : "") + (to != null ? " AND datetime <= @to" : "") + " ORDER BY datetime", con))
             {
-                foreach (KeyValuePair<string, DateTime?> bound in new Dictionary<string, DateTime?> { { "@from", from }, { "@to", to } })
-                    if (bound.Value != null)
-                    {
-                        DbParameter p = cmd.CreateParameter();
-                        p.ParameterName = bound.Key;
-                        p.Value = bound.Value.Value;
-                        cmd.Parameters.Add(p);
-                    }
+                DBInterface.addParameter(cmd, "@from", from);
+                DBInterface.addParameter(cmd, "@to", to);
                 using (DbDataReader reader = cmd.ExecuteReader())
                     while (reader.Read() && (numLog <= 0 || log.Count < numLog))
                         log.Add(new object[] {
