@@ -278,10 +278,7 @@ namespace TaltaDex
                 if (dic.TryGetValue("datetime", out tbl))
                     rk.SetValue("lastSyncInfoDatetime", tbl);
 
-                if (explicitCall)
-                    MessageBox.Show("اطلاعات سامانه دفاتر کلاسی " + lp.name + " با موفقیت همگام سازی شد", "همگام سازی موفقیت آمیز", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                else
-                    Program.showBalloonTip(30, "همگام سازی موفقیت آمیز", "اطلاعات سامانه دفاتر کلاسی " + lp.name + " با موفقیت همگام سازی شد", ToolTipIcon.Info);
+                showSyncResult(lp, "سامانه دفاتر کلاسی", explicitCall, null);
 
                 if (worker != null)
                     worker.ReportProgress(100);
@@ -289,11 +286,7 @@ namespace TaltaDex
             }
             catch (Exception ex)
             {
-                if (explicitCall)
-                    MessageBox.Show(ex.Message, "خطای همگام سازی سامانه دفاتر کلاسی " + lp.name, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                else
-                    Program.showBalloonTip(30, "خطای همگام سازی سامانه دفاتر کلاسی " + lp.name, ex.Message, ToolTipIcon.Error);
-                return false;
+                return showSyncResult(lp, "سامانه دفاتر کلاسی", explicitCall, ex);
             }
             finally
             {

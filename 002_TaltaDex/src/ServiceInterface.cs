@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using Newtonsoft.Json;
+using Timer = System.Threading.Timer;
 
 namespace TaltaDex
 {
@@ -40,6 +42,22 @@ namespace TaltaDex
                 throw new Exception(result);
             }
             return ret;
+        }
+
+        /// <summary>
+        /// Tells how the sync of what (a subsystem's title) went, ex null when it succeeded: in a
+        /// message box when explicitCall, else in a balloon tip.
+        /// </summary>
+        /// <returns>whether it succeeded</returns>
+        protected static bool showSyncResult(LauncherProfile lp, string what, bool explicitCall, Exception ex)
+        {
+            string title = ex == null ? "همگام سازی موفقیت آمیز" : "خطای همگام سازی " + what + " " + lp.name;
+            string text = ex == null ? "اطلاعات " + what + " " + lp.name + " با موفقیت همگام سازی شد" : ex.Message;
+            if (explicitCall)
+                MessageBox.Show(text, title, MessageBoxButtons.OK, ex == null ? MessageBoxIcon.Information : MessageBoxIcon.Error);
+            else
+                Program.showBalloonTip(30, title, text, ex == null ? ToolTipIcon.Info : ToolTipIcon.Error);
+            return ex == null;
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Windows.Forms;
 using Microsoft.Win32;
 using Timer = System.Threading.Timer;
 
@@ -125,19 +124,11 @@ namespace TaltaDex
             try
             {
                 syncInfoWithServer(lp, worker);
-                if (explicitCall)
-                    MessageBox.Show("اطلاعات " + title + " " + lp.name + " با موفقیت همگام سازی شد", "همگام سازی موفقیت آمیز", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                else
-                    Program.showBalloonTip(30, "همگام سازی موفقیت آمیز", "اطلاعات " + title + " " + lp.name + " با موفقیت همگام سازی شد", ToolTipIcon.Info);
-                return true;
+                return showSyncResult(lp, title, explicitCall, null);
             }
             catch (Exception ex)
             {
-                if (explicitCall)
-                    MessageBox.Show(ex.Message, "خطای همگام سازی " + title + " " + lp.name, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                else
-                    Program.showBalloonTip(30, "خطای همگام سازی " + title + " " + lp.name, ex.Message, ToolTipIcon.Error);
-                return false;
+                return showSyncResult(lp, title, explicitCall, ex);
             }
         }
 
@@ -163,12 +154,6 @@ namespace TaltaDex
                 if (rk != null)
                     rk.Close();
             }
-        }
-
-        public bool isSyncInfoTimeThreadRunning(LauncherProfile lp)
-        {
-            lock (syncInfoTimer)
-                return syncInfoTimer.ContainsKey(lp.id);
         }
 
         public void stopSyncInfoTimeThread(LauncherProfile lp)
