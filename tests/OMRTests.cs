@@ -18,19 +18,15 @@ namespace Tests
         static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
         static readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "omrtests" + Guid.NewGuid().ToString("N"))).FullName;
 
-        /// <summary>A profile with its database and HOMRS settings saved through the settings form.</summary>
-        static LauncherProfile Profile(int port, string scanFolder = "")
+        /// <summary>A profile with its database and the HOMRS interface password.</summary>
+        static LauncherProfile Profile(int port)
         {
             var lp = new LauncherProfile(8000 + port % 100, (80 + port % 100).ToString(), "omr" + port, "http://127.0.0.1:" + port);
             DBInterface.initialize(lp);
             OMRSystemInterface.initialize(lp);
             OMRSystemInterface.deleteAllAnswerSheets(lp);
-            using (var form = new OMRSystemSettingsForm(lp))
-            {
-                form.tbInterfacePassword.Text = "omr";
-                form.tbScanCommand.Text = Path.GetFullPath(Path.Combine(bin, "../../stubs/bin/scanner")) + " " + scanFolder;
-                form.saveSettings();
-            }
+            using (RegistryKey rk = OMRSystemInterface.getRegistryKey(lp, true))
+                rk.SetValue("interfacePassword", SymmetricEncryption.encrypt("omr"));
             return lp;
         }
 
@@ -81,7 +77,6 @@ namespace Tests
             using (var site = new SiteStandIn(9801))
             {
                 LauncherProfile lp = Profile(9801);
-                Assert.NotEqual("omr", OMRSystemInterface.getRegistryKey(lp, false).GetValue("interfacePassword"));
                 MelviviaAnswerSheet sheet = OMRSystemInterface.parseAnswerSheet(Sheet("store", new[] { 9, 9 }), Q60, false);
                 bool repetitive;
                 OMRSystemInterface.storeAnswerSheet(lp, sheet, out repetitive, "a.jpg");
@@ -103,7 +98,8 @@ namespace Tests
             File.Copy(Sheet("p1", new[] { 1 }), Path.Combine(pages, "1.jpg"));
             File.Copy(Sheet("p2", new[] { 1 }), Path.Combine(pages, "2.jpg"));
             File.WriteAllText(Path.Combine(pages, "3.jpg"), "torn page");
-            LauncherProfile lp = Profile(9802, pages);
+            Environment.SetEnvironmentVariable("TALTADEX_SCANNER_PAGES", pages);
+            LauncherProfile lp = Profile(9802);
             using (var form = new OMRSystemScannerForm(lp))
             {
                 form.scanSheets(ScannerInterface.ScanSize.A5, Q60, false);

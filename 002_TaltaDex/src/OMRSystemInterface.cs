@@ -125,7 +125,7 @@ namespace TaltaDex
                 throw new Exception("امکان اتصال به پایگاه داده وجود ندارد\n" + ex.Message);
             }
             if (scanCommand != null && scanCommand.Trim().Length == 0)
-                throw new Exception("فرمان اسکنر در تنظیمات سامانه تصحیح اوراق ثبت نشده است");
+                throw new Exception("فرمان اسکنر در app.ini ثبت نشده است");
         }
 
         public static void deleteAllAnswerSheets(LauncherProfile lp)

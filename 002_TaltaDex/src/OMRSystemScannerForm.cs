@@ -28,7 +28,7 @@ namespace TaltaDex
         private BackgroundWorker bgWorker = new BackgroundWorker { WorkerReportsProgress = true };
         private bool scanCancelled;
 
-        public int scannedSheetCount, processedSheetCount, invalidSheetCount, repetitiveSheetCount;
+        internal int scannedSheetCount, processedSheetCount, invalidSheetCount, repetitiveSheetCount;
 
         public OMRSystemScannerForm(LauncherProfile lp)
             : base("اسکن اوراق - " + lp.name, 420, 230)
@@ -47,7 +47,7 @@ namespace TaltaDex
             Controls.AddRange(new Control[] { cbSheetSize, cbAnswerSheetType, chbSendInfo2Server, lblCounts, btnStartStop });
             try
             {
-                OMRSystemInterface.testSettings(lp, ScannerInterface.getScanCommand(lp));
+                OMRSystemInterface.testSettings(lp, ScannerInterface.getScanCommand());
             }
             catch (Exception e)
             {
@@ -110,7 +110,7 @@ namespace TaltaDex
         /// Scans, reads and stores pages until the scanner has none left (or the user stops), then
         /// sends the sheets when send is set and at least one was stored.
         /// </summary>
-        public void scanSheets(ScannerInterface.ScanSize size, string template, bool send)
+        internal void scanSheets(ScannerInterface.ScanSize size, string template, bool send)
         {
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TaltaDex", "OMRScans" + lp.id);
             Directory.CreateDirectory(folder);
@@ -118,7 +118,7 @@ namespace TaltaDex
             while (!scanCancelled)
             {
                 string page = Path.Combine(folder, DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".jpg");
-                if (!ScannerInterface.scan(lp, size, page))
+                if (!ScannerInterface.scan(size, page))
                     break;
                 scannedSheetCount++;
                 try

@@ -2,37 +2,30 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using Microsoft.Win32;
 
 namespace TaltaDex
 {
     /// <summary>
-    /// The document scanner, reached through a scan command: the HOMRS value scanCommand, or
-    /// app.ini's [OMRSettings] scanCommand. The command (a program and its first arguments; a
-    /// program that starts with a backslash is relative to the folder of TaltaDex.exe) is run with
-    /// the page size and the output path appended, and writes one page image there per call.
+    /// The document scanner, reached through app.ini's [OMRSettings] scanCommand. The command (a
+    /// program and its first arguments; a program that starts with a backslash is relative to the
+    /// folder of TaltaDex.exe) is run with the page size and the output path appended, and writes
+    /// one page image there per call.
     /// </summary>
     public class ScannerInterface
     {
         public enum ScanSize { A4, A5 }
 
-        public static string getScanCommand(LauncherProfile lp)
+        public static string getScanCommand()
         {
-            RegistryKey rk = OMRSystemInterface.getRegistryKey(lp, false);
-            string command = rk == null ? null : rk.GetValue("scanCommand", "").ToString();
-            if (rk != null)
-                rk.Close();
-            if (String.IsNullOrWhiteSpace(command))
-                command = new IniParser(Path.Combine(IniParser.appDir(), "app.ini")).GetSetting("OMRSettings", "scanCommand") ?? "";
-            return command.Trim();
+            return DBInterface.getSetting("OMRSettings", "scanCommand", "").Trim();
         }
 
         /// <summary>
         /// Scans one page into outputPath; false when the scanner has no page left.
         /// </summary>
-        public static bool scan(LauncherProfile lp, ScanSize size, string outputPath)
+        public static bool scan(ScanSize size, string outputPath)
         {
-            string command = getScanCommand(lp), args = "";
+            string command = getScanCommand(), args = "";
             if (command.IndexOf(' ') > 0)
             {
                 args = command.Substring(command.IndexOf(' ') + 1) + " ";

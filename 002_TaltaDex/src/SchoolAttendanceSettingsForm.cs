@@ -20,11 +20,11 @@ namespace TaltaDex
             { "Virtual", "V" }, { "ZKEM", "ZK" }, { "Elm-o-sanat", "EOS" }, { "Madakto", "Madakto" }, { "Tiam", "Tiam" }
         };
 
-        internal ComboBox numDevices = new ComboBox();
+        private ComboBox numDevices = new ComboBox();
         internal ComboBox[] deviceType = new ComboBox[3];
-        internal TextBox[] deviceIP = new TextBox[3], devicePort = new TextBox[3], ZKDeviceConfig = new TextBox[3];
-        internal CheckBox[] realTimeAttendanceCheck = new CheckBox[3];
-        internal TextBox[] deviceId = new TextBox[3], deviceUsername = new TextBox[3], devicePassword = new TextBox[3];
+        private TextBox[] deviceIP = new TextBox[3], ZKDeviceConfig = new TextBox[3];
+        private CheckBox[] realTimeAttendanceCheck = new CheckBox[3];
+        internal TextBox[] devicePort = new TextBox[3], deviceId = new TextBox[3], deviceUsername = new TextBox[3], devicePassword = new TextBox[3];
         internal CheckBox autoSendInfo2Server = new CheckBox();
         internal TextBox[] autoSendTime = new TextBox[3];
 
