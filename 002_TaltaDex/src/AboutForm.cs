@@ -8,19 +8,13 @@ namespace TaltaDex
     /// Names the program and its version. Only one is shown at a time: getShowingForm returns the
     /// one on screen.
     /// </summary>
-    public class AboutForm : Form
+    public class AboutForm : DialogForm
     {
         private static AboutForm showingForm;
 
         public AboutForm()
+            : base("درباره برنامه", 300, 110)
         {
-            Text = "درباره برنامه";
-            RightToLeft = RightToLeft.Yes;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ClientSize = new System.Drawing.Size(300, 110);
             Controls.Add(new Label() { Text = "TaltaDex", Left = 10, Top = 15, Width = 280 });
             Controls.Add(new Label() { Text = "نسخه " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version, Left = 10, Top = 40, Width = 280 });
             Button okButton = new Button() { Text = "تأیید", Left = 112, Top = 72, Width = 75, DialogResult = DialogResult.OK };

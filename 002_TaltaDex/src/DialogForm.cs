@@ -6,7 +6,7 @@ namespace TaltaDex
 {
     /// <summary>
     /// A fixed, right-to-left dialog of the given title and client size, centred on the screen:
-    /// the frame that the settings, scan and sync windows share.
+    /// the frame that the settings, scan, sync, About and input windows share.
     /// </summary>
     public class DialogForm : Form
     {

@@ -14,24 +14,22 @@ namespace TaltaDex
     /// A small dialog that asks one line of text. Without enableCancel there is no Cancel button,
     /// but closing the window still declines (ReturnCode Cancel).
     /// </summary>
-    public class InputBox
+    public class InputBox : DialogForm
     {
+        private InputBox(string title)
+            : base(title, 380, 115)
+        {
+            TopMost = true;
+        }
+
         public static InputBoxResult Show(string prompt, string title, string defaultText, bool enableCancel)
         {
-            using (Form form = new Form())
+            using (InputBox form = new InputBox(title))
             {
                 Label label = new Label() { Text = prompt, Left = 10, Top = 10, Width = 360, Height = 36 };
                 TextBox textBox = new TextBox() { Text = defaultText, Left = 10, Top = 50, Width = 360 };
                 Button okButton = new Button() { Text = "تأیید", Left = 214, Top = 80, Width = 75, DialogResult = DialogResult.OK };
                 Button cancelButton = new Button() { Text = "انصراف", Left = 295, Top = 80, Width = 75, DialogResult = DialogResult.Cancel, Visible = enableCancel };
-                form.Text = title;
-                form.RightToLeft = RightToLeft.Yes;
-                form.FormBorderStyle = FormBorderStyle.FixedDialog;
-                form.StartPosition = FormStartPosition.CenterScreen;
-                form.MinimizeBox = false;
-                form.MaximizeBox = false;
-                form.TopMost = true;
-                form.ClientSize = new System.Drawing.Size(380, 115);
                 form.Controls.AddRange(new Control[] { label, textBox, okButton, cancelButton });
                 form.AcceptButton = okButton;
                 if (enableCancel)

@@ -19,7 +19,6 @@ namespace TaltaDex
         private ComboBox protocol = new ComboBox();
         private TextBox amount = new TextBox();
         private Button test = new Button();
-        private Button save = new Button();
 
         public POSSettingsForm(LauncherProfile lp)
             : base("تنظیمات کارتخوان - " + lp.name, 320, 190)
@@ -40,13 +39,10 @@ namespace TaltaDex
             amount.Text = "1000";
 
             test.Text = "آزمایش";
-            test.Location = new Point(95, 155);
+            test.Location = new Point(15, 155);
             test.Click += test_Click;
-            save.Text = "ذخیره";
-            save.Location = new Point(15, 155);
-            save.Click += save_Click;
             Controls.Add(test);
-            Controls.Add(save);
+            addSaveCancelButtons(235, 155, 155, save_Click);
 
             RegistryKey rk = POSInterface.getRegistryKey(lp, false);
             ip.Text = rk.GetValue("POSDeviceIP", "").ToString();
