@@ -1,17 +1,14 @@
 using System;
 using Newtonsoft.Json.Linq;
 
-namespace OMR
-{
+namespace OMR {
     public delegate void ProcessUpdatedHandler(ProgressUpdateEventArgs e);
 
-    public class ProgressUpdateEventArgs : EventArgs
-    {
+    public class ProgressUpdateEventArgs : EventArgs {
         public int Percent;
     }
 
-    public class OpticalReader
-    {
+    public class OpticalReader {
     }
 
     /// <summary>
@@ -20,15 +17,13 @@ namespace OMR
     /// row per digit and a column per digit value; an answer block one row (line) per question
     /// and a column per option.
     /// </summary>
-    public class OMRBlock
-    {
+    public class OMRBlock {
         public bool[,] BinaryMaskedOMs;
         public int NumberOfLines;
         public int Options;
         public int X, Y, DX, DY;
 
-        public OMRBlock(JObject block)
-        {
+        public OMRBlock(JObject block) {
             X = (int)block["x"];
             Y = (int)block["y"];
             DX = (int)block["dx"];

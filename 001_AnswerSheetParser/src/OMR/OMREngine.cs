@@ -7,8 +7,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json.Linq;
 
-namespace OMR
-{
+namespace OMR {
     /// <summary>
     /// Reads the bubbles of one answer sheet. The template file is a JSON object with one entry
     /// per sheet name: { "width", "height", "radius", "numberBlocks": [...], "answerBlocks": [...] },
@@ -16,8 +15,7 @@ namespace OMR
     /// scaled to width x height and a bubble counts as marked when more than half of the circle of
     /// the given radius around its centre is dark.
     /// </summary>
-    public class OMREngine
-    {
+    public class OMREngine {
         public bool inDepthFeedBack;
         public bool convertImage2BlackAndWhite;
         public event ProcessUpdatedHandler onInDepthProessUpdate;
@@ -28,15 +26,13 @@ namespace OMR
         private int width, height, radius;
         private float[] darkness;
 
-        public OMREngine(string image, string template, string sheetName, string akTitle)
-        {
+        public OMREngine(string image, string template, string sheetName, string akTitle) {
             this.image = image;
             this.template = template;
             this.sheetName = sheetName;
         }
 
-        public void StartProcess()
-        {
+        public void StartProcess() {
             NumberBlocks.Clear();
             AnswerBlocks.Clear();
             JObject sheet = (JObject)JObject.Parse(File.ReadAllText(template))[sheetName];
@@ -52,8 +48,7 @@ namespace OMR
 
             loadImage();
             int done = 0, total = NumberBlocks.Count + AnswerBlocks.Count;
-            foreach (OMRBlock block in NumberBlocks.ToArray().Concat(AnswerBlocks))
-            {
+            foreach (OMRBlock block in NumberBlocks.ToArray().Concat(AnswerBlocks)) {
                 for (int row = 0; row < block.NumberOfLines; row++)
                     for (int col = 0; col < block.Options; col++)
                         block.BinaryMaskedOMs[row, col] = bubbleDarkness(block.X + col * block.DX, block.Y + row * block.DY) > 0.5f;
@@ -66,28 +61,23 @@ namespace OMR
         /// The darkness (0 white .. 1 black) of each pixel of the image scaled to the sheet's
         /// size; with convertImage2BlackAndWhite each pixel is either 0 or 1.
         /// </summary>
-        private void loadImage()
-        {
+        private void loadImage() {
             Image original;
-            try
-            {
+            try {
                 original = Image.FromFile(image);
             }
-            catch (Exception ex)
-            {
+            catch (Exception ex) {
                 throw new Exception("Could not read image " + image + ": " + ex.Message);
             }
             using (original)
-            using (Bitmap bmp = new Bitmap(original, width, height))
-            {
+            using (Bitmap bmp = new Bitmap(original, width, height)) {
                 BitmapData data = bmp.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                 byte[] bytes = new byte[data.Stride * height];
                 Marshal.Copy(data.Scan0, bytes, 0, bytes.Length);
                 bmp.UnlockBits(data);
                 darkness = new float[width * height];
                 for (int y = 0; y < height; y++)
-                    for (int x = 0; x < width; x++)
-                    {
+                    for (int x = 0; x < width; x++) {
                         int p = y * data.Stride + x * 4;
                         float d = 1 - (0.114f * bytes[p] + 0.587f * bytes[p + 1] + 0.299f * bytes[p + 2]) / 255;
                         darkness[y * width + x] = convertImage2BlackAndWhite ? (d > 0.5f ? 1 : 0) : d;
@@ -95,14 +85,12 @@ namespace OMR
             }
         }
 
-        private float bubbleDarkness(int cx, int cy)
-        {
+        private float bubbleDarkness(int cx, int cy) {
             float sum = 0;
             int count = 0;
             for (int y = Math.Max(0, cy - radius); y <= Math.Min(height - 1, cy + radius); y++)
                 for (int x = Math.Max(0, cx - radius); x <= Math.Min(width - 1, cx + radius); x++)
-                    if ((x - cx) * (x - cx) + (y - cy) * (y - cy) <= radius * radius)
-                    {
+                    if ((x - cx) * (x - cx) + (y - cy) * (y - cy) <= radius * radius) {
                         sum += darkness[y * width + x];
                         count++;
                     }
