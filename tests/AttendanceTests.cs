@@ -115,16 +115,16 @@ namespace Tests
         [Fact]
         public void SendTodayInfoStoresMappedPunchesOfTheChosenTime()
         {
-            DateTime today = DateTime.Today;
+            DateTime from = DateTime.Now.AddHours(-1);   // not DateTime.Today: the test runs at any hour
             DBInterface.replaceTableContents(lp, "hsas_traffic", "userId, datetime, inOutType, verifyMethod", new[] {
-                punch("501", today.AddHours(7)), punch("502", today.AddHours(7.5)), punch("999", today.AddHours(8)), punch("501", today.AddDays(-1))
+                punch("501", from.AddMinutes(10)), punch("502", from.AddMinutes(20)), punch("999", from.AddMinutes(30)), punch("501", from.AddDays(-1))
             });
 
-            AttendanceSystemInterface.beginSendInfoToServer(null, lp, false, today, DateTime.Now, new[] { "502" });
+            AttendanceSystemInterface.beginSendInfoToServer(null, lp, false, from, DateTime.Now, new[] { "502" });
             Assert.Equal(new[] { "502" }, sitePunches().Select(p => (string)p["userId"]));
 
             // 999 has no user map on the site; yesterday's punch is out of range
-            AttendanceSystemInterface.beginSendInfoToServer(null, lp, false, today, DateTime.Now);
+            AttendanceSystemInterface.beginSendInfoToServer(null, lp, false, from, DateTime.Now);
             Assert.Equal(new[] { "501", "502" }, sitePunches().Select(p => (string)p["userId"]).OrderBy(u => u));
         }
 
