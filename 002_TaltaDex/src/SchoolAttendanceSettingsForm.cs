@@ -22,7 +22,8 @@ namespace TaltaDex
 
         private ComboBox numDevices = new ComboBox();
         internal ComboBox[] deviceType = new ComboBox[3];
-        private TextBox[] deviceIP = new TextBox[3], ZKDeviceConfig = new TextBox[3];
+        internal TextBox[] deviceIP = new TextBox[3];
+        private TextBox[] ZKDeviceConfig = new TextBox[3];
         private CheckBox[] realTimeAttendanceCheck = new CheckBox[3];
         internal TextBox[] devicePort = new TextBox[3], deviceId = new TextBox[3], deviceUsername = new TextBox[3], devicePassword = new TextBox[3];
         internal CheckBox autoSendInfo2Server = new CheckBox();
