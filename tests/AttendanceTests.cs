@@ -36,6 +36,7 @@ namespace Tests
         }
     }
 
+    [Collection("Hamkelasi key")]
     public class AttendanceTests : IClassFixture<AttendanceSite>
     {
         private readonly AttendanceSite site;

@@ -19,6 +19,7 @@ namespace Tests
     /// Attendance devices against the `device` stand-in (127.0.0.1:9520); the school site's
     /// device.adi is caught on 127.0.0.1:9521.
     /// </summary>
+    [Collection("Hamkelasi key")]
     public class DeviceTests : IDisposable
     {
         const int DevicePort = 9520, SitePort = 9521, DeadPort = 9522;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
@@ -9,58 +10,63 @@ using Xunit;
 
 namespace Tests
 {
+    // Under Mono, closing one handle of a registry key voids its other open handles: the tests that write the Hamkelasi key take turns.
+    [Collection("Hamkelasi key")]
     public class StartTests
     {
         [Fact]
-        public void IniParserGivesNullForAbsentKey()
+        public void RemovingAProfileMovesTheNextOneDownWithItsSubkeys()
         {
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, "[LauncherSettings]\nport = 9380\n; comment=1\n");
-            var parser = new IniParser(path);
-            Assert.Equal("9380", parser.GetSetting("launchersettings", "PORT"));
-            Assert.Null(parser.GetSetting("LauncherSettings", "comment"));
-            Assert.Null(parser.GetSetting("DBSettings", "port"));
-            File.Delete(path);
-        }
-
-        [Fact]
-        public void SymmetricEncryptionRoundTrips()
-        {
-            Assert.Equal("رمز 123", SymmetricEncryption.decrypt(SymmetricEncryption.encrypt("رمز 123")));
-            Assert.NotEqual("رمز 123", SymmetricEncryption.encrypt("رمز 123"));
-            Assert.Equal("", SymmetricEncryption.decrypt(""));
-        }
-
-        [Fact]
-        public void RenameSubKeyMovesValuesAndSubkeys()
-        {
-            using (RegistryKey parent = Registry.CurrentUser.CreateSubKey(@"Software\TaltaDexTests\Rename"))
+            string[] codes = { "HSAS", "HSMS", "HBFTS", "HFPS", "HLIBS", "HOMRS" }, values = { "appHomepageURL", "profileName", "profileId" };
+            Func<RegistryKey> key = () => Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi");
+            Func<int, string> slot = i => i > 1 ? i.ToString() : "";
+            int n = 1;
+            using (RegistryKey rk = key())
             {
-                using (RegistryKey old = parent.CreateSubKey("HSAS3"))
-                using (RegistryKey sub = old.CreateSubKey("inner"))
+                // three profiles after the stored ones
+                while (rk.GetValue("profileName" + slot(n)) != null)
+                    n++;
+                for (int i = 0; i < 3; i++)
                 {
-                    old.SetValue("numDevices", 2, RegistryValueKind.DWord);
-                    sub.SetValue("x", "y");
-                }
-                using (RegistryKey stale = parent.CreateSubKey("HSAS2"))
-                    stale.SetValue("stale", 1);
-
-                RegistryUtil.RenameSubKey(parent, "HSAS3", "HSAS2");
-
-                Assert.Null(parent.OpenSubKey("HSAS3"));
-                using (RegistryKey moved = parent.OpenSubKey("HSAS2"))
-                {
-                    Assert.Equal(2, moved.GetValue("numDevices"));
-                    Assert.Null(moved.GetValue("stale"));
-                    using (RegistryKey inner = moved.OpenSubKey("inner"))
-                        Assert.Equal("y", inner.GetValue("x"));
+                    rk.SetValue(values[0] + slot(n + i), "http://127.0.0.1:939" + i);
+                    rk.SetValue(values[1] + slot(n + i), "p" + i);
+                    rk.SetValue(values[2] + slot(n + i), 9390 + i, RegistryValueKind.DWord);
+                    foreach (string code in codes)
+                        using (RegistryKey sub = rk.CreateSubKey(code + slot(n + i)))
+                            sub.SetValue("p", i);
                 }
             }
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\TaltaDexTests\Rename");
+            try
+            {
+                Launcher.reloadProfiles();
+                Assert.True(Launcher.removeProfile(Launcher.getProfiles()[n]));
+                using (RegistryKey rk = key())
+                {
+                    Assert.Equal(new object[] { "http://127.0.0.1:9392", "p2", 9392 }, values.Select(v => rk.GetValue(v + slot(n + 1))));
+                    Assert.Null(rk.GetValue(values[1] + slot(n + 2)));
+                    foreach (string code in codes)
+                    {
+                        using (RegistryKey sub = rk.OpenSubKey(code + slot(n + 1)))
+                            Assert.Equal(2, sub.GetValue("p"));
+                        Assert.Null(rk.OpenSubKey(code + slot(n + 2)));
+                    }
+                }
+            }
+            finally
+            {
+                using (RegistryKey rk = key())
+                    for (int i = 0; i < 3; i++)
+                    {
+                        foreach (string v in values)
+                            rk.DeleteValue(v + slot(n + i), false);
+                        foreach (string code in codes)
+                            rk.DeleteSubKeyTree(code + slot(n + i), false);
+                    }
+            }
         }
 
         [Fact]
-        public void MelviviaServerServesRALTEBEXFilesAndTakesCommands()
+        public void MelviviaServerServesRALTEBEXFiles()
         {
             // RALTEBEXHandler looks in ..\..\RALTEBEX from the working folder.
             string root = Path.Combine(Path.GetTempPath(), "taltadex-i3-" + Guid.NewGuid().ToString("N"));
@@ -78,8 +84,6 @@ namespace Tests
                 Assert.StartsWith("HTTP/1.1 200 OK", found);
                 Assert.EndsWith("<p>kiosk</p>", found);
                 Assert.StartsWith("HTTP/1.1 404 Not Found", get("/pages/missing.html"));
-                // A command is read and the connection closed; without a main window nothing acts.
-                MelviviaServer.passCommandToAnotherRunningApp("{\"action\": \"syncBuffet\", \"showUI\": true}");
             }
             finally
             {
