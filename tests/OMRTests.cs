@@ -3,8 +3,10 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using TaltaDex;
@@ -73,6 +75,29 @@ namespace Tests
             File.WriteAllText(bad, "not an image");
             Assert.Null(OMRSystemInterface.parseAnswerSheet(image, "NoSuchTemplate", true));
             Assert.Contains("bad.jpg", Assert.ThrowsAny<Exception>(() => OMRSystemInterface.parseAnswerSheet(bad, Q60, false)).Message);
+        }
+
+        [Fact]
+        public void ParserFormStoresTheFolderSheets()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(dir, "folder")).FullName, log = Path.Combine(folder, "3.jpg.error.log");
+            File.Copy(Sheet("f1", new[] { 2 }), Path.Combine(folder, "1.jpg"));
+            File.Copy(Sheet("f2", new[] { 3 }), Path.Combine(folder, "2.JPG"));
+            File.WriteAllText(Path.Combine(folder, "3.jpg"), "torn page");
+            LauncherProfile lp = Profile(9803);
+            Func<string[]> stored = () => DBInterface.selectTableContents(lp, "homrs_answerSheet", "fileName").Select(r => r["fileName"].ToString()).OrderBy(f => f).ToArray();
+            using (var form = new OMRSystemParserForm(lp))
+            {
+                form.Show();
+                Func<string, Control> c = name => form.Controls.Find(name, true)[0];
+                c("tbProcessPath").Text = folder;
+                ((CheckBox)c("chbSendInfo2Server")).Checked = false;
+                ((Button)c("btnStartStop")).PerformClick();
+                for (DateTime end = DateTime.Now.AddMinutes(2); (stored().Length < 2 || !File.Exists(log)) && DateTime.Now < end; Thread.Sleep(100))
+                    Application.DoEvents();
+            }
+            Assert.Equal(new[] { "1.jpg", "2.JPG" }, stored());
+            Assert.True(File.Exists(log));
         }
 
         [Fact]
