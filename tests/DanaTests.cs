@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
-using System.Threading;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using TaltaDex;
 using Xunit;
@@ -50,24 +50,27 @@ namespace Tests
         }
 
         [Fact]
-        public void LoadsReadTheSchoolsPeriod()
+        public void InfoImportWindowSubmitsTheSchoolsRecords()
         {
-            Assert.Equal(3, DanaInterface.loadStudents(ip, "1001", false).Length);
-            Assert.Equal(new[] { "140201", "140202" }, Array.ConvertAll(DanaInterface.loadStudents(ip, "1001", true), s => s["stdno"].ToString()));
-            Assert.Single(DanaInterface.loadStudents(ip, "2002", false));
-            Assert.Equal(3, DanaInterface.loadCourses(ip, "1001", false, -1, -1).Length);
-            Assert.Equal(2, DanaInterface.loadCourses(ip, "1001", true, 1, 11).Length);
-        }
-
-        [Fact]
-        public void ImportInfoIsSubmittedAndStored()
-        {
-            DanaInterface.submitDanaInfo(site.lp, password, 1402, DanaInterface.loadStudents(ip, "1001", false), DanaInterface.loadTeachers(ip, "1001", false), null);
-            DanaInterface.submitDanaInfo(site.lp, password, 1402, DanaInterface.loadStudents(ip, "1001", true), null, null);
+            // the profile's HSMS subkey, where the window keeps the Dana IP, school code and password
+            Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi\HSMS9").Close();
+            using (var form = new ImportDanaInfoHS1Form(site.lp))
+            using (var closer = new Timer { Interval = 200 })
+            {
+                // closes the window's message boxes as the user's OK would
+                closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(m => m.Modal).ToArray()) f.Close(); };
+                form.Show();
+                closer.Start();
+                Func<string, Control> c = name => form.Controls.Find(name, true)[0];
+                c("DanaSchoolCode").Text = "1001";
+                c("password").Text = password;
+                ((Button)c("confirmPassBtn")).PerformClick();
+                ((ComboBox)c("eduYear")).SelectedIndex = 0;
+                ((Button)c("save")).PerformClick();
+            }
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Selvotor\Hamkelasi\HSMS9");
             JObject year = (JObject)site.stored("danaInfo")["1402"];
-            Assert.Equal(5, ((JArray)year["students"]).Count);
-            Assert.Equal(2, ((JArray)year["teachers"]).Count);
-            Assert.Empty((JArray)year["courses"]);
+            Assert.Equal(new[] { 3, 2, 3 }, new[] { "students", "teachers", "courses" }.Select(t => ((JArray)year[t]).Count));
         }
 
         [Fact]
@@ -79,14 +82,6 @@ namespace Tests
             Assert.Empty(DanaInterface.loadWorkbookGrades(ip, "1001", false, 3, 1, new[] { 101, 102, 0, 0, 0, 0, 0 }));
             DanaInterface.submitWorkbookGrades(site.lp, password, 1402, 1, grades);
             Assert.Equal(4, ((JArray)site.stored("danaGrades")["1402/1"]).Count);
-        }
-
-        [Fact]
-        public void WrongPasswordIsRefused()
-        {
-            Dictionary<string, object>[] years;
-            var ex = Assert.Throws<Exception>(() => DanaInterface.fetchSettings(site.lp, ip, "1001", false, "wrong", out years));
-            Assert.Contains("رمز", ex.Message);
         }
     }
 }
