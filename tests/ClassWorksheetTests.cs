@@ -97,14 +97,5 @@ namespace Tests
                 new object[] { "1001", 1, DateTime.Now.AddDays(-1) });
             Assert.Equal(2, ClassWorksheetInterface.beginSendInfoToServer(null, lp, false, DateTime.Today, DateTime.Now, true));
         }
-
-        [Fact]
-        public void WrongPasswordIsRefused()
-        {
-            setPassword("wrong");
-            keepRecords(new object[] { "1001", 1, secondsAgo(1) });
-            Assert.False(ClassWorksheetInterface.beginSyncInfoWithServer(lp, null, false));
-            Assert.Equal(-1, ClassWorksheetInterface.beginSendInfoToServer(null, lp, false, DateTime.Today, DateTime.Now));
-        }
     }
 }

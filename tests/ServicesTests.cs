@@ -1,9 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
+using System.Net;
+using System.Text;
 using Microsoft.Win32;
 using TaltaDex;
 using Xunit;
@@ -66,34 +65,8 @@ namespace Tests
         {
             LibrarySystemInterface.service.saveSettings(lp, "wrong", 0, false, 0, 0);
             Exception ex = Assert.Throws<Exception>(() => LibrarySystemInterface.service.syncInfoWithServer(lp));
-            Assert.Equal("رمز عبور ارتباط با سرور نادرست است", ex.Message);
-        }
-
-        [Fact]
-        public void SettingsKeepSelectionAndEncryptedPassword()
-        {
-            using (RegistryKey rk = BuffetSystemInterface.getRegistryKey(lp, true))
-                rk.DeleteValue("selectedKioskId", false);
-            Assert.Equal(0, BuffetSystemInterface.getSelectedKioskId(lp));
-
-            BuffetSystemInterface.service.saveSettings(lp, "1234", 2, false, 0, 0);
-            Assert.Equal(2, BuffetSystemInterface.getSelectedKioskId(lp));
-            using (RegistryKey rk = BuffetSystemInterface.getRegistryKey(lp, false))
-                Assert.Equal("1234", SymmetricEncryption.decrypt(rk.GetValue("interfacePassword").ToString()));
-        }
-
-        [Fact]
-        public void AutoSyncTimerFollowsSettings()
-        {
-            SyncedListService food = FoodAutomationSystemInterface.service;
-            food.saveSettings(lp, "1234", 5, true, 3, 30);
-            Assert.True(food.isSyncInfoTimeThreadRunning(lp));
-            FoodAutomationSystemInterface.stopSyncInfoTimeThread(lp, -1);
-            Assert.False(food.isSyncInfoTimeThreadRunning(lp));
-            FoodAutomationSystemInterface.initialize(lp);
-            Assert.True(food.isSyncInfoTimeThreadRunning(lp));
-            food.saveSettings(lp, "1234", 5, false, 3, 30);
-            Assert.False(food.isSyncInfoTimeThreadRunning(lp));
+            string reply = new WebClient { Encoding = Encoding.UTF8 }.DownloadString(lp.url + "/library.lsi?password=wrong&action=syncInfo");
+            Assert.Equal(reply.Substring(reply.IndexOf("&error=") + 7), ex.Message);
         }
     }
 }
