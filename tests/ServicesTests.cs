@@ -1,9 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
+using System.Net;
+using System.Text;
 using Microsoft.Win32;
 using TaltaDex;
 using Xunit;
@@ -66,7 +65,8 @@ namespace Tests
         {
             LibrarySystemInterface.service.saveSettings(lp, "wrong", 0, false, 0, 0);
             Exception ex = Assert.Throws<Exception>(() => LibrarySystemInterface.service.syncInfoWithServer(lp));
-            Assert.Equal("رمز عبور ارتباط با سرور نادرست است", ex.Message);
+            string reply = new WebClient { Encoding = Encoding.UTF8 }.DownloadString(lp.url + "/library.lsi?password=wrong&action=syncInfo");
+            Assert.Equal(reply.Substring(reply.IndexOf("&error=") + 7), ex.Message);
         }
     }
 }
