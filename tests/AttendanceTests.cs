@@ -157,6 +157,8 @@ namespace Tests
         {
             DBInterface.replaceTableContents(lp, "hsms_student", "stdno, classId", new[] { new Dictionary<string, object> { { "stdno", "13999" }, { "classId", 99 } } });
             DBInterface.replaceTableContents(lp, "hsms_class", "id, name", new[] { new Dictionary<string, object> { { "id", 99 }, { "name", "old" } } });
+            // the fixture initialized this profile on its own
+            Assert.False(AttendanceSystemInterface.isSynchronizing(lp));
 
             Assert.True(AttendanceSystemInterface.beginSyncInfoWithServer(lp, null, false));
 

@@ -49,15 +49,17 @@ namespace Tests
             Assert.Equal(3, Array.FindAll(majors, m => m["branch"].ToString() == "1").Length);
         }
 
-        [Fact]
-        public void InfoImportWindowSubmitsTheSchoolsRecords()
+        /// <summary>
+        /// Shows the window, types the school code and password, confirms, then runs the steps;
+        /// a timer closes the window's message boxes as the user's OK would.
+        /// </summary>
+        void Confirm(Form form, Action<Func<string, Control>> steps)
         {
             // the profile's HSMS subkey, where the window keeps the Dana IP, school code and password
             Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi\HSMS9").Close();
-            using (var form = new ImportDanaInfoHS1Form(site.lp))
+            using (form)
             using (var closer = new Timer { Interval = 200 })
             {
-                // closes the window's message boxes as the user's OK would
                 closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(m => m.Modal).ToArray()) f.Close(); };
                 form.Show();
                 closer.Start();
@@ -65,12 +67,32 @@ namespace Tests
                 c("DanaSchoolCode").Text = "1001";
                 c("password").Text = password;
                 ((Button)c("confirmPassBtn")).PerformClick();
-                ((ComboBox)c("eduYear")).SelectedIndex = 0;
-                ((Button)c("save")).PerformClick();
+                steps(c);
             }
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Selvotor\Hamkelasi\HSMS9");
+        }
+
+        [Fact]
+        public void InfoImportWindowSubmitsTheSchoolsRecords()
+        {
+            Confirm(new ImportDanaInfoHS1Form(site.lp), c =>
+            {
+                ((ComboBox)c("eduYear")).SelectedIndex = 0;
+                ((Button)c("save")).PerformClick();
+            });
             JObject year = (JObject)site.stored("danaInfo")["1402"];
             Assert.Equal(new[] { 3, 2, 3 }, new[] { "students", "teachers", "courses" }.Select(t => ((JArray)year[t]).Count));
+
+            // second period without courses: a year alone enables save
+            Confirm(new ImportDanaInfoHS2Form(site.lp), c =>
+            {
+                ((CheckBox)c("importCoursesInfo")).Checked = false;
+                ((ComboBox)c("eduYear")).SelectedIndex = 1;
+                Assert.True(c("save").Enabled);
+                ((Button)c("save")).PerformClick();
+            });
+            year = (JObject)site.stored("danaInfo")["1403"];
+            Assert.Equal(new[] { 2, 2, 0 }, new[] { "students", "teachers", "courses" }.Select(t => ((JArray)year[t]).Count));
         }
 
         [Fact]
@@ -82,6 +104,17 @@ namespace Tests
             Assert.Empty(DanaInterface.loadWorkbookGrades(ip, "1001", false, 3, 1, new[] { 101, 102, 0, 0, 0, 0, 0 }));
             DanaInterface.submitWorkbookGrades(site.lp, password, 1402, 1, grades);
             Assert.Equal(4, ((JArray)site.stored("danaGrades")["1402/1"]).Count);
+
+            // the window sends the template column chosen for each evaluation type
+            Confirm(new ImportDanaWorkbookHS1Form(site.lp), c =>
+            {
+                ((ComboBox)c("eduYear")).SelectedIndex = 0;
+                ((ComboBox)c("term")).SelectedIndex = 0;
+                ((ComboBox)c("wTemplate")).SelectedIndex = 1;
+                ((ComboBox)c("mostamar1")).SelectedIndex = 1;
+                ((Button)c("save")).PerformClick();
+            });
+            Assert.Equal(new[] { 202, 202 }, ((JArray)site.stored("danaGrades")["1402/2"]).Select(g => (int)g["columnId"]));
         }
     }
 }

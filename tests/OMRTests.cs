@@ -89,8 +89,10 @@ namespace Tests
                 c("tbProcessPath").Text = folder;
                 ((CheckBox)c("chbSendInfo2Server")).Checked = false;
                 ((Button)c("btnStartStop")).PerformClick();
-                for (DateTime end = DateTime.Now.AddMinutes(2); (stored().Length < 2 || !File.Exists(log)) && DateTime.Now < end; Thread.Sleep(100))
+                // the run ends: the form is idle again
+                for (DateTime end = DateTime.Now.AddMinutes(2); (stored().Length < 2 || !File.Exists(log) || !c("btnClose").Enabled) && DateTime.Now < end; Thread.Sleep(100))
                     Application.DoEvents();
+                Assert.True(c("btnClose").Enabled);
             }
             Assert.Equal(new[] { "1.jpg", "2.JPG" }, stored());
             Assert.True(File.Exists(log));

@@ -1,9 +1,11 @@
 using System;
 using System.Text;
 using Protocol.Classes;
+using Protocol.Classes.JSON;
 using Protocol.Classes.SimpleTLV;
 using Protocol.Classes.TLV;
 using Protocol.Enums;
+using Protocol.Utility.JSON;
 using Protocol.Utility.SimpleTLV;
 using Protocol.Utility.TLV;
 using TaltaDex;
@@ -19,12 +21,14 @@ namespace Tests
             var request = (TLVManager)Manager.GetManager(Protocols.TLV);
             request.ADDAdditionalData(new string('x', 300));
             request.ADD(TagUtility.Amount, "12000");
+            request.ADD(new BeanTAG(TagUtility.FullName), new BeanVALUE(new string('y', 150)));
 
             var reply = (TLVManager)Manager.GetManager(Protocols.TLV);
             reply.Parse(request.Serialize());
 
             Assert.Equal(300, reply.GetTLVs(TagUtility.AdditionalData)[0].GetString().Length);
             Assert.Equal("12000", reply.GetTLVs(TagUtility.Amount)[0].GetString());
+            Assert.Equal(150, reply.GetTLVs(TagUtility.FullName)[0].GetString().Length);
         }
 
         [Fact]
@@ -39,6 +43,15 @@ namespace Tests
 
             Assert.Equal(2, reply.BeanCount);
             Assert.Equal("", reply.GetTLVs(SimpleTagUtility.ResponseCode)[0].GetString());
+        }
+
+        [Fact]
+        public void JSONAckAndNakAreSingleBytesThatParseReads()
+        {
+            var reply = new JSONManager();
+            reply.Parse(new JSONManager().Serialize(JSONUtility.NAK));
+            Assert.Equal("True", reply.GetBean(KeyUtility.NAK).Value);
+            Assert.Equal(new[] { JSONUtility.ACK }, new JSONManager().Serialize(JSONUtility.ACK));
         }
 
         [Fact]

@@ -64,6 +64,42 @@ namespace Tests
         }
 
         [Fact]
+        public void OldSingleAddressBecomesTheFirstProfile()
+        {
+            // Mono ends every handle of a key when one is closed: each step opens its own.
+            Func<RegistryKey> key = () => Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi");
+            System.Collections.Generic.Dictionary<string, object> saved;
+            using (RegistryKey rk = key())
+            {
+                // a key from before profiles: no profile, only the one address
+                saved = rk.GetValueNames().ToDictionary(n => n, n => rk.GetValue(n));
+                foreach (string n in saved.Keys)
+                    rk.DeleteValue(n);
+                rk.SetValue("appHomepageURL", "http://127.0.0.1:9388");
+            }
+            // a new profile registers the device COM library with regsvr32, as start.sh finds it
+            string bin = Path.GetDirectoryName(typeof(StartTests).Assembly.Location);
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(bin, "..", "..", "stubs", "bin")) + ":" + Environment.GetEnvironmentVariable("PATH"));
+            try
+            {
+                Launcher.reloadProfiles();
+                Assert.Equal("http://127.0.0.1:9388", Launcher.getProfiles().Single().url);
+                using (RegistryKey rk = key())
+                    Assert.Equal("پروفایل اصلی", rk.GetValue("profileName"));
+            }
+            finally
+            {
+                using (RegistryKey rk = key())
+                {
+                    foreach (string n in rk.GetValueNames())
+                        rk.DeleteValue(n);
+                    foreach (var v in saved)
+                        rk.SetValue(v.Key, v.Value);
+                }
+            }
+        }
+
+        [Fact]
         public void MelviviaServerServesRALTEBEXFiles()
         {
             // RALTEBEXHandler looks in ..\..\RALTEBEX from the working folder.
@@ -81,6 +117,9 @@ namespace Tests
                 string found = get("/pages/kiosk.html");
                 Assert.StartsWith("HTTP/1.1 200 OK", found);
                 Assert.EndsWith("<p>kiosk</p>", found);
+                // a file that another reader holds open is served too
+                using (File.OpenRead(Path.Combine(root, "RALTEBEX", "pages", "kiosk.html")))
+                    Assert.StartsWith("HTTP/1.1 200 OK", get("/pages/kiosk.html"));
                 Assert.StartsWith("HTTP/1.1 404 Not Found", get("/pages/missing.html"));
             }
             finally

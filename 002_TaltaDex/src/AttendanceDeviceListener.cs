@@ -124,10 +124,11 @@ namespace TaltaDex
             onError($"اتصال با دستگاه {deviceIP} قطع شد", $"خطا ({lp.name})");
             Task.Run(() =>
             {
-                // Up to ten reconnect attempts, one minute apart.
+                // Up to ten reconnect attempts, one minute apart, until stop is requested.
                 for (byte i = 0; i < 10; i++)
                 {
                     Thread.Sleep(60000);
+                    if (isStopping) return;
                     if (adi.connect(deviceIP, devicePort, false)) return;
                 }
                 onError($"اتصال با دستگاه {deviceIP} قطع شد", $"خطا ({lp.name})");

@@ -273,6 +273,9 @@ namespace TaltaDex
 			
 			if (ex.Data["sendFailure"] != null || ex.Data["attendanceDeviceFailure"] != null)
 			{
+				// a failed retry is counted by the retry loop that made it
+				if (Thread.CurrentThread == retrySendInfoThread)
+					throw ex;
 				retrySendInfoThread = new Thread(
 					() =>
 					{
@@ -283,11 +286,12 @@ namespace TaltaDex
 							{
 								Thread.Sleep(TimeSpan.FromMinutes(30));
 								beginSendInfoToServer(synchronizationContext, lp, explicitCall, from, to, userMapIds);
+								break;
 							}
 							catch (Exception retryException)
 							{
 								if (retryException.Data["sendFailure"] != null || retryException.Data["attendanceDeviceFailure"] != null)
-									numRetries++;
+									continue;
 								else
 									break;
 							}
@@ -303,6 +307,7 @@ namespace TaltaDex
 		{
 			log2reg(lp, "beginSendInfoToServer");
 
+			RegistryKey rk = null;
 			try
 			{
 				if (!loadSettings(lp))
@@ -310,7 +315,7 @@ namespace TaltaDex
 
 				isSendingInfo2Server[lp.id] = true;
 
-				RegistryKey rk = getRegistryKey(lp, true);
+				rk = getRegistryKey(lp, true);
 				if (rk.GetValue("deviceId") == null || rk.GetValue("deviceId").ToString().Trim().Length == 0)
 				{
 					if (explicitCall)
@@ -487,6 +492,8 @@ namespace TaltaDex
 			}
 			finally
 			{
+				if (rk != null)
+					rk.Close();
 				isSendingInfo2Server[lp.id] = false;
 			}
 		}
@@ -590,6 +597,7 @@ namespace TaltaDex
 				pCurrentSendInfoTimer[lp.id] = new Timer[3];
 				isSettingsLoaded[lp.id] = false;
 				isSendingInfo2Server[lp.id] = false;
+				isSyncingInfo[lp.id] = false;
 				checkRegistry(lp);
 				for (int i = 0; i < 3; i++)
 				{
@@ -971,10 +979,11 @@ namespace TaltaDex
 
 		private static void downloadStudentImage(LauncherProfile lp, DbConnection con, string stdno, string imgURL)
 		{
+			DbConnection photoCon = null;
 			try
 			{
 				byte[] imageData = new TimedWebClient(600).DownloadData(imgURL);
-				DbCommand cmd = DBInterface.getDbCommand("UPDATE `hsms_student` SET photo=@photo WHERE stdno=@stdno", con = DBInterface.getDbConnection(lp));
+				DbCommand cmd = DBInterface.getDbCommand("UPDATE `hsms_student` SET photo=@photo WHERE stdno=@stdno", photoCon = DBInterface.getDbConnection(lp));
 				if (DBInterface.dbms == "mysql")
 				{
 					((MySqlParameter)((MySqlCommand)cmd).Parameters
@@ -992,6 +1001,11 @@ namespace TaltaDex
 				cmd.ExecuteNonQuery();
 			}
 			catch { }
+			finally
+			{
+				if (photoCon != null)
+					photoCon.Close();
+			}
 		}
 
 		public static string getDefaultVirtualAttendanceDeviceId(LauncherProfile lp)

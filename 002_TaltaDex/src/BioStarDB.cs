@@ -79,11 +79,11 @@ namespace TaltaDex
 
         /// <summary>
         /// Throws if the local database cannot be opened; success is signalled only by returning
-        /// normally. The connection is not disposed if Open fails.
+        /// normally.
         /// </summary>
         public static new void testConnection()
         {
-            var conn = getConnection();
+            using (var conn = getConnection())
             {
                 conn.Open();
                 conn.Close();
@@ -96,7 +96,7 @@ namespace TaltaDex
         /// </summary>
         public new static void testConnection(string hostname, string username, string password)
         {
-            var conn = getConnection(hostname, username, password);
+            using (var conn = getConnection(hostname, username, password))
             {
                 conn.Open();
                 conn.Close();

@@ -98,7 +98,7 @@ namespace TaltaDex
             }
             readHeader(false);
             readContent(false);
-            return this.header + EOL + this.content;
+            return this.header + EOL + (this.content != null ? Encoding.UTF8.GetString(this.content) : "");
         }
 
         public string getHeaderField(string filed, int occur = 1)
@@ -108,7 +108,7 @@ namespace TaltaDex
         public string getHeaderLine(int lineNum)
         {
             if (this.header == null) return null;
-            string[] headerLines = this.header.Split(HTTPHandler.EOL.ToCharArray());
+            string[] headerLines = this.header.Split(new string[] { HTTPHandler.EOL }, StringSplitOptions.None);
             if (headerLines.Length >= lineNum) return headerLines[lineNum - 1];
             else return null;
         }

@@ -167,6 +167,10 @@ namespace TaltaDex
             {
                 this.components.Dispose();
             }
+            if (disposing && rk != null)
+            {
+                rk.Close();
+            }
             base.Dispose(disposing);
         }
 

@@ -151,8 +151,8 @@ namespace TaltaDex
 
         private void eduYear_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Save needs a year, a branch and a major here, whatever the courses checkbox says.
-            save.Enabled = eduYear.SelectedItem != null && branch.SelectedItem != null && major.SelectedItem != null;
+            // Save needs a year, and a branch and a major only when courses are checked.
+            save.Enabled = eduYear.SelectedItem != null && (!importCoursesInfo.Checked || (branch.SelectedItem != null && major.SelectedItem != null));
             branch.Enabled = eduYear.SelectedItem != null && importCoursesInfo.Checked;
         }
 
@@ -273,6 +273,8 @@ namespace TaltaDex
         {
             if (disposing && (components != null))
                 components.Dispose();
+            if (disposing && rk != null)
+                rk.Close();
             base.Dispose(disposing);
         }
 

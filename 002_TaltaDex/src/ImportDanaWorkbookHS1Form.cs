@@ -69,8 +69,8 @@ namespace TaltaDex
                     wTemplate.Focus();
                     return;
                 }
-                // The order must match columnId1..columnId7: control k is paired with template
-                // column k+1 below.
+                // The order is Dana's evaluation types: control k holds the template column for
+                // evaluation type k.
                 ComboBox[] columnControls = { mostamar1, payani1, mostamar2, payani2, year, final, tajdid };
                 int[] columnEvalTypeIndexes = new int[7];
                 // yearTerm and yearOfStudy stay -1 if no loaded term has the selected code.
@@ -93,12 +93,11 @@ namespace TaltaDex
                     {
                         for (int j = 1; j <= 7; j++)
                         {
-                            if (wt.ContainsKey("columnId" + j) && wt["columnId" + j] != null  &&  columnControls[j - 1].SelectedItem != null)
+                            if (columnControls[j - 1].SelectedItem != null)
                             {
-                                // Each slot j-1 is filled only when the template defines columnIdj
-                                // and the matching control has a selection. Other slots stay 0,
-                                // and realColsNo counts the filled ones.
-                                columnEvalTypeIndexes[j - 1] = int.Parse(wt["columnId" + j].ToString());
+                                // Each slot j-1 gets the template column chosen in control j-1.
+                                // Other slots stay 0, and realColsNo counts the filled ones.
+                                columnEvalTypeIndexes[j - 1] = (int)((ComboboxItem)columnControls[j - 1].SelectedItem).Value;
                                 realColsNo++;
                             }
                         }

@@ -47,6 +47,10 @@ namespace TaltaDex
             {
                 components.Dispose();
             }
+            if (disposing && rk != null)
+            {
+                rk.Close();
+            }
             base.Dispose(disposing);
         }
 

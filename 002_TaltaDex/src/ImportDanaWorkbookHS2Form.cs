@@ -101,13 +101,12 @@ namespace TaltaDex
                     // when settings are fetched.
                     if ((int)((ComboboxItem)wTemplate.SelectedItem).Value == int.Parse(wt["id"].ToString()))
                     {
-                        // Slot j-1 of cs2 gets the template's j-th column id only when the j-th
-                        // mapping box has a selection. Other slots stay 0, and count is the number
-                        // of filled slots.
+                        // Slot j-1 of cs2 gets the template column chosen in the j-th mapping
+                        // box. Other slots stay 0, and count is the number of filled slots.
                         for(int j = 1; j <= 7; j++)
-                            if(wt.ContainsKey("columnId" + j) && wt["columnId" + j] != null && cs[j-1].SelectedItem != null)
+                            if(cs[j-1].SelectedItem != null)
                             {
-                                cs2[j - 1] = int.Parse(wt["columnId" + j].ToString());
+                                cs2[j - 1] = (int)((ComboboxItem)cs[j-1].SelectedItem).Value;
                                 count++;
                             }
                     }

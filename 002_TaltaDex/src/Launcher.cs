@@ -342,6 +342,7 @@ namespace TaltaDex
                 }
                 else
                     TerminateProcess(webServerProcessName);
+                TerminateProcess(CGIProcessName);
             }
             catch { }
         }
@@ -409,7 +410,7 @@ namespace TaltaDex
         /// </summary>
         public static void reloadProfiles()
         {
-            RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\Selvotor\\Hamkelasi", false);
+            RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\Selvotor\\Hamkelasi", true);
             profiles = new List<LauncherProfile>();
             try
             {
@@ -464,7 +465,9 @@ namespace TaltaDex
             int i = 1;
             while (rk.GetValue("profileName" + index) != null)
             {
-                if (rk.GetValue("appHomepageURL" + index).ToString() == profileHomepageURL)
+                // Addresses that differ only in case, a leading "www." or a trailing slash share
+                // one profile id, so the stored id is what is compared.
+                if (profileId.Equals(rk.GetValue("profileId" + index)))
                 {
                     MessageBox.Show("پروفایلی با این آدرس قبلا موجود است", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return 0;

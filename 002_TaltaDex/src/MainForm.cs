@@ -191,7 +191,7 @@ namespace TaltaDex
                             // If a step is still failing on its final attempt, the whole start-up
                             // is abandoned. The message carries the step number j, which the outer
                             // catch then shows before exiting.
-                            if (i == 9 && j < 10)
+                            if (i == 9)
                                 throw new Exception("خطای کد " + j + " در راه اندازی برنامه:\n" + e.Message);
                         }
                     }
@@ -589,8 +589,10 @@ namespace TaltaDex
                                 return _lp;
                         }
                         catch { }
-
-                        Reg.Close();
+                        finally
+                        {
+                            Reg.Close();
+                        }
                     }
                 }
                 catch { }
@@ -637,8 +639,10 @@ namespace TaltaDex
                                 return _lp;
                         }
                         catch { }
-
-                        Reg.Close();
+                        finally
+                        {
+                            Reg.Close();
+                        }
                     }
                 }
                 catch { }
@@ -744,8 +748,10 @@ namespace TaltaDex
                                 return _lp;
                         }
                         catch { }
-
-                        Reg.Close();
+                        finally
+                        {
+                            Reg.Close();
+                        }
                     }
                 }
                 catch { }
@@ -913,8 +919,10 @@ namespace TaltaDex
                                 return _lp;
                         }
                         catch { }
-
-                        Reg.Close();
+                        finally
+                        {
+                            Reg.Close();
+                        }
                     }
                 }
                 catch { }

@@ -100,7 +100,7 @@ namespace TaltaDex
                 // This must run before RunWorkerAsync: it clears the run flags and captures
                 // sendInfo2Server from the checkbox.
                 changeFormStatus(true);
-                bgWorker.RunWorkerAsync();
+                bgWorker.RunWorkerAsync(tbProcessPath.Text);
             }
             else
             {
@@ -169,8 +169,8 @@ namespace TaltaDex
             Thread progressThread = new Thread(new ThreadStart(delegate
             {
                 // This thread only ticks the UI every 100 ms. It stops on cancel, on both flags
-                // being set, or when ReportProgress throws.
-                while (!readCancelled && (!readFinished || !processFinished))
+                // being set, when the worker has ended, or when ReportProgress throws.
+                while (!readCancelled && (!readFinished || !processFinished) && bgWorker.IsBusy)
                 {
                     try
                     {
@@ -192,7 +192,7 @@ namespace TaltaDex
 
             readStatus = ReadStatus.OK;
             // Only the top level of the folder is listed, not subfolders.
-            String[] sheetPaths = Directory.GetFiles(tbProcessPath.Text);
+            String[] sheetPaths = Directory.GetFiles((String)e.Argument);
 
             int i = 0;
 
@@ -202,11 +202,14 @@ namespace TaltaDex
             {
                 if (i == sheetPaths.Length)
                 {
-                    // If no sheet is in flight when the listing ends, no decrement will ever set
-                    // processFinished, so it must be set here. An example is a folder with no .jpg
+                    if (lastreadSheetCount == 0)
+                        readStatus = ReadStatus.noSheetAvailable;
+                    // A sheet thread that ends before readFinished is set leaves processFinished
+                    // to this check, which comes after it. An example is a folder with no .jpg
                     // files.
-                    processFinished = (processingSheetCount == 0);
                     readFinished = true;
+                    if (Interlocked.CompareExchange(ref processingSheetCount, 0, 0) == 0)
+                        processFinished = true;
                     break;
                 }
                 String sheetPath = sheetPaths[i++];
@@ -264,12 +267,20 @@ namespace TaltaDex
                         }
                         catch (Exception ex)
                         {
-                            File.WriteAllText(answerSheetFilename.ToString() + ".error.log", ex.ToString());
+                            try
+                            {
+                                File.WriteAllText(answerSheetFilename.ToString() + ".error.log", ex.ToString());
+                            }
+                            catch
+                            {
+
+                            }
                             Interlocked.Increment(ref invalidSheetCount);
                         }
-                        // Only the thread that brings the in-flight count to zero marks processing
-                        // finished.
-                        processFinished = (Interlocked.Decrement(ref processingSheetCount) == 0);
+                        // Only the thread that brings the in-flight count to zero after the listing
+                        // ended marks processing finished.
+                        if (Interlocked.Decrement(ref processingSheetCount) == 0 && readFinished)
+                            processFinished = true;
                     })).Start(sheetPath);
                 }
             }
@@ -329,6 +340,8 @@ namespace TaltaDex
         {
             if (!IsDisposed)
             {
+                if (e.Error != null)
+                    readStatus = ReadStatus.unknownError;
                 // The error is shown only when this run read no sheet.
                 if ((lastreadSheetCount == 0) && (readStatus != ReadStatus.OK))
                 {

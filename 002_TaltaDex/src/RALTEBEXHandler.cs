@@ -7,14 +7,14 @@ namespace TaltaDex
         private const string RALTEBEX_DIR = @"..\..\RALTEBEX";
 
         [System.Runtime.InteropServices.DllImport("urlmon.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        private static extern UInt32 FindMimeFromData(UInt32 pBC,
+        private static extern UInt32 FindMimeFromData(IntPtr pBC,
                       [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPStr)] string pwzUrl,
                       [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPArray)]
                       byte[] pBuffer,
                       UInt32 cbSize,
                       [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPStr)] string pwzMimeProposed,
                       UInt32 dwMimeFlags,
-                      out UInt32 ppwzMimeOut,
+                      out IntPtr ppwzMimeOut,
                       UInt32 dwReserverd
         );
         public RALTEBEXHandler(System.Net.Sockets.Socket clientSocket)
@@ -63,16 +63,16 @@ namespace TaltaDex
 
         private bool searchDir(string dirPath, string requestedFilePath, out string foundFilename)
         {
+            foreach (string filename in System.IO.Directory.GetFiles(dirPath))
+            {
+                if (requestedFilePath == filename.Replace(RALTEBEX_DIR, "").Replace(@"\", "/"))
+                {
+                    foundFilename = filename;
+                    return true;
+                }
+            }
             foreach (string subDir in System.IO.Directory.GetDirectories(dirPath))
             {
-                foreach (string filename in System.IO.Directory.GetFiles(subDir))
-                {
-                    if (requestedFilePath == filename.Replace(RALTEBEX_DIR, "").Replace(@"\", "/"))
-                    {
-                        foundFilename = filename;
-                        return true;
-                    }
-                }
                 if (searchDir(subDir, requestedFilePath, out foundFilename)) return true;
             }
             foundFilename = null;
@@ -97,7 +97,7 @@ namespace TaltaDex
             if (!System.IO.File.Exists(filename)) throw new System.IO.FileNotFoundException(filename + " not found");
 
             byte[] buffer = new byte[256];
-            using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open))
+            using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
                 if (fs.Length >= 256)
                     fs.Read(buffer, 0, 256);
@@ -106,9 +106,8 @@ namespace TaltaDex
             }
             try
             {
-                System.UInt32 mimetype;
-                FindMimeFromData(0, null, buffer, 256, null, 0, out mimetype, 0);
-                System.IntPtr mimeTypePtr = new IntPtr(mimetype);
+                System.IntPtr mimeTypePtr;
+                FindMimeFromData(IntPtr.Zero, null, buffer, 256, null, 0, out mimeTypePtr, 0);
                 string mime = System.Runtime.InteropServices.Marshal.PtrToStringUni(mimeTypePtr);
                 System.Runtime.InteropServices.Marshal.FreeCoTaskMem(mimeTypePtr);
                 return mime;

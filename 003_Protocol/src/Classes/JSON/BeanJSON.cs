@@ -53,8 +53,7 @@ namespace Protocol.Classes.JSON
         /// <returns>آبجکت جی سان قابل پردازش توسط دستگاه</returns>
         public byte[] Serialize()
         {
-            // Writes '=' between key and value, while the parsing constructor splits on ':'.
-            return Encoding.ASCII.GetBytes(string.Format("\"{0}\"=\"{1}\"", Key, Value));
+            return Encoding.ASCII.GetBytes(JSONUtility.GetJSONKeyValStr(Key, Value));
         }
     }
 }

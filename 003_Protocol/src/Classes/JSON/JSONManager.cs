@@ -130,7 +130,7 @@ namespace Protocol.Classes.JSON
             }
             else
             {
-                msg += JSONUtility.DefaultSpliter + JSONUtility.GetJSONKeyValLRC(Data[JSONUtility.LRC].Value);
+                msg += JSONUtility.DefaultSpliter + JSONUtility.GetJSONKeyValStr(JSONUtility.LRC, Data[JSONUtility.LRC].Value);
             }
 
             return Encoding.ASCII.GetBytes(JSONUtility.StartStr + msg + JSONUtility.EndStr);
@@ -138,14 +138,11 @@ namespace Protocol.Classes.JSON
         }
 
         /// <summary>
-        /// The byte is appended through string concatenation, so it goes out as its decimal digits
-        /// rather than as a raw byte.
+        /// ACK, NAK and EOT go out as the single raw byte that Parse reads.
         /// </summary>
         public byte[] Serialize(byte ack_nak)
         {
-            return Encoding.ASCII.GetBytes(JSONUtility.StartStr
-                + ack_nak
-                + JSONUtility.EndStr);           
+            return new byte[] { ack_nak };
         }       
 
         /// <summary>

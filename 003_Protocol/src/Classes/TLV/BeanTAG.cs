@@ -95,7 +95,8 @@ namespace Protocol.Classes.TLV
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equal tags have equal encoded forms, so they hash alike.
+            return TagUtility.Encode(this).GetHashCode();
         }
 
         public override string ToString()

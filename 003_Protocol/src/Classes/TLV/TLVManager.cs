@@ -121,8 +121,7 @@ namespace Protocol.Classes.TLV
         /// <returns>بسته تلفنی فعلی</returns>
         public TLVManager ADD(BeanTAG T, BeanVALUE V)
         {
-            // Rejects values longer than 0x63 (99) bytes, although the message says 255.
-            if (V.Data.Length > 0x63)
+            if (V.Data.Length > 0xFF)
             {
                 throw new Exception("this method not suport Value len > 255");
             }
