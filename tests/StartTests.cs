@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -68,7 +69,7 @@ namespace Tests
         {
             // Mono ends every handle of a key when one is closed: each step opens its own.
             Func<RegistryKey> key = () => Registry.CurrentUser.CreateSubKey(@"Software\Selvotor\Hamkelasi");
-            System.Collections.Generic.Dictionary<string, object> saved;
+            Dictionary<string, object> saved;
             using (RegistryKey rk = key())
             {
                 // a key from before profiles: no profile, only the one address
@@ -78,8 +79,8 @@ namespace Tests
                 rk.SetValue("appHomepageURL", "http://127.0.0.1:9388");
             }
             // a new profile registers the device COM library with regsvr32, as start.sh finds it
-            string bin = Path.GetDirectoryName(typeof(StartTests).Assembly.Location);
-            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(bin, "..", "..", "stubs", "bin")) + ":" + Environment.GetEnvironmentVariable("PATH"));
+            string bin = Path.GetDirectoryName(typeof(StartTests).Assembly.Location), path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(bin, "..", "..", "stubs", "bin")) + ":" + path);
             try
             {
                 Launcher.reloadProfiles();
@@ -89,6 +90,7 @@ namespace Tests
             }
             finally
             {
+                Environment.SetEnvironmentVariable("PATH", path);
                 using (RegistryKey rk = key())
                 {
                     foreach (string n in rk.GetValueNames())
