@@ -968,12 +968,7 @@ namespace TaltaDex
 				names += (i == 0 ? "" : ",") + "@p" + i;
 			DbCommand cmd = DBInterface.getDbCommand(sqlPrefix + names + ")", con);
 			for (int i = 0; i < values.Count; i++)
-			{
-				DbParameter p = cmd.CreateParameter();
-				p.ParameterName = "@p" + i;
-				p.Value = values[i] ?? DBNull.Value;
-				cmd.Parameters.Add(p);
-			}
+				DBInterface.addParameter(cmd, "@p" + i, values[i]);
 			cmd.ExecuteNonQuery();
 		}
 
