@@ -17,18 +17,17 @@ namespace AnswerSheetParser {
         private static void engine_onInDepthProessUpdate(ProgressUpdateEventArgs e) {
         }
 
-        public static JObject parseAnswerSheet(String imageFilename, String templateFilename, String sheetNameTB, String akTitleTB) {
+        public static JObject parseAnswerSheet(String imageFilename, String templateFilename, String sheetName, String akTitle) {
             JObject answerSheetData = new JObject();
             // *** This parser function supports two attempts.
             for (int i = 1, n = 2; i <= n; i++) {
                 try {
-                    var opticalReader = new OpticalReader();
                     // The engine is built anew each attempt, so no state from a failed run carries
                     // over.
-                    var engine = new OMREngine(imageFilename, templateFilename, sheetNameTB, akTitleTB);
+                    var engine = new OMREngine(imageFilename, templateFilename, sheetName, akTitle);
                     engine.inDepthFeedBack = true;
                     engine.convertImage2BlackAndWhite = true;
-                    engine.onInDepthProessUpdate += new ProcessUpdatedHandler(engine_onInDepthProessUpdate);
+                    engine.onInDepthProessUpdate += engine_onInDepthProessUpdate;
                     engine.StartProcess();
                     JObject answerSheet = new JObject();
                     JArray sheetIds = new JArray();
@@ -36,55 +35,44 @@ namespace AnswerSheetParser {
                         JArray sheetId = new JArray();
                         sheetIds.Add(sheetId);
                         int k = 0;
-                        int l = 0;
                         JArray sheetIdsRow = new JArray();
                         for (int row = 0; row < engine.NumberBlocks[j].BinaryMaskedOMs.GetLength(0); row++) {
-                            for (int m = 0; m < engine.NumberBlocks[j].BinaryMaskedOMs.GetLength(1); m++) {
-                                bool b = engine.NumberBlocks[j].BinaryMaskedOMs[row, m];
+                            for (int col = 0; col < engine.NumberBlocks[j].BinaryMaskedOMs.GetLength(1); col++) {
+                                bool mark = engine.NumberBlocks[j].BinaryMaskedOMs[row, col];
                                 // A new JSON row starts only when the counter has wrapped to zero,
                                 // so a JSON row can span two mask rows.
                                 if (k == 0) {
                                     sheetIdsRow = new JArray();
                                     sheetId.Add(sheetIdsRow);
                                 }
-                                sheetIdsRow.Add((bool)b);
+                                sheetIdsRow.Add(mark);
                                 // k wraps every 10 cells, so each ID grid is cut into JSON rows of
                                 // ten, whatever the mask's column count. A 3x20 mask gives six
                                 // rows of ten.
-                                if ((k = ++k % 10) == 0) {
-                                    l++;
-                                }
+                                k = (k + 1) % 10;
                             }
                         }
                     }
                     answerSheet["sheetIds"] = sheetIds;
-                    int any = 0;
-                    for (int i1 = 0; i1 < engine.AnswerBlocks.Count; i1++) {
-                        any += engine.AnswerBlocks[i1].NumberOfLines;
-                    }
                     // Marks from every answer block go into one flat list, so each question's
                     // position in it follows block order.
                     JArray marks = new JArray();
-                    int n1 = 0;
-                    int n2 = 0;
-                    for (; n1 < engine.AnswerBlocks.Count; n1++) {
-                        int n3 = 0;
-                        bool[,] binaryMaskedOMs = engine.AnswerBlocks[n1].BinaryMaskedOMs;
+                    for (int block = 0; block < engine.AnswerBlocks.Count; block++) {
+                        int option = 0;
+                        bool[,] binaryMaskedOMs = engine.AnswerBlocks[block].BinaryMaskedOMs;
                         JArray marksRow = new JArray();
-                        for (int n4 = 0; n4 < binaryMaskedOMs.GetLength(0); n4++) {
-                            for (int n5 = 0; n5 < binaryMaskedOMs.GetLength(1); n5++) {
-                                bool b2 = binaryMaskedOMs[n4, n5];
-                                if (n3 == 0) {
+                        for (int row = 0; row < binaryMaskedOMs.GetLength(0); row++) {
+                            for (int col = 0; col < binaryMaskedOMs.GetLength(1); col++) {
+                                bool mark = binaryMaskedOMs[row, col];
+                                if (option == 0) {
                                     marksRow = new JArray();
                                     marks.Add(marksRow);
                                 }
-                                marksRow.Add(b2);
+                                marksRow.Add(mark);
                                 // Rows are cut by the block's Options count, so one JSON row per
                                 // question. If Options is zero, the modulo throws, and that counts
                                 // as a failed attempt.
-                                if ((n3 = ++n3 % engine.AnswerBlocks[n1].Options) == 0) {
-                                    n2++;
-                                }
+                                option = (option + 1) % engine.AnswerBlocks[block].Options;
                             }
                         }
                     }

@@ -8,9 +8,6 @@ namespace OMR {
         public int Percent;
     }
 
-    public class OpticalReader {
-    }
-
     /// <summary>
     /// A grid of bubbles on the sheet: the centre of the first bubble (X, Y), the distance to the
     /// next column (DX) and row (DY), all in the template's coordinates. A number block has one

@@ -48,7 +48,7 @@ namespace OMR {
 
             loadImage();
             int done = 0, total = NumberBlocks.Count + AnswerBlocks.Count;
-            foreach (OMRBlock block in NumberBlocks.ToArray().Concat(AnswerBlocks)) {
+            foreach (OMRBlock block in NumberBlocks.Concat(AnswerBlocks)) {
                 for (int row = 0; row < block.NumberOfLines; row++)
                     for (int col = 0; col < block.Options; col++)
                         block.BinaryMaskedOMs[row, col] = bubbleDarkness(block.X + col * block.DX, block.Y + row * block.DY) > 0.5f;

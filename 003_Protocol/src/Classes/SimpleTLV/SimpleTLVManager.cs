@@ -167,7 +167,7 @@ namespace Protocol.Classes.SimpleTLV
             int index = 2;//نادیده گرفتن طول داده دریافت شده
             // The declared length counts from after the two-byte prefix, so the entries end at
             // len + 2. The offsets below are checked only against RawData.Length.
-            int len = ((int)RawData[0]) * 256 + (int)RawData[1];
+            int len = RawData[0] * 256 + RawData[1];
             while (index < len + 2)
             {
                 // Needs the tag and length bytes, then the full value, inside the buffer.
@@ -176,7 +176,7 @@ namespace Protocol.Classes.SimpleTLV
                     throw new Exception("Bad message. This RawData is not true Selvotia PC-POS pakage");
                 }
 
-                byte[] bVal = new byte[(int)RawData[index + 1]];
+                byte[] bVal = new byte[RawData[index + 1]];
                 Array.Copy(RawData, index + 2, bVal, 0, RawData[index + 1]);
                 Data.Add(new BeanSimpleTLV(RawData[index], RawData[index + 1], bVal));
                 // Move past the tag byte, the length byte and the value.

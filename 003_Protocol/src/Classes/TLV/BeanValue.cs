@@ -60,9 +60,7 @@ namespace Protocol.Classes.TLV
         public string Get1256()
         {
            // Decodes with the same code page used when encoding.
-           string Holder = Encoding.GetEncoding(1256).GetString(Data);
-          
-            return Holder;
+           return Encoding.GetEncoding(1256).GetString(Data);
         }
 
     }

@@ -156,16 +156,16 @@ namespace Protocol.Classes.TLV
                 throw new Exception("this method not suport Value len > 255");
             }
 
-            BeanTAG TAGT = new BeanTAG(T);
-            if (TAGT == new BeanTAG(TagUtility.AdditionalData))
+            BeanTAG tag = new BeanTAG(T);
+            if (tag == new BeanTAG(TagUtility.AdditionalData))
             {
                 throw new Exception("this method not suport Additional Data. use ADDAdditionalData Method.");
             }
 
-            BeanLEN LENL = new BeanLEN((byte)V.Length);
-            BeanVALUE VALUEV = new BeanVALUE(V);
+            BeanLEN len = new BeanLEN((byte)V.Length);
+            BeanVALUE val = new BeanVALUE(V);
 
-            BeanTLV tlv = new BeanTLV(TAGT, LENL, VALUEV);
+            BeanTLV tlv = new BeanTLV(tag, len, val);
             Data.Add(tlv);
 
             return this;
@@ -186,15 +186,15 @@ namespace Protocol.Classes.TLV
                 throw new Exception("this method not suport Value len > 255");
             }
 
-            BeanTAG TAGT = new BeanTAG(T);
-            if (TAGT == new BeanTAG(TagUtility.AdditionalData))
+            BeanTAG tag = new BeanTAG(T);
+            if (tag == new BeanTAG(TagUtility.AdditionalData))
             {
                 throw new Exception("this method not suport Additional Data. use ADDAdditionalData Method.");
             }
 
-            BeanVALUE VALUEV = new BeanVALUE(V);
+            BeanVALUE val = new BeanVALUE(V);
 
-            BeanTLV tlv = new BeanTLV(TAGT, new BeanLEN((byte)V.Length), VALUEV);
+            BeanTLV tlv = new BeanTLV(tag, new BeanLEN((byte)V.Length), val);
             Data.Add(tlv);
 
             return this;
@@ -210,14 +210,14 @@ namespace Protocol.Classes.TLV
         /// <returns>بسته تلفنی فعلی</returns>
         public TLVManager ADD(byte[] T, byte V)
         {
-            BeanTAG TAGT = new BeanTAG(T);
-            if (TAGT == new BeanTAG(TagUtility.AdditionalData))
+            BeanTAG tag = new BeanTAG(T);
+            if (tag == new BeanTAG(TagUtility.AdditionalData))
             {
                 throw new Exception("this method not suport Additional Data. use ADDAdditionalData Method.");
             }
-            BeanVALUE VALUEV = new BeanVALUE(new byte[] { V });
+            BeanVALUE val = new BeanVALUE(new byte[] { V });
 
-            BeanTLV tlv = new BeanTLV(TAGT, new BeanLEN((byte)1), VALUEV);
+            BeanTLV tlv = new BeanTLV(tag, new BeanLEN((byte)1), val);
             Data.Add(tlv);
 
             return this;
