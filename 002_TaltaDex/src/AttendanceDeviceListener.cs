@@ -22,26 +22,26 @@ namespace TaltaDex
             this.lp = lp;
             t = new Thread(new ThreadStart(delegate ()
             {
-                Microsoft.Win32.RegistryKey raltebex = null;
+                Microsoft.Win32.RegistryKey rk = null;
 				try
 				{
                     // Registry value suffix: device 0 uses plain names, device 1 uses "2", device
                     // 2 uses "3", and so on.
-                    string de = (deviceNum > 0) ? (deviceNum + 1)+"" : "";
+                    string index = (deviceNum > 0) ? (deviceNum + 1)+"" : "";
                     while (!AttendanceSystemInterface.loadSettings(lp) && !isStopping) Thread.Sleep(30000);
-                    while ((raltebex = AttendanceSystemInterface.getRegistryKey(lp)) == null && !isStopping) Thread.Sleep(30000);
+                    while ((rk = AttendanceSystemInterface.getRegistryKey(lp)) == null && !isStopping) Thread.Sleep(30000);
                     // Only devices with real-time checking set to "1" and type "ZKEM" are watched;
                     // otherwise the thread ends here.
-                    if ((raltebex.GetValue("RealTimeAttendanceCheck" + de) + "") == "1" && "ZKEM".Equals(raltebex.GetValue("deviceType" + de)))
+                    if ((rk.GetValue("RealTimeAttendanceCheck" + index) + "") == "1" && "ZKEM".Equals(rk.GetValue("deviceType" + index)))
                     {
-                        deviceId = raltebex.GetValue("deviceId" + de).ToString();
-                        deviceUsername = raltebex.GetValue("deviceUsername" + de).ToString();
-                        devicePassword = raltebex.GetValue("devicePassword" + de).ToString();
+                        deviceId = rk.GetValue("deviceId" + index).ToString();
+                        deviceUsername = rk.GetValue("deviceUsername" + index).ToString();
+                        devicePassword = rk.GetValue("devicePassword" + index).ToString();
 
                         JObject zkConfig = null;
                         try
                         {
-							zkConfig = JObject.Parse(raltebex.GetValue("ZKDeviceConfig" + de).ToString());
+							zkConfig = JObject.Parse(rk.GetValue("ZKDeviceConfig" + index).ToString());
 						}
 						catch 
                         {
@@ -53,7 +53,7 @@ namespace TaltaDex
                         {
                             try
                             {
-                                adi = new ZKSDK(deviceIP = raltebex.GetValue("ZKDeviceIP" + de).ToString(), devicePort = int.Parse(raltebex.GetValue("ZKDevicePort" + de).ToString()), true, true, zkConfig, this);
+                                adi = new ZKSDK(deviceIP = rk.GetValue("ZKDeviceIP" + index).ToString(), devicePort = int.Parse(rk.GetValue("ZKDevicePort" + index).ToString()), true, true, zkConfig, this);
                                 break;
                             }
                             catch
@@ -63,8 +63,8 @@ namespace TaltaDex
                         }
                         // Setting the key to null keeps the finally block from closing it a second
                         // time.
-                        raltebex.Close();
-                        raltebex = null;
+                        rk.Close();
+                        rk = null;
                         // Keeps the thread parked for the life of the listener; stop interrupts
                         // the sleep and the flag ends the loop.
                         while (!isStopping)
@@ -80,7 +80,7 @@ namespace TaltaDex
                 }
                 finally
 				{
-					if (raltebex != null) raltebex.Close();
+					if (rk != null) rk.Close();
 				}
             }));
         }
@@ -159,14 +159,14 @@ namespace TaltaDex
                 {
                     try
                     {
-                        string zstValue;
+                        string value;
                         Dictionary<string, string> resp = ServiceInterface.sendInfo2Server(lp, AttendanceSystemInterface.attendanceDeviceInterfaceURI[lp.id].OriginalString,vars);
-                        resp.TryGetValue("result", out zstValue);
-                        if ("OK".Equals(zstValue)) break;
-                        resp.TryGetValue("error", out zstValue);
+                        resp.TryGetValue("result", out value);
+                        if ("OK".Equals(value)) break;
+                        resp.TryGetValue("error", out value);
                         // A reply that is neither OK nor carries an error text is still treated as
                         // a failure and retried.
-                        throw new Exception(zstValue ?? "پاسخ بازگشتی از سرور خالی است");
+                        throw new Exception(value ?? "پاسخ بازگشتی از سرور خالی است");
 
                     }
                     catch (Exception ex)

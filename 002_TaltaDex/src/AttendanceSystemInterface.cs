@@ -121,7 +121,7 @@ namespace TaltaDex
 			if (deviceIndex > 0)
 				index = (deviceIndex + 1) + "";
 
-			if (((rk.GetValue("deviceType" + index) + "") ?? "").StartsWith("Bio"))
+			if ((rk.GetValue("deviceType" + index) + "").StartsWith("Bio"))
 			{
 				string[] devUrl = rk.GetValue("BSDeviceId" + index).ToString().Split(':');
 				if ((rk.GetValue("deviceType" + index) + "").Contains("2"))
@@ -367,23 +367,23 @@ namespace TaltaDex
 
 				// test if device info is actually available
 				int numDevices = int.Parse(rk.GetValue("numDevices").ToString());
-				ArrayList[] ridrs = new ArrayList[numDevices];
-				int tmpRecordCount = 0;
+				ArrayList[] deviceRecords = new ArrayList[numDevices];
+				int recordCount = 0;
 				try
 				{
 					for (int i = 0; i < numDevices; i++)
 					{
 						// only new logs are read from device, filtered by time
-						ridrs[i] = readDeviceRecords(lp, i, rk, from, to);
+						deviceRecords[i] = readDeviceRecords(lp, i, rk, from, to);
 
-						if (ridrs[i] != null)
+						if (deviceRecords[i] != null)
 						{
 							if (userMapIds == null)
-								tmpRecordCount += ridrs[i].Count;
+								recordCount += deviceRecords[i].Count;
 							else
-								foreach (object[] rec in ridrs[i])
+								foreach (object[] rec in deviceRecords[i])
 									if (Array.Find<string>(userMapIds, (string userId) => { return userId.Equals(rec[1].ToString()); }) != null)
-										tmpRecordCount++;
+										recordCount++;
 						}
 						else
 							throw new Exception("امکان خواندن اطلاعات دستگاه شماره " + (i + 1) + " وجود ندارد"
@@ -396,19 +396,19 @@ namespace TaltaDex
 					throw ex;
 				}
 
-				if (tmpRecordCount == 0)
+				if (recordCount == 0)
 					throw new Exception("هیچ رکورد جدیدی توسط هیچ یک از دستگاه ها ثبت نشده است\nارسال اطلاعات به سرور انجام نخواهد شد");
 
 				string errs = "";
 				int insertedRows = 0, SMSCost = 0, numSMSReceivers = 0;
 				for (int i = 0; i < numDevices; i++)
 				{
-					if (ridrs[i].Count == 0)
+					if (deviceRecords[i].Count == 0)
 						continue;
 
 					string strTraffic = "";
 					string index;
-					foreach (object[] rec in ridrs[i])
+					foreach (object[] rec in deviceRecords[i])
 					{
 						if (userMapIds == null || Array.Find<string>(userMapIds, (string userId) => { return userId.Equals(rec[1].ToString()); }) != null)
 						{
@@ -861,14 +861,14 @@ namespace TaltaDex
 						{
 							if (row["photoDownloadTicket"] != null && row["photoDownloadTicket"].ToString().Trim().Length > 0)
 							{
-								Thread worker2 = new Thread(
+								Thread downloadThread = new Thread(
 									() =>
 									{
 										downloadStudentImage(lp, con, row["stdno"].ToString(), string.Format("{0}/image.gdnld?ticketId={1}&autoResize=true&w=120&h=150", lp.url, row["photoDownloadTicket"].ToString()));
 									}
 								);
-								worker2.Start();
-								threadPool.Add(worker2);
+								downloadThread.Start();
+								threadPool.Add(downloadThread);
 							}
 
 							//maintain 32 threads in pool
@@ -879,7 +879,7 @@ namespace TaltaDex
 									t.Join();
 									if (worker != null)
 									{
-										totalProgress = (float)Math.Min(90, totalProgress + progressThreshold);
+										totalProgress = Math.Min(90, totalProgress + progressThreshold);
 										worker.ReportProgress((int) totalProgress);
 									}
 								}
@@ -908,10 +908,10 @@ namespace TaltaDex
 				if (dic.TryGetValue("deletedClasses", out deletedClasses))
 				{
 					List<object> deletedClassIds = new List<object>();
-					var deletedClss = deserializeTableContents(deletedClasses);
-					if (deletedClss != null && deletedClss.Length != 0)
+					var deletedClassRows = deserializeTableContents(deletedClasses);
+					if (deletedClassRows != null && deletedClassRows.Length != 0)
 					{
-						foreach (Dictionary<string, object> row in deletedClss)
+						foreach (Dictionary<string, object> row in deletedClassRows)
 							deletedClassIds.Add(row["id"]);
 						deleteRowsIn(con, "DELETE FROM `hsms_class` WHERE id IN(", deletedClassIds);
 					}
@@ -923,9 +923,9 @@ namespace TaltaDex
 				DBInterface.commit(con);
 				DBInterface.execNonQuery("PURGE BINARY LOGS BEFORE NOW()", con);
 
-				string msg;
-				if (dic.TryGetValue("datetime", out msg))
-					rk.SetValue("lastSyncInfoDatetime", msg);
+				string serverDatetime;
+				if (dic.TryGetValue("datetime", out serverDatetime))
+					rk.SetValue("lastSyncInfoDatetime", serverDatetime);
 
 				if (explicitCall)
 					MessageBox.Show("اطلاعات سامانه حضور و غیاب " + lp.name + " با موفقیت همگام سازی شد", "همگام سازی موفقیت آمیز", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -981,17 +981,17 @@ namespace TaltaDex
 				DbCommand cmd = DBInterface.getDbCommand("UPDATE `hsms_student` SET photo=@photo WHERE stdno=@stdno", photoCon = DBInterface.getDbConnection(lp));
 				if (DBInterface.dbms == "mysql")
 				{
-					((MySqlParameter)((MySqlCommand)cmd).Parameters
-						.Add("@photo", MySqlDbType.Binary, imageData.Length)).Value = imageData;
-					((MySqlParameter)((MySqlCommand)cmd).Parameters
-						.Add("@stdno", MySqlDbType.String)).Value = stdno;
+					((MySqlCommand)cmd).Parameters
+						.Add("@photo", MySqlDbType.Binary, imageData.Length).Value = imageData;
+					((MySqlCommand)cmd).Parameters
+						.Add("@stdno", MySqlDbType.String).Value = stdno;
 				}
 				else
 				{
-					((SQLiteParameter)((SQLiteCommand)cmd).Parameters
-						.Add("@photo", System.Data.DbType.Binary, imageData.Length)).Value = imageData;
-					((SQLiteParameter)((SQLiteCommand)cmd).Parameters
-						.Add("@stdno", System.Data.DbType.String)).Value = stdno;
+					((SQLiteCommand)cmd).Parameters
+						.Add("@photo", System.Data.DbType.Binary, imageData.Length).Value = imageData;
+					((SQLiteCommand)cmd).Parameters
+						.Add("@stdno", System.Data.DbType.String).Value = stdno;
 				}
 				cmd.ExecuteNonQuery();
 			}
@@ -1009,13 +1009,9 @@ namespace TaltaDex
 			try
 			{
 				int numDevices = int.Parse(rk.GetValue("numDevices").ToString());
-				string deviceId = null;
 				for (int i = 0; i < numDevices; i++)
 					if (rk.GetValue("deviceType" + (i <= 0 ? "" : ((i + 1) + "")))?.ToString().Equals("Virtual") == true)
-					{
-						deviceId = rk.GetValue("deviceId" + (i <= 0 ? "" : ((i + 1) + ""))).ToString();
-						return deviceId;
-					}
+						return rk.GetValue("deviceId" + (i <= 0 ? "" : ((i + 1) + ""))).ToString();
 			}
 			catch
 			{ }

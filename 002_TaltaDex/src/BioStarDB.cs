@@ -2,10 +2,8 @@ using System;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 using System.Data.OleDb;
-using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Data;
-using System.Data.SqlClient;
 using System.Management;
 using Newtonsoft.Json;
 using System.Collections;
@@ -81,7 +79,7 @@ namespace TaltaDex
         /// Throws if the local database cannot be opened; success is signalled only by returning
         /// normally.
         /// </summary>
-        public static new void testConnection()
+        public static void testConnection()
         {
             using (var conn = getConnection())
             {
@@ -94,7 +92,7 @@ namespace TaltaDex
         /// Same check as above, but with explicit SQL credentials; a null argument silently tests
         /// Windows authentication instead.
         /// </summary>
-        public new static void testConnection(string hostname, string username, string password)
+        public static void testConnection(string hostname, string username, string password)
         {
             using (var conn = getConnection(hostname, username, password))
             {
@@ -106,7 +104,7 @@ namespace TaltaDex
         /// <summary>
         /// Returns null rather than an empty list, so callers must check for null.
         /// </summary>
-        public override ArrayList readLog(int m_NumOfLog = -1, DateTime? from = null, DateTime? to = null)
+        public override ArrayList readLog(int numLog = -1, DateTime? from = null, DateTime? to = null)
         {
             return null;
         }
