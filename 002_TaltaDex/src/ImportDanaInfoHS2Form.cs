@@ -61,7 +61,7 @@ namespace TaltaDex
             {
                 DanaSystemIP.Text = rk.GetValue("DanaSystemIP").ToString();
                 DanaSchoolCode.Text = rk.GetValue("DanaSchoolCode").ToString();
-                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString()).ToString();
+                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString());
             }
             catch { }
         }
@@ -111,7 +111,7 @@ namespace TaltaDex
                 // The year's Value is an int, while the branch and major Values are code strings,
                 // so all three go through int.Parse; a non-numeric code throws into the catch
                 // below.
-                var eyearID = int.Parse(((ComboboxItem)eduYear.SelectedItem).Value.ToString());
+                var eduYearId = int.Parse(((ComboboxItem)eduYear.SelectedItem).Value.ToString());
                 // -1 marks "no branch/major" and reaches loadCourses only when courses are
                 // checked.
                 var branchID = -1;
@@ -131,7 +131,7 @@ namespace TaltaDex
                     MessageBox.Show("هیچ اطلاعاتی با توجه به گزینه های انتخابی یافت نشد", "اطلاعات یافت نشد", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                DanaInterface.submitDanaInfo(lp, password.Text, eyearID, students, teachers, courses);
+                DanaInterface.submitDanaInfo(lp, password.Text, eduYearId, students, teachers, courses);
                 MessageBox.Show("اطلاعات با موفقیت واکشی و به سرور ارسال و ثبت شد", "", MessageBoxButtons.OK);
             }
             catch (Exception ex)

@@ -32,7 +32,7 @@ namespace TaltaDex
             {
                 DanaSystemIP.Text = rk.GetValue("DanaSystemIP").ToString();
                 DanaSchoolCode.Text = rk.GetValue("DanaSchoolCode").ToString();
-                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString()).ToString();
+                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString());
             }
             catch { }
         }
@@ -109,20 +109,20 @@ namespace TaltaDex
                     columnControls[0].Focus();
                     return;
                 }
-                Dictionary<String, Object>[] g = DanaInterface.loadWorkbookGrades(DanaSystemIP.Text, DanaSchoolCode.Text, false, yearTerm, yearOfStudy, columnEvalTypeIndexes);
+                Dictionary<String, Object>[] grades = DanaInterface.loadWorkbookGrades(DanaSystemIP.Text, DanaSchoolCode.Text, false, yearTerm, yearOfStudy, columnEvalTypeIndexes);
                 // With no grades, the dialog stays open so the selection can be changed.
-                if (g.Length == 0)
+                if (grades.Length == 0)
                 {
                     MessageBox.Show("هیچ نمره ای با توجه به گزینه های انتخابی یافت نشد", "اطلاعات یافت نشد", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                DanaInterface.submitWorkbookGrades(lp, password.Text, idEduYear, idWTemplate, g);
+                DanaInterface.submitWorkbookGrades(lp, password.Text, idEduYear, idWTemplate, grades);
                 MessageBox.Show("نمرات با موفقیت واکشی و به سرور ارسال و ثبت شد", "", MessageBoxButtons.OK);
                 Close();
             }
-            catch (Exception f)
+            catch (Exception ex)
             {
-                MessageBox.Show(f.Message, "خطای سرور", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "خطای سرور", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -153,16 +153,16 @@ namespace TaltaDex
             }
             if (wTemplate.SelectedItem != null)
             {
-                foreach (Dictionary<String, Object> e3 in wTemplates)
+                foreach (Dictionary<String, Object> wt in wTemplates)
                 {
-                    if ((Int32)((ComboboxItem)wTemplate.SelectedItem).Value == int.Parse(e3["id"].ToString()))
+                    if ((Int32)((ComboboxItem)wTemplate.SelectedItem).Value == int.Parse(wt["id"].ToString()))
                     {
                         int columnCount = 0;
                         // Counting stops at the first missing or null columnId, so columns after a
                         // gap are never offered.
                         for (int j = 1; j <= 7; j++)
                         {
-                            if (!e3.ContainsKey("columnId" + j) || e3["columnId" + j] == null)
+                            if (!wt.ContainsKey("columnId" + j) || wt["columnId" + j] == null)
                                 break;
                             columnCount++;
                         }
@@ -172,7 +172,7 @@ namespace TaltaDex
                             {
                                 // Every column control gets the same full list of the template's
                                 // columns.
-                                columnControl.Items.Add(new ComboboxItem(e3["columnTitle" + j].ToString(), int.Parse(e3["columnId" + j].ToString())));
+                                columnControl.Items.Add(new ComboboxItem(wt["columnTitle" + j].ToString(), int.Parse(wt["columnId" + j].ToString())));
                             }
                         }
                         break;
@@ -202,15 +202,15 @@ namespace TaltaDex
             term.Text = term.SelectedText = "";
             if (eduYear.SelectedItem != null)
             {
-                foreach (Dictionary<String, Object> e3 in eduYears)
+                foreach (Dictionary<String, Object> ey in eduYears)
                 {
-                    if (int.Parse(((ComboboxItem)eduYear.SelectedItem).Value.ToString()) == int.Parse(e3["id"].ToString()))
+                    if (int.Parse(((ComboboxItem)eduYear.SelectedItem).Value.ToString()) == int.Parse(ey["id"].ToString()))
                     {
                         foreach (Dictionary<String, Object> t in terms)
                         {
                             // A term belongs to a year when its "year" equals chars 2-3 of
                             // beginDate. For a beginDate of "1402/07/01", "02" parses to 2.
-                            if (int.Parse(e3["beginDate"].ToString().Substring(2, 2)) == (Int32)t["year"])
+                            if (int.Parse(ey["beginDate"].ToString().Substring(2, 2)) == (Int32)t["year"])
                                 term.Items.Add(new ComboboxItem(t["description"].ToString(), t["code"]));
                         }
                         break;
@@ -268,22 +268,22 @@ namespace TaltaDex
                     throw new Exception("هیچ ترم تحصیلی در نرم افزار دانا یافت نشد");
                 if (wTemplates == null || wTemplates.Length == 0)
                     throw new Exception("هیچ قالب کارنامه ای در سامانه یافت نشد");
-                foreach (Dictionary<String, Object> e3 in eduYears)
+                foreach (Dictionary<String, Object> ey in eduYears)
                 {
-                    eduYear.Items.Add(new ComboboxItem(e3["name"].ToString(), int.Parse(e3["id"].ToString())));
+                    eduYear.Items.Add(new ComboboxItem(ey["name"].ToString(), int.Parse(ey["id"].ToString())));
                 }
-                foreach (Dictionary<String, Object> e3 in wTemplates)
+                foreach (Dictionary<String, Object> wt in wTemplates)
                 {
-                    wTemplate.Items.Add(new ComboboxItem(e3["name"].ToString(), int.Parse(e3["id"].ToString())));
+                    wTemplate.Items.Add(new ComboboxItem(wt["name"].ToString(), int.Parse(wt["id"].ToString())));
                 }
                 MessageBox.Show("لطفا سال و ترم تحصیلی، قالب کارنامه و نوع آزمون متناظر با هر ستون را انتخاب نمایید", "موفقیت", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 eduYear.Focus();
                 // Connection settings are stored only after a fetch that returned all three lists.
                 saveRegistry();
             }
-            catch (Exception f)
+            catch (Exception ex)
             {
-                MessageBox.Show(f.Message, "خطای سرور", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "خطای سرور", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

@@ -34,7 +34,7 @@ namespace TaltaDex
                 // and any after it.
                 DanaSystemIP.Text = rk.GetValue("DanaSystemIP").ToString();
                 DanaSchoolCode.Text = rk.GetValue("DanaSchoolCode").ToString();
-                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString()).ToString();
+                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString());
             }
             catch { }
         }
@@ -74,11 +74,11 @@ namespace TaltaDex
                     return;
                 }
 
-                ComboBox[] cs = {
+                ComboBox[] columnControls = {
                     mostamar1, payani1, mostamar2, payani2, year, final, tajdid
                 };
-                int[] cs2 = new int[7];
-                int termCode = -1, yearCode = -1, eduYearCode = -1, wTemplateCode = -1, count = 0;
+                int[] columnIds = new int[7];
+                int yearTerm = -1, yearOfStudy = -1, eduYearCode = -1, wTemplateCode = -1, count = 0;
                 
                 eduYearCode = int.Parse(((ComboboxItem)eduYear.SelectedItem).Value.ToString());
                 wTemplateCode = int.Parse(((ComboboxItem)wTemplate.SelectedItem).Value.ToString());
@@ -88,10 +88,10 @@ namespace TaltaDex
                     // strings.
                     if (((ComboboxItem)this.term.SelectedItem).Value.ToString() == term["code"].ToString())
                     {
-                        // The matched term's "year" and "dore" values become the codes for the
-                        // grade query. If no term matches, both stay -1.
-                        termCode = (int)term["year"];
-                        yearCode = (int)term["dore"];
+                        // The matched term's "year" and "dore" values go to the grade query. If
+                        // no term matches, both stay -1.
+                        yearTerm = (int)term["year"];
+                        yearOfStudy = (int)term["dore"];
                         break;
                     }
                 }
@@ -101,12 +101,12 @@ namespace TaltaDex
                     // when settings are fetched.
                     if ((int)((ComboboxItem)wTemplate.SelectedItem).Value == int.Parse(wt["id"].ToString()))
                     {
-                        // Slot j-1 of cs2 gets the template column chosen in the j-th mapping
+                        // Slot j-1 of columnIds gets the template column chosen in the j-th mapping
                         // box. Other slots stay 0, and count is the number of filled slots.
                         for(int j = 1; j <= 7; j++)
-                            if(cs[j-1].SelectedItem != null)
+                            if(columnControls[j-1].SelectedItem != null)
                             {
-                                cs2[j - 1] = (int)((ComboboxItem)cs[j-1].SelectedItem).Value;
+                                columnIds[j - 1] = (int)((ComboboxItem)columnControls[j-1].SelectedItem).Value;
                                 count++;
                             }
                     }
@@ -114,11 +114,11 @@ namespace TaltaDex
                 if(count == 0)
                 {
                     MessageBox.Show("دست کم مقدار متناظر یک ستون کارنامه را از لیست انتخاب کنید", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    cs[0].Focus();
+                    columnControls[0].Focus();
                     return;
                 }
 
-                Dictionary<string, object>[] wbGrades = DanaInterface.loadWorkbookGrades(DanaSystemIP.Text, DanaSchoolCode.Text, true, termCode, yearCode, cs2);
+                Dictionary<string, object>[] wbGrades = DanaInterface.loadWorkbookGrades(DanaSystemIP.Text, DanaSchoolCode.Text, true, yearTerm, yearOfStudy, columnIds);
 
                 if (wbGrades.Length == 0)
                 {
@@ -152,11 +152,11 @@ namespace TaltaDex
         {
             save.Enabled = (eduYear.SelectedItem != null && term.SelectedItem != null && wTemplate.SelectedItem != null);
 
-            ComboBox[] cs = {
+            ComboBox[] columnControls = {
                 mostamar1, payani1, mostamar2, payani2, year, final, tajdid
             };
 
-            foreach (ComboBox c in cs)
+            foreach (ComboBox c in columnControls)
             {
                 c.Items.Clear();
                 // A new template invalidates earlier column choices, so they are cleared before
@@ -181,7 +181,7 @@ namespace TaltaDex
                         // Every mapping box gets the same list of column titles, each carrying its
                         // column id.
                         for (int i = 1; i <= count; i++)
-                            foreach (ComboBox c in cs)
+                            foreach (ComboBox c in columnControls)
                                 c.Items.Add(new ComboboxItem(wt["columnTitle" + i].ToString(), int.Parse(wt["columnId" + i].ToString())));
                         break;
                     }
@@ -266,8 +266,8 @@ namespace TaltaDex
                 if (wTemplates == null || wTemplates.Length == 0)
                     throw new Exception("هیچ قالب کارنامه ای در سامانه یافت نشد");
                 
-                foreach (Dictionary<string, object> p in eduYears)
-                    eduYear.Items.Add(new ComboboxItem(p["name"].ToString(), int.Parse(p["id"].ToString())));
+                foreach (Dictionary<string, object> ey in eduYears)
+                    eduYear.Items.Add(new ComboboxItem(ey["name"].ToString(), int.Parse(ey["id"].ToString())));
                 
                 foreach (Dictionary<string, object> wt in wTemplates)
                     wTemplate.Items.Add(new ComboboxItem(wt["name"].ToString(), int.Parse(wt["id"].ToString())));

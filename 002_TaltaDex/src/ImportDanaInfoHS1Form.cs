@@ -9,7 +9,7 @@ namespace TaltaDex
     {
         RegistryKey rk;
         LauncherProfile lp;
-        Dictionary<string, object>[] eduYears, branches, majors;
+        Dictionary<string, object>[] eduYears;
 
         public ImportDanaInfoHS1Form(LauncherProfile lp)
         {
@@ -26,7 +26,7 @@ namespace TaltaDex
             {
                 DanaSystemIP.Text = rk.GetValue("DanaSystemIP").ToString();
                 DanaSchoolCode.Text = rk.GetValue("DanaSchoolCode").ToString();
-                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString()).ToString();
+                password.Text = SymmetricEncryption.decrypt(rk.GetValue("DanaInterfacePassword").ToString());
             }
             catch
             {
