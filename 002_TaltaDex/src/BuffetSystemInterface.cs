@@ -18,7 +18,7 @@ namespace TaltaDex
         /// <summary>
         /// A profile has one sync timer, so any timer index (callers pass -1: all) stops it.
         /// </summary>
-        public static void stopSyncInfoTimeThread(LauncherProfile lp, int timeout)
+        public static void stopSyncInfoTimeThread(LauncherProfile lp, int index)
         {
             service.stopSyncInfoTimeThread(lp);
         }

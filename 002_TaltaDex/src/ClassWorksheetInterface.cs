@@ -76,7 +76,7 @@ namespace TaltaDex
             }
         }
 
-        public static void stopSendInfoTimeThread(LauncherProfile lp, int timeout)
+        public static void stopSendInfoTimeThread(LauncherProfile lp, int index)
         {
             stopTimer(pSendInfoTimer, lp);
         }

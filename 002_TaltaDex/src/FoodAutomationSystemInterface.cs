@@ -15,7 +15,7 @@ namespace TaltaDex
             initializeProfiles("HFPS", lp, ref isInitialized, service.startSyncInfoTimeThread);
         }
 
-        public static void stopSyncInfoTimeThread(LauncherProfile lp, int timeout)
+        public static void stopSyncInfoTimeThread(LauncherProfile lp, int index)
         {
             service.stopSyncInfoTimeThread(lp);
         }

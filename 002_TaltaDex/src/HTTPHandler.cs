@@ -124,9 +124,9 @@ namespace TaltaDex
                     return null;
                 }
             }
-            int valueStart = header.IndexOf(HTTPHandler.EOL, offset);
+            int valueEnd = header.IndexOf(HTTPHandler.EOL, offset);
             len = filed.Length + 2;
-            return header.Substring(offset + len, valueStart - offset - len);
+            return header.Substring(offset + len, valueEnd - offset - len);
         }
 
         public void setHeader(string header)

@@ -67,29 +67,29 @@ namespace TaltaDex
                     if (profiles.Count == 0)
                         setAppHomepageURL(false); //for auto open this dialog in first time launcher run
 
-                    string tmpVar;
+                    string exePath;
                     // A value that starts with a drive letter, as in "C:\x", counts as absolute.
                     // Any other value is appended directly to the launcher folder, so a relative
                     // value in app.ini must start with a backslash.
                     Regex regex = new Regex(@"\w:\\.*", RegexOptions.IgnoreCase);
-                    tmpVar = parser.GetSetting("LauncherSettings", "webServerExeRelPath");
-                    if (!regex.Match(tmpVar).Success)
-                        tmpVar = Path.GetDirectoryName(Application.ExecutablePath) + tmpVar;
-                    webServerExePath = tmpVar;
+                    exePath = parser.GetSetting("LauncherSettings", "webServerExeRelPath");
+                    if (!regex.Match(exePath).Success)
+                        exePath = Path.GetDirectoryName(Application.ExecutablePath) + exePath;
+                    webServerExePath = exePath;
 
                     webServerExeArgs = parser.GetSetting("LauncherSettings", "webServerExeArgs");
 
-                    tmpVar = parser.GetSetting("LauncherSettings", "DBMSExeRelPath");
-                    if(tmpVar != null)
-                        if (!regex.Match(tmpVar).Success) //path is relative
-                            tmpVar = Path.GetDirectoryName(Application.ExecutablePath) + tmpVar;
-                    DBMSExePath = tmpVar;
+                    exePath = parser.GetSetting("LauncherSettings", "DBMSExeRelPath");
+                    if(exePath != null)
+                        if (!regex.Match(exePath).Success) //path is relative
+                            exePath = Path.GetDirectoryName(Application.ExecutablePath) + exePath;
+                    DBMSExePath = exePath;
 
-                    tmpVar = parser.GetSetting("LauncherSettings", "webBrowserExeRelPath");
-                    if (tmpVar != null)
-                        if (!regex.Match(tmpVar).Success) //path is relative
-                            tmpVar = Path.GetDirectoryName(Application.ExecutablePath) + tmpVar;
-                    webBrowserExePath = tmpVar;
+                    exePath = parser.GetSetting("LauncherSettings", "webBrowserExeRelPath");
+                    if (exePath != null)
+                        if (!regex.Match(exePath).Success) //path is relative
+                            exePath = Path.GetDirectoryName(Application.ExecutablePath) + exePath;
+                    webBrowserExePath = exePath;
 
                     isSettingsLoaded = true;
                 }
@@ -139,14 +139,14 @@ namespace TaltaDex
                     {
                         if (!(curAddr.ToLower().StartsWith("http://") || curAddr.ToLower().StartsWith("https://")))
                             curAddr = "http://" + curAddr;
-                        Uri addr = new Uri(curAddr);
+                        Uri siteUri = new Uri(curAddr);
                         WebClient webClient = new TimedWebClient(30) { Encoding = Encoding.UTF8 };
                         // The site must answer ?checkAddress=1 with text starting with
                         // "School-Name:" (12 characters), within 30 seconds. For "School-Name:
                         // Alborz" the name is "Alborz". Any other answer is handled as a failed
                         // check.
                         webClient.QueryString["checkAddress"] = "1";
-                        schoolName = webClient.DownloadString(addr).Trim();
+                        schoolName = webClient.DownloadString(siteUri).Trim();
                         if (schoolName.StartsWith("School-Name:"))
                             schoolName = schoolName.Substring(12).Trim();
                         else

@@ -18,7 +18,7 @@ namespace TaltaDex
     public partial class MainForm : Form
     {
         private bool autoLaunchWebBrowser = true;
-        private Launcher lch;
+        private Launcher launcher;
         private SplashController spc;
 
         #region SplashForm
@@ -62,7 +62,7 @@ namespace TaltaDex
                 return;
             }
 
-            lch = new Launcher();
+            launcher = new Launcher();
             this.InitializeComponent();
             dynamicallyRebuildContextMenu();
 
@@ -81,12 +81,12 @@ namespace TaltaDex
                     {
                         // Stops any web server processes left over from an earlier run before
                         // launching fresh ones. A failure is ignored so start-up continues.
-                        lch.TerminateWebServer("apache24", "php-cgi", "mysqlde");
+                        launcher.TerminateWebServer("apache24", "php-cgi", "mysqlde");
                     }
                     catch { }
                     try
                     {
-                        lch.LaunchWebServer(true, true);
+                        launcher.LaunchWebServer(true, true);
                     }
                     catch { }
                     if (autoLaunchWebBrowser)
@@ -94,7 +94,7 @@ namespace TaltaDex
                         try
                         {
                             // The browser always opens on the first profile in the list.
-                            lch.LaunchWebBrowser(Launcher.getProfiles()[0].id, null);
+                            launcher.LaunchWebBrowser(Launcher.getProfiles()[0].id, null);
                         }
                         catch { }
                     }
@@ -296,7 +296,7 @@ namespace TaltaDex
         {
             try
             {
-                lch.TerminateWebServer("apache24", "php-cgi", "mysqlde");
+                launcher.TerminateWebServer("apache24", "php-cgi", "mysqlde");
             }
             catch { }
             foreach (LauncherProfile lp in Launcher.getProfiles())
@@ -351,13 +351,13 @@ namespace TaltaDex
         
         private void restartWSToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            lch.TerminateWebServer("apache24", "php-cgi", "mysqlde");
-            lch.LaunchWebServer(true, true);
+            launcher.TerminateWebServer("apache24", "php-cgi", "mysqlde");
+            launcher.LaunchWebServer(true, true);
         }
         
         private void appHomePageToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            lch.LaunchWebBrowser(getItemProfileId(sender), null);
+            launcher.LaunchWebBrowser(getItemProfileId(sender), null);
         }
         
         private void schoolAttendanceSettings_Click(object sender, EventArgs e)
@@ -456,7 +456,7 @@ namespace TaltaDex
         {
             IniParser ip = new IniParser(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath)
                 + "\\app.ini");
-            lch.LaunchWebBrowser(getItemProfileId(sender), "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
+            launcher.LaunchWebBrowser(getItemProfileId(sender), "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
                 + ip.GetSetting("LauncherSettings", "HOFFMPath") + "/?pId=" + getItemProfileId(sender));
         }
 
@@ -612,7 +612,7 @@ namespace TaltaDex
             {
                 string devId = AttendanceSystemInterface.getDefaultVirtualAttendanceDeviceId(lp);
                 IniParser ip = new IniParser(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\app.ini");
-                lch.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
+                launcher.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
                     + ip.GetSetting("LauncherSettings", "BuffetPath") + "/?controller=" + (isAdminPage?"admin":"reserve") + "&kId=" + kId + "&pId=" + lp.id
                     + (devId != null?("&dId="+devId):""));
             }
@@ -670,7 +670,7 @@ namespace TaltaDex
             if (organizationId > 0)
             {
                 IniParser ip = new IniParser(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\app.ini");
-                lch.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
+                launcher.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
                     + ip.GetSetting("LauncherSettings", "HFPSPath") + "/?controller=" + (isAdminPage?"admin":"reserve") + "&oId=" + organizationId + "&pId=" + lp.id);
             }
             else
@@ -722,7 +722,7 @@ namespace TaltaDex
             {
                 int kId = BuffetSystemInterface.getSelectedKioskId(lp);
                 IniParser ip = new IniParser(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\app.ini");
-                lch.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
+                launcher.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
                     + ip.GetSetting("LauncherSettings", "HSASPath") + "/?controller=" + (isAdminPage?"admin":"attendance") + "&dId=" + devId + "&pId=" + lp.id
                     + (kId > 0?("&kId=" + kId):""));
             }
@@ -770,7 +770,7 @@ namespace TaltaDex
             if (poolId > 0)
             {
                 IniParser ip = new IniParser(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\app.ini");
-                lch.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
+                launcher.LaunchWebBrowser(lp.id, "http://" + ip.GetSetting("LauncherSettings", "addr") + ":" + ip.GetSetting("LauncherSettings", "port")
                     + ip.GetSetting("LauncherSettings", "LibraryPath") + "/?controller=" + (isLibrarianshipPage?"librarianship":"user")
                     + "&bpId=" + poolId + "&pId=" + lp.id);
             }

@@ -64,10 +64,10 @@ namespace TaltaDex
         }
 
         /// <summary>
-        /// Stops the daily send; OMR has one send time, so timeout (-1 from the callers) names no
+        /// Stops the daily send; OMR has one send time, so index (-1 from the callers) names no
         /// particular one.
         /// </summary>
-        public static void stopSendInfoTimeThread(LauncherProfile lp, int timeout)
+        public static void stopSendInfoTimeThread(LauncherProfile lp, int index)
         {
             stopTimer(pCurrentSendInfoTimer, lp);
         }

@@ -36,7 +36,6 @@ namespace TaltaDex
 
         private LauncherProfile lp;
         private static String scanTemplate;
-        private static ScannerInterface.ScanSize scanSize;
         private static ReadStatus readStatus;
         public OMRSystemParserForm(LauncherProfile lp)
         {
@@ -77,7 +76,6 @@ namespace TaltaDex
             // same button starts a run when idle and requests cancellation otherwise.
             if (btnClose.Enabled)
             {
-                scanSize = ScannerInterface.ScanSize.A4;
                 // The indexes follow the order of the items in cbAnswerSheetType.
                 switch (cbAnswerSheetType.SelectedIndex)
                 {
