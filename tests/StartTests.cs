@@ -105,7 +105,7 @@ namespace Tests
         public void MelviviaServerServesRALTEBEXFiles()
         {
             // RALTEBEXHandler looks in ..\..\RALTEBEX from the working folder.
-            string root = Path.Combine(Path.GetTempPath(), "taltadex-i3-" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(Path.GetTempPath(), "taltadex-raltebex-" + Guid.NewGuid().ToString("N"));
             string work = Path.Combine(root, "a", "b");
             Directory.CreateDirectory(work);
             Directory.CreateDirectory(Path.Combine(root, "RALTEBEX", "pages"));
